@@ -513,7 +513,7 @@ public class BattleMgr : MonoBehaviour
                     Debug.Log("monster turn");
                     StartCoroutine(TurnTimmer(3));
                 }
-                StopAllCoroutines();
+                yield break;
             }
         }
     }

@@ -194,6 +194,8 @@ public class DataMgr : MonoBehaviour
             Initialize();
 
             ResetData();
+            CheckSaveData();
+            LoadData();
 
             screenX = Screen.width;
             int num_screenY = Screen.height;
@@ -426,5 +428,11 @@ public class DataMgr : MonoBehaviour
 
         file.Close();
         Debug.Log("load game data ok ");
+    }
+
+    // Progress is written when the app quits, so the next run's LoadData reads it back.
+    void OnApplicationQuit()
+    {
+        SaveData();
     }
 }

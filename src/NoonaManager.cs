@@ -1,0 +1,25 @@
+using UnityEngine;
+
+/// <summary>
+/// Noona's growth: which look is selected, which growth stages were reached, the garden levels
+/// that unseal each story chapter, and the change from one look to the next.
+/// </summary>
+public class NoonaManager : MonoBehaviour
+{
+    public int SelectedNoonaNum;
+    public int PrevNoonaNum;
+    public bool[] isGrowth = new bool[5];
+    public bool isGrowthForMission;
+    public int[] unsealLevels;
+    public StoryDirector storyDirector;
+    // 성장 단계별 노나 모습.
+    public GameObject[] noonas;
+
+    public void ChangeNoona(int prev, int next)
+    {
+        noonas[prev].SetActive(false);
+        noonas[next].SetActive(true);
+        PrevNoonaNum = next;
+        SelectedNoonaNum = next;
+    }
+}

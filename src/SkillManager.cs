@@ -1,0 +1,122 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The five skills (fever, snowFlower, moonLight, starLight, goldenFlower) and the nature touch:
+/// using one runs its effect for its duration, counts it for the missions and starts its cooldown.
+/// </summary>
+public class SkillManager : MonoBehaviour
+{
+    public SkillBase[] skills;
+    public int skillCount;
+    public NatureTouch natureTouch;
+    public SkillUIManager uiManager;
+    public SkillEffectManager skillEffectManager;
+    public CoolTimeManager coolTimeManager;
+    public float skillDuration = 30f;
+    public int maxLevel = 5;
+
+    public GameObject[] sealButtons;
+    public Text[] sealButtonTexts;
+    public Text[] skillDescTexts;
+    public GameObject[] levelUpButtons;
+
+    public void UseSkill(int index)
+    {
+        SkillBase skill = skills[index];
+        if (!skill.isReleased || skill.isActivating || coolTimeManager.coolTimeOn[index])
+        {
+            return;
+        }
+        skill.isActivating = true;
+        skill.timeRemaining = skillDuration;
+        skillCount++;
+        StartCoroutine(RunSkill(index));
+    }
+
+    public void StartFromLoading(int index)
+    {
+        StartCoroutine(RunSkill(index));
+    }
+
+    IEnumerator RunSkill(int index)
+    {
+        SkillBase skill = skills[index];
+        skillEffectManager.ChangeSkillEffect(index);
+        while (skill.timeRemaining > 0f)
+        {
+            yield return new WaitForSeconds(1f);
+            skill.timeRemaining--;
+        }
+        skill.isActivating = false;
+        skillEffectManager.FinishSkillEffect(index);
+        coolTimeManager.StartCoolTime(index);
+    }
+
+    public void StartNatureTouch()
+    {
+        if (natureTouch.isOff || natureTouch.isAlreadyActivating)
+        {
+            return;
+        }
+        natureTouch.isAlreadyActivating = true;
+        natureTouch.timeRemaining = skillDuration;
+        StartNatureTouchFromLoad();
+    }
+
+    public void StartNatureTouchFromLoad()
+    {
+        StartCoroutine(RunNatureTouch());
+    }
+
+    IEnumerator RunNatureTouch()
+    {
+        skillEffectManager.StartNatureTouch();
+        while (natureTouch.timeRemaining > 0f)
+        {
+            yield return new WaitForSeconds(1f);
+            natureTouch.timeRemaining--;
+        }
+        natureTouch.isAlreadyActivating = false;
+        natureTouch.isOff = true;
+        natureTouch.natureTouchStillNeedAds = true;
+        uiManager.SetAdButtonOnOFF(5, true);
+        uiManager.SetRefillButtonOnOFF(5, true);
+    }
+
+    public void Unseal(int index)
+    {
+        skills[index].isReleased = true;
+        sealButtons[index].SetActive(false);
+    }
+
+    public void CheckMax(int index)
+    {
+        levelUpButtons[index].SetActive(skills[index].currentLevel < maxLevel);
+    }
+
+    public void UpdateSkillDesc(int index)
+    {
+        skillDescTexts[index].text = GlobalWord.Instance.word_Level + " " + skills[index].currentLevel;
+    }
+
+    public void SetSealButtonInfo(string skillName)
+    {
+        for (int i = 0; i < skills.Length; i++)
+        {
+            if (skills[i].name == skillName)
+            {
+                sealButtonTexts[i].text = skills[i].isReleased ? GlobalWord.Instance.word_Level + " " + skills[i].currentLevel : skillName;
+            }
+        }
+    }
+
+    /// <summary>
+    /// Moonlight (2) ends with its light: once it finishes, the sky goes back to day.
+    /// </summary>
+    public void CheckLight(int index)
+    {
+        skills[index].isActivating = false;
+    }
+}

@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Stage map, battle-ready screen and card battle (jobs C4-C6).</summary>
+public class CardBattleTests
+{
+    static DataMgr.Gamedata Data => DataMgr.Instance.gamedata;
+    static BattleMgr Battle => DataMgr.Instance.battleMgr;
+
+    /// <summary>A battle whose hand is drawn from these skills only, past the countdown (and a monster opening).</summary>
+    static Host StartBattle(int seed, params int[] skills)
+    {
+        Host host = Host.Start("maintitle", null, seed);
+        Data.skills_I_have.Clear();
+        Data.skills_I_have.AddRange(skills);
+        host.Do("scene battle");
+        host.Do("wait 7");
+        return host;
+    }
+
+    static Vector3 CardPos(int slot) => UIMgr.Instance.card_referenceTr[slot].localPosition;
+
+    [Fact]
+    public void C4_StageMapUnlocksOpenedStagesAndAStageLeadsToTheReadyScreen()
+    {
+        Host host = Host.Start("maintitle");
+        Assert.False(GameObject.Find("lock_3").GetComponent<Image>().enabled);
+        Assert.True(GameObject.Find("lock_4").GetComponent<Image>().enabled);
+        Assert.Contains("disabled", host.Do("press stage_4 SelectStage"));
+
+        host.Do("press stage_2 SelectStage");
+        Assert.Equal(2, DataMgr.Instance.current_selected_stageIndex);
+        Assert.True(UIMgr.Instance.notice_01.activeSelf);
+        host.Do("press UIMgr Click_Notice01_OK");
+        host.Do("wait 0.1");
+        Assert.NotNull(DataMgr.Instance.battleReadyMgr);
+        Assert.Equal(0, DataMgr.Instance.battleReadyMgr.petInvenRootTr.GetChild(0).GetComponent<PetSlotMgr>().petIndex);
+    }
+
+    [Fact]
+    public void C5_ReadyScreenSetsSkillsAndPetsByDrag()
+    {
+        Host host = Host.Start("ready2battle");
+        host.Do("wait 0.1");
+        host.Do("drag atk_2 skillSlot_3");
+        Assert.Equal(new List<int> { 0, 1, 13, 3, 255 }, Data.skillSet);
+        host.Do("drag pet(Clone) petSlot_0");
+        Assert.Equal(new List<int> { 0, 255 }, Data.petSet);
+        Assert.Equal("포옹 펫", GameObject.Find("petName").GetComponent<Text>().text);
+    }
+
+    [Fact]
+    public void ReadyScreenRefusesASkillOrPetAlreadySet()
+    {
+        Host host = Host.Start("ready2battle");
+        host.Do("wait 0.1");
+        host.Do("drag atk_2 skillSlot_3");
+        host.Do("drag atk_2 skillSlot_4");
+        host.Do("drag pet(Clone) petSlot_1");
+        host.Do("drag pet(Clone) petSlot_0");
+        Assert.Equal(new List<int> { 0, 1, 13, 3, 255 }, Data.skillSet);
+        Assert.Equal(255, GameObject.Find("skillSlot_4").GetComponent<DragAndDropItem>().index);
+        Assert.Equal(new List<int> { 255, 0 }, Data.petSet);
+    }
+
+    [Fact]
+    public void C6_BattleDealsCardsPlaysCombosAndIsWonWithRewards()
+    {
+        Host host = Host.Start("maintitle");
+        Data.skills_I_have.Clear();
+        Data.skills_I_have.Add(0);
+        host.Do("press stage_1 SelectStage");
+        host.Do("press UIMgr Click_Notice01_OK");
+        host.Do("press UIMgr LoadScene");
+        host.Do("wait 1");
+        Assert.Equal(5, UIMgr.Instance.cardtRoot.transform.childCount);
+        Assert.Equal(CardPos(4), GameObject.Find("card_4").transform.localPosition, new Vec3Near());
+        host.Do("wait 6");
+        Assert.Equal(Turn.me, Battle.turn);
+
+        // Five equal attack cards: one combo of 16 x 5 fills the 60 HP monster.
+        int gold = Data.gold;
+        host.Do("drag card_2 1500 540");
+        Assert.Equal(1f, UIMgr.Instance.hp_monster.localScale.x);
+        Assert.Equal("Heal +80", UIMgr.Instance.monsterBattleValue.text);
+        Assert.Equal(1, Battle.currentRound);
+        host.Do("wait 7");
+        Assert.Equal(5, UIMgr.Instance.cardtRoot.transform.childCount);
+        host.Do("drag card_0 1500 540");
+        Assert.True(UIMgr.Instance.battleResult.activeSelf);
+        Assert.Equal("전투에서 이겼다", UIMgr.Instance.battle_result.text);
+        Assert.Equal(1, Data.battle_win);
+        Assert.InRange(Data.gold - gold, 12, 24);
+
+        host.Do("press UIMgr Pause_in_Battle");
+        host.Do("press UIMgr Click_Notice01_OK");
+        Assert.Equal("garden", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void ACardOnTheWrongSideGoesBack()
+    {
+        Host host = StartBattle(1, 0);
+        host.Do("drag card_1 300 540");
+        host.Do("wait 1");
+        Assert.Equal(CardPos(1), GameObject.Find("card_1").transform.localPosition, new Vec3Near());
+        Assert.Equal(0, Battle.currentMonsterList[0].currentHP);
+        Assert.Equal(5, Battle.currentCost);
+    }
+
+    [Fact]
+    public void DefenceAndMagicCardsWorkOnThePlayersSide()
+    {
+        Host host = StartBattle(1, 13);
+        host.Do("drag card_0 300 540");
+        Assert.Equal(2 * 7 * 5, Battle.currentPoomiState.currentDefence);
+        Assert.Equal(Turn.monster, Battle.turn);
+        Data.skills_I_have[0] = 28;
+        host.Do("wait 3");
+        int hearts = Battle.currentSkillCount;
+        host.Do("drag card_4 300 540");
+        Assert.Equal(hearts - 5 + 4, Battle.currentSkillCount);
+    }
+
+    [Fact]
+    public void TheMonsterActsOnItsTurn()
+    {
+        // Seed 3: the monster opens the battle; its reserved move comes 3 s after the countdown.
+        Host host = Host.Start("maintitle", null, 3);
+        host.Do("scene battle");
+        host.Do("wait 3.5");
+        Assert.Equal(Turn.monster, Battle.turn);
+        host.Do("wait 3");
+        Assert.Equal(Turn.me, Battle.turn);
+        Assert.Contains(EngineHost.Log, l => l.Contains("end monster turn"));
+    }
+
+    [Fact]
+    public void TheBattleIsLostWhenThePlayerFalls()
+    {
+        Host host = StartBattle(1, 0);
+        Battle.currentPoomiState.currentHP = 1;
+        Battle.turn = Turn.monster;
+        Battle.currentMonsterList[0].curerntReservatedSkill = MonsterInfo.SkillType.attack;
+        host.Do("press UIMgr BattleTest");
+        Assert.Equal(0f, UIMgr.Instance.hp_poom.localScale.x);
+        Assert.Equal("전투에서 패했다", UIMgr.Instance.battle_result.text);
+        Assert.Equal(1, Data.battle_lose);
+    }
+
+    class Vec3Near : IEqualityComparer<Vector3>
+    {
+        public bool Equals(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1f;
+        public int GetHashCode(Vector3 v) => 0;
+    }
+}

@@ -1,0 +1,145 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class IdleCoreTests
+{
+    static string NewDir()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "idlecore-" + System.Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(dir);
+        return dir;
+    }
+
+    [Fact]
+    public void B1_HudTotalsMoveUpAUnitAsTheyGrow()
+    {
+        Host host = Host.Start("Idle");
+        host.Do("wait 0.1");
+        CryDataTest cry = CryDataTest.Instance;
+        // A decoration's bonus is tearPoint*200*10: 2 000 000 moves up to 2000 "A", shown "2.00B".
+        cry.tearPoint = 1000;
+        cry.totalGem = 1700;
+        host.Do("press DecoManager initDecoBonus");
+        host.Do("press DecoManager SetSelectedIndex 0");
+        host.Do("press DecoManager BuyDeco");
+        Assert.Equal(2000, cry.tearSum);
+        Assert.Equal("A", cry.tearSumDegree);
+        Assert.Contains("2.00B", host.Do("show TearSumText"));
+        Assert.Contains("1.50A", host.Do("show TotalGemText"));
+    }
+
+    [Fact]
+    public void B2_ControlSaveComesBackAfterARestart()
+    {
+        string dir = NewDir();
+        Host host = Host.Start("Idle", dir);
+        host.Do("wait 1.5");
+        CryDataTest cry = CryDataTest.Instance;
+        cry.totalGem = 321;
+        cry.gardenLevel = 3;
+        Util.AddBonusTearToTearSum("B", 42);
+        cry.tapCountForMission = 77;
+        DataManager data = cry.dataManager;
+        data.elfDataManager.elfManager.elfs[2].elfLevel = 5;
+        data.elfMgrDataManager.elfMgrManager.elfNumbers[3] = 2;
+        data.elfCostumeDataManager.elfCostumeManager.hatList[1].currentQuantity = 4;
+        data.gardenDataManager.gardenManager.trees[0].greenHeart = 9;
+        data.noonaDataManager.noonaManager.isGrowth[1] = true;
+        data.memoryManager.chapter2Watched[4] = true;
+        data.decoDataManager.decoManager.isPurchased[5] = true;
+        data.skillDataManager.skillManager.skills[2].currentLevel = 3;
+        host.Do("press CryDataTest ControlSave");
+        foreach (string file in new[] { "Elf", "ElfMgr", "hat", "wing", "staff", "tree", "grasses", "flowers", "NoonaSave", "MemorySave", "PlayerSave" })
+        {
+            Assert.True(File.Exists(Path.Combine(dir, file + ".json")), file);
+        }
+
+        host = Host.Start("Idle", dir);
+        host.Do("wait 1.5");
+        cry = CryDataTest.Instance;
+        data = cry.dataManager;
+        Assert.Equal(321, cry.totalGem);
+        Assert.Equal(3, cry.gardenLevel);
+        Assert.Equal(42, cry.tearSum);
+        Assert.Equal("B", cry.tearSumDegree);
+        Assert.Equal(77, cry.tapCountForMission);
+        Assert.Equal(5, data.elfDataManager.elfManager.elfs[2].elfLevel);
+        Assert.Equal(2, data.elfMgrDataManager.elfMgrManager.elfNumbers[3]);
+        Assert.Equal(4, data.elfCostumeDataManager.elfCostumeManager.hatList[1].currentQuantity);
+        Assert.Equal(9, data.gardenDataManager.gardenManager.trees[0].greenHeart);
+        Assert.True(data.noonaDataManager.noonaManager.isGrowth[1]);
+        Assert.True(data.memoryManager.chapter2Watched[4]);
+        Assert.True(data.decoDataManager.decoManager.isPurchased[5]);
+        Assert.Equal(3, data.skillDataManager.skillManager.skills[2].currentLevel);
+        Assert.Contains("42B", host.Do("show TearSumText"));
+    }
+
+    [Fact]
+    public void B3_WordsFollowTheSystemLanguage()
+    {
+        Host host = Host.Start("Idle");
+        host.Do("lang ko");
+        host.Do("scene Idle");
+        Assert.False(CryDataTest.Instance.wordManager.IsEng);
+        Assert.Equal("탭", GlobalWord.Instance.word_Tap);
+        Assert.Equal("장미의 요정", GlobalWord.Instance.elfName[0]);
+        host.Do("lang en");
+        host.Do("scene Idle");
+        Assert.True(CryDataTest.Instance.wordManager.IsEng);
+        Assert.Equal("Tap", GlobalWord.Instance.word_Tap);
+        Assert.Equal("Rose Fairy", CryDataTest.Instance.elfManager.elfs[0].elfName);
+    }
+
+    [Fact]
+    public void UnitLettersAndNumbers()
+    {
+        Host.Start("Idle");
+        CryDataTest cry = CryDataTest.Instance;
+        Assert.Equal("", cry.IntToLetters(0));
+        Assert.Equal("Z", cry.IntToLetters(26));
+        Assert.Equal("AA", cry.IntToLetters(27));
+        Assert.Equal("ZZ", cry.IntToLetters(702));
+        Assert.Equal(703, cry.TextToNumber("AAA"));
+        Assert.Equal(0, cry.TextToNumber(null));
+
+        long value = 999999;
+        string degree = "Z";
+        cry.DecideDegreeForHighNumber(ref value, ref degree);
+        Assert.Equal((999999L, "Z"), (value, degree));
+        value = 1234567;
+        cry.DecideDegreeForHighNumber(ref value, ref degree);
+        Assert.Equal((1234L, "AA"), (value, degree));
+
+        Assert.Equal("999", cry.FakeDisplay(999, ""));
+        Assert.Equal("0", cry.FakeDisplay(0, null));
+        Assert.Equal("1.23AB", cry.FakeDisplay(1234, "AA"));
+    }
+
+    [Fact]
+    public void BonusTearsMeetTheSumInTheLargerUnit()
+    {
+        Host.Start("Idle");
+        CryDataTest cry = CryDataTest.Instance;
+        Util.AddBonusTearToTearSum("", 1500);
+        Util.AddBonusTearToTearSum("A", 2);
+        Assert.Equal((3L, "A"), (cry.tearSum, cry.tearSumDegree));
+        Util.AddBonusTearToTearSum("", 999);
+        Assert.Equal((3L, "A"), (cry.tearSum, cry.tearSumDegree));
+        Util.AddBonusTearToTearSum("A", 5000000000);
+        Assert.Equal((5000L, "C"), (cry.tearSum, cry.tearSumDegree));
+    }
+
+    [Fact]
+    public void FirstRunWithoutFilesStartsFreshAndFlagsHoldForTheRun()
+    {
+        string dir = NewDir();
+        Host host = Host.Start("Idle", dir);
+        host.Do("wait 0.1");
+        Assert.True(Util.IsFirstDecoLoad());
+        Assert.Equal("true", PlayerPrefs.GetString("IsFirstDecoLoad"));
+        Assert.Equal("0", CryDataTest.Instance.tearSumText.text);
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.Empty(Directory.GetFiles(dir, "*.json"));
+    }
+}
