@@ -198,11 +198,11 @@ public class ElfCostumeManager : MonoBehaviour
             if (item.costumeOnOFFBox[j])
             {
                 // Codes of 100 or more, or -100 or less, mark costumes worn by extra elves rather
-                // than a main elf index. Positive codes are only applied while a main elf other
-                // than 0 is being checked, negative codes only while elf 0 is.
+                // than a main elf index. Positive codes are only applied while their own elf
+                // (code / 100) is being checked, negative codes only while elf 0 is.
                 if (elfIndexUsingCoustume >= 100 || elfIndexUsingCoustume <= -100)
                 {
-                    if (elfIndexUsingCoustume >= 100 && selectedElfIndex >= 1)
+                    if (elfIndexUsingCoustume >= 100 && elfIndexUsingCoustume / 100 == selectedElfIndex)
                     {
                         CostumeObjectOnAddtionalElfPlus(elfIndexUsingCoustume, item, i);
                     }
@@ -218,8 +218,8 @@ public class ElfCostumeManager : MonoBehaviour
     // 추가의 플러스 엘프 선택시
     void CostumeObjectOnAddtionalElfPlus(int elfIndexUsingCoustume, ElfCostumeItem item, int itemIndex)
     {
-        // The logged offset uses selectedElfIndex while the lookup below uses
-        // elfIndexUsingCoustume / 100, so the two values can differ.
+        // The logged offset uses selectedElfIndex and the lookup below elfIndexUsingCoustume / 100;
+        // IsNeedToOnIndex calls this only when the two are equal.
         Debug.Log("selectedElfIndex = " + selectedElfIndex + "," + itemIndex +
             item.type + "차일드인덱스 체크#1 elfIndexUsingCoustume = " + elfIndexUsingCoustume + ", " +
             (elfIndexUsingCoustume - (101 + 100 * (selectedElfIndex - 1))));
@@ -630,7 +630,7 @@ public class ElfCostumeManager : MonoBehaviour
     {
         // Costumes can only be toggled on an elf that is switched on. Items never bought have null
         // arrays and are ignored.
-        if (!elfMgrManager.elfManager.elfs[selectedElfIndex].elfIsOn) { return; }
+        if (!elfMgrManager.elfManager.elfs[ecmChanager.currentIndex].elfIsOn) { return; }
         selectedType = "hat";
         selectedIndex = index;
         if (hatList[index].costumeOnOFFBox == null) { return; }
@@ -643,6 +643,7 @@ public class ElfCostumeManager : MonoBehaviour
     void Rebind()
     {
         Debug.Log("Rebind 확인좀해봅시다?");
+        if (IsExtraElfSelected()) { return; }
         // Children 0-2 of the elf are assumed to carry Animators directly and are reset to the
         // "Body" state. Children 3-5 hold costume variants, and only the first active one is
         // reset.
@@ -715,7 +716,7 @@ public class ElfCostumeManager : MonoBehaviour
 
     public void WingCostumeOnOff(int index)
     {
-        if (!elfMgrManager.elfManager.elfs[selectedElfIndex].elfIsOn) { return; }
+        if (!elfMgrManager.elfManager.elfs[ecmChanager.currentIndex].elfIsOn) { return; }
         selectedType = "wing";
         selectedIndex = index;
         if (wingList[index].costumeOnOFFBox == null) { return; }
@@ -726,7 +727,7 @@ public class ElfCostumeManager : MonoBehaviour
 
     public void StaffCostumeOnOff(int index)
     {
-        if (!elfMgrManager.elfManager.elfs[selectedElfIndex].elfIsOn) { return; }
+        if (!elfMgrManager.elfManager.elfs[ecmChanager.currentIndex].elfIsOn) { return; }
         selectedType = "staff";
         selectedIndex = index;
         if (staffList[index].costumeOnOFFBox == null) { return; }
@@ -741,10 +742,8 @@ public class ElfCostumeManager : MonoBehaviour
         ElfCostumeItem item = hatList[selectedIndex];
         for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            // A slot is taken off only if it is the one remembered in selectedHatIndex and this
-            // elf owns it. Otherwise the first free slot is put on. Since selectedHatIndex is
-            // shared by all elves, a press may equip a second copy instead of removing one.
-            if (i == selectedHatIndex && item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
+            // A slot this elf wears is taken off. Otherwise the first free slot is put on.
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 item.costumeOnOFFBox[i] = false;
                 // Reset to 0 and the owner to 0. Owner 0 also means elf 0, so the on flag stays
@@ -801,7 +800,7 @@ public class ElfCostumeManager : MonoBehaviour
         ElfCostumeItem item = wingList[selectedIndex];
         for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            if (i == selectedWingIndex && item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 item.costumeOnOFFBox[i] = false;
                 selectedWingIndex = 0;
@@ -849,7 +848,7 @@ public class ElfCostumeManager : MonoBehaviour
         ElfCostumeItem item = staffList[selectedIndex];
         for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            if (i == selectedStaffIndex && item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 item.costumeOnOFFBox[i] = false;
                 selectedStaffIndex = 0;

@@ -24,7 +24,11 @@ public class MemoryDataManager : MonoBehaviour
     public void MemoryDataLoad()
     {
         string path = Application.persistentDataPath + "/MemorySave.json";
-        // File.ReadAllText throws if the save file does not exist yet.
+        // A first run has no save file yet: nothing to load.
+        if (!File.Exists(path))
+        {
+            return;
+        }
         string jsonString = File.ReadAllText(path);
         SimpleJSON.JSONObject jsonObject = (SimpleJSON.JSONObject)SimpleJSON.JSON.Parse(jsonString);
 

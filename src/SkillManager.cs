@@ -14,6 +14,8 @@ public class SkillManager : MonoBehaviour
     public SkillUIManager uiManager;
     public SkillEffectManager skillEffectManager;
     public CoolTimeManager coolTimeManager;
+    public GoldenFlowerGenerator goldenFlowerGenerator;
+    public float flowerSpawnTime = 10f;
     public float skillDuration = 30f;
     public int maxLevel = 5;
 
@@ -22,17 +24,61 @@ public class SkillManager : MonoBehaviour
     public Text[] skillDescTexts;
     public GameObject[] levelUpButtons;
 
+    void Awake()
+    {
+        coolTimeManager.Init();
+    }
+
+    /// <summary>
+    /// Skills 1-3 wait for their cooldown; fever (0) and the golden flower (4) wait for their gauge
+    /// to fill and empty it.
+    /// </summary>
     public void UseSkill(int index)
     {
         SkillBase skill = skills[index];
-        if (!skill.isReleased || skill.isActivating || coolTimeManager.coolTimeOn[index])
+        if (!skill.isReleased || skill.isActivating || coolTimeManager.coolTimeOn[index] || !IsGaugeFull(index))
         {
             return;
         }
+        if (index == 0)
+        {
+            ((Fever)skill).tabSum = 0f;
+        }
+        else if (index == 4)
+        {
+            ((GoldenFlower)skill).flowerSum = 0f;
+            uiManager.UpdateGoldenFlowerNumberText(0f, ((GoldenFlower)skill).flowerNeedNums[skill.currentLevel - 1]);
+        }
+        uiManager.SetOverlayValue(index, 1f);
         skill.isActivating = true;
         skill.timeRemaining = skillDuration;
         skillCount++;
         StartCoroutine(RunSkill(index));
+    }
+
+    bool IsGaugeFull(int index)
+    {
+        if (index == 0)
+        {
+            Fever fever = (Fever)skills[0];
+            return fever.tabSum >= fever.tabNums[fever.currentLevel - 1];
+        }
+        if (index == 4)
+        {
+            GoldenFlower goldenFlower = (GoldenFlower)skills[4];
+            return goldenFlower.flowerSum >= goldenFlower.flowerNeedNums[goldenFlower.currentLevel - 1];
+        }
+        return true;
+    }
+
+    // 황금꽃은 일정 시간마다 정원에 피어납니다.
+    IEnumerator Start()
+    {
+        while (true)
+        {
+            yield return new WaitForSeconds(flowerSpawnTime);
+            goldenFlowerGenerator.GenerateGoldenFlower();
+        }
     }
 
     public void StartFromLoading(int index)
@@ -51,7 +97,10 @@ public class SkillManager : MonoBehaviour
         }
         skill.isActivating = false;
         skillEffectManager.FinishSkillEffect(index);
-        coolTimeManager.StartCoolTime(index);
+        if (index >= 1 && index <= 3)
+        {
+            coolTimeManager.StartCoolTime(index);
+        }
     }
 
     public void StartNatureTouch()

@@ -8,17 +8,19 @@ public static class Util
 {
     static readonly string[] firstLoadKeys = { "IsFirstDecoLoad", "IsFirstElfCostumeLoad", "IsFirstMemoryLoad" };
     static Dictionary<string, bool> firstLoads;
-    static CryDataTest firstLoadsOf;
+    static GameObject firstLoadsOfThisRun;
 
     /// <summary>
     /// The managers set their flag to "true" right after asking, so all flags are read once, at
-    /// the first question of a game (a new CryDataTest), and the answers hold for the whole run.
+    /// the first question of the run, and the answers hold until the app quits (a marker object
+    /// kept through scene loads tells the run).
     /// </summary>
     static bool IsFirstLoad(string key)
     {
-        if (firstLoads == null || firstLoadsOf != CryDataTest.Instance)
+        if (firstLoadsOfThisRun == null)
         {
-            firstLoadsOf = CryDataTest.Instance;
+            firstLoadsOfThisRun = new GameObject("FirstLoadsOfThisRun");
+            Object.DontDestroyOnLoad(firstLoadsOfThisRun);
             firstLoads = new Dictionary<string, bool>();
             foreach (string k in firstLoadKeys)
             {

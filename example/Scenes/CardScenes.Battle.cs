@@ -91,10 +91,8 @@ public static partial class CardScenes
         ready.skillCardRootMagic = BattleCells(canvas, "magic", 5, 600);
         ready.skillPreSetSlotRootTr = BattleCells(canvas, "skillSlot", 5, 400);
         ready.petSlotRootTr = BattleCells(canvas, "petSlot", 2, 200);
-        ready.skillSlotImg = new Image[5];
-        for (int i = 0; i < 5; i++) ready.skillSlotImg[i] = ready.skillPreSetSlotRootTr.GetChild(i).GetChild(0).GetComponent<Image>();
-        ready.petSlotImg = new Image[2];
-        for (int i = 0; i < 2; i++) ready.petSlotImg[i] = ready.petSlotRootTr.GetChild(i).GetChild(0).GetComponent<Image>();
+        ready.skillSlotImg = BattleSlots(ready.skillPreSetSlotRootTr);
+        ready.petSlotImg = BattleSlots(ready.petSlotRootTr);
         ready.petInvenRootTr = BattleUI("petInven", canvas.transform, 1200, 200).transform;
     }
 
@@ -168,6 +166,18 @@ public static partial class CardScenes
         if (Object.FindObjectOfType<UnityEngine.EventSystems.EventSystem>() == null)
             new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         return canvas;
+    }
+
+    /// <summary>The slot images of a preset row; an empty slot holds 255, as the set does.</summary>
+    static Image[] BattleSlots(Transform row)
+    {
+        Image[] slots = new Image[row.childCount];
+        for (int i = 0; i < slots.Length; i++)
+        {
+            slots[i] = row.GetChild(i).GetChild(0).GetComponent<Image>();
+            slots[i].GetComponent<DragAndDropItem>().index = 255;
+        }
+        return slots;
     }
 
     /// <summary>A row of count cells name+"Cell_"+i, each with a child name+"_"+i (Image + DragAndDropItem).</summary>

@@ -90,18 +90,19 @@ public static partial class CardScenes
         ui.pause_in_town = UI("pause_in_town", popup, false);
         ui.fader = UI("fader", popup, false);
 
-        // Shop: one ShopItemInfo per shopItem row (zem 0-5, gold 6-8, token 9-11, material 12-19,
-        // garden objects 20-31); child 1 price, child 2 name.
-        ui.shopUI = UI("shopUI", popup, false);
+        // Shop, open with the main menu (UIMgr.Start fills it, and GetComponentInChildren finds
+        // only active texts): one ShopItemInfo per shopItem row (zem 0-5, gold 6-8, token 9-11,
+        // material 12-19, garden objects 20-31); child 1 price, child 2 name.
+        ui.shopUI = UI("shopUI", main);
         ui.shop_zemTr = ShopRow(ui.shopUI, "shop_zemTr", 0, 6);
         ui.shop_goldTr = ShopRow(ui.shopUI, "shop_goldTr", 6, 3);
         ui.shop_tokenTr = ShopRow(ui.shopUI, "shop_tokenTr", 9, 3);
         ui.shop_materialRootTr = ShopRow(ui.shopUI, "shop_materialRootTr", 12, 8);
         ui.shop_objeRootTr = ShopRow(ui.shopUI, "shop_objeRootTr", 20, 12);
 
-        // Garden: the panels a house opens, closed until tapped.
-        Transform panels = UI("gardenPanels", garden, false).transform;
-        ui.productUI = UI("productUI", panels, false);
+        // Garden: the panels a house opens; UISET_GardenMode opens every child of the garden set,
+        // and UIMgr's DelayUISet fills them then.
+        ui.productUI = UI("productUI", garden, false);
         Transform product = ui.productUI.transform;
         ui.productPanelTr = UI("productPanel", product).transform;
         for (int i = 0; i < 3; i++)
@@ -122,18 +123,18 @@ public static partial class CardScenes
         ui.product_grass_seed = Txt("product_grass_seed", product);
         ui.product_flower_seed = Txt("product_flower_seed", product);
 
-        ui.fairyShop = UI("fairyShop", panels, false);
+        ui.fairyShop = UI("fairyShop", garden, false);
         ui.fiaryShop_tr = Row(ui.fairyShop, "fiaryShop_tr", 3, "ITT");
-        ui.petShop = UI("petShop", panels, false);
+        ui.petShop = UI("petShop", garden, false);
         ui.petShop_tr = Row(ui.petShop, "petShop_tr", 4, "ITT");
-        ui.nunaInfo = UI("nunaInfo", panels, false);
+        ui.nunaInfo = UI("nunaInfo", garden, false);
         ui.nunaInfo_nuna_tr = Row(ui.nunaInfo, "nunaInfo_nuna_tr", 3, "I");
         ui.nunaInfo_obj_tr = Row(ui.nunaInfo, "nunaInfo_obj_tr", 3, "I");
         ui.nunaInfo_tear_tr = Row(ui.nunaInfo, "nunaInfo_tear_tr", 3, "I");
 
         // Poom's panel: four stats (child 1 lock with its text at child 1, child 2 cost panel,
         // 3 title, 4 value) and the skill cards (child 0 card, child 1 lock).
-        ui.PoomInfo = UI("PoomInfo", panels, false);
+        ui.PoomInfo = UI("PoomInfo", garden, false);
         ui.poomInfo_stat_tr = Row(ui.PoomInfo, "poomInfo_stat_tr", 4, "IITTT");
         for (int i = 0; i < 4; i++)
         {
@@ -149,14 +150,14 @@ public static partial class CardScenes
         ui.poomInfo_costume_tr = Row(ui.PoomInfo, "poomInfo_costume_tr", 3, "I");
 
         // Garden information and storage: child 1 of each cell is its count.
-        GameObject info = UI("gardenInfo", panels);
+        GameObject info = UI("gardenInfo", garden, false);
         ui.gardenInfo_Exp = Txt("gardenInfo_Exp", info.transform);
         ui.gardenInfo_ExpBar = UI("gardenInfo_ExpBar", info.transform).transform;
         ui.gardenInfo_tree_tr = Row(info, "gardenInfo_tree_tr", 5, "IT");
         ui.gardenInfo_grass_tr = Row(info, "gardenInfo_grass_tr", 5, "IT");
         ui.gardenInfo_flower_tr = Row(info, "gardenInfo_flower_tr", 5, "IT");
         ui.gardenInfo_obje_tr = Row(info, "gardenInfo_obje_tr", 12, "IT");
-        GameObject storage = UI("storage", panels, false);
+        GameObject storage = UI("storage", info.transform);
         ui.storage_tree_tr = Row(storage, "storage_tree_tr", 5, "IT");
         ui.storage_grass_tr = Row(storage, "storage_grass_tr", 5, "IT");
         ui.storage_flower_tr = Row(storage, "storage_flower_tr", 5, "IT");
@@ -233,7 +234,7 @@ public static partial class CardScenes
 
         garden.cameraRootTr = new GameObject("cameraRoot").transform;
         garden.cameraRootTr.position = new Vector3(0, 0, -10);
-        GameObject cam = Child("MainCamera", garden.cameraRootTr, Vector3.zero);
+        GameObject cam = Child("MainCamera", garden.cameraRootTr, garden.cameraRootTr.position);
         cam.tag = "MainCamera";
         garden.mainCam = cam.AddComponent<Camera>();
 

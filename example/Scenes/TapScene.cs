@@ -44,7 +44,7 @@ public static class TapScene
         var blast = Obj("BlastEffect", null, 0, 0);
         blast.tag = "BlastEffect";
         blast.AddComponent<BlastEffectController>();
-        Box(blast, 0.3f, 0.3f).isTrigger = true;
+        Box(blast, 0.3f, 0.3f); // taps on it pass (its tag); a trigger here would burst every later tear
         EngineHost.MakePrefab(blast);
         var leftTear = Tear("LeftTear", false, 30, blast);
         var rightTear = Tear("RightTear", true, -30, blast);

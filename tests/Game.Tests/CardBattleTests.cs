@@ -74,10 +74,10 @@ public class CardBattleTests
         host.Do("press stage_1 SelectStage");
         host.Do("press UIMgr Click_Notice01_OK");
         host.Do("press UIMgr LoadScene");
-        host.Do("wait 1");
+        host.Do("wait 2");
         Assert.Equal(5, UIMgr.Instance.cardtRoot.transform.childCount);
         Assert.Equal(CardPos(4), GameObject.Find("card_4").transform.localPosition, new Vec3Near());
-        host.Do("wait 6");
+        host.Do("wait 5");
         Assert.Equal(Turn.me, Battle.turn);
 
         // Five equal attack cards: one combo of 16 x 5 fills the 60 HP monster.
@@ -111,30 +111,36 @@ public class CardBattleTests
     }
 
     [Fact]
-    public void DefenceAndMagicCardsWorkOnThePlayersSide()
+    public void DefenceAndMagicCardsWork()
     {
         Host host = StartBattle(1, 13);
+        Data.skills_I_have[0] = 28;
         host.Do("drag card_0 300 540");
         Assert.Equal(2 * 7 * 5, Battle.currentPoomiState.currentDefence);
         Assert.Equal(Turn.monster, Battle.turn);
-        Data.skills_I_have[0] = 28;
         host.Do("wait 3");
+        Assert.Equal(Battle.currentPoomiState.maxHP, Battle.currentPoomiState.currentHP);
+        Assert.Equal(7, Battle.currentPoomiState.currentDefence);
+
+        // The refill drew add-heart magic, cast on either side: +4 hearts once for the combo of five.
         int hearts = Battle.currentSkillCount;
-        host.Do("drag card_4 300 540");
+        host.Do("drag card_4 1500 540");
         Assert.Equal(hearts - 5 + 4, Battle.currentSkillCount);
     }
 
     [Fact]
-    public void TheMonsterActsOnItsTurn()
+    public void TheMonsterOpeningTheBattleActs()
     {
-        // Seed 3: the monster opens the battle; its reserved move comes 3 s after the countdown.
-        Host host = Host.Start("maintitle", null, 3);
+        // Seed 2: the countdown gives the monster the first turn; its reserved attack comes 3 s later.
+        Host host = Host.Start("maintitle");
+        host.Do("seed 2");
         host.Do("scene battle");
         host.Do("wait 3.5");
         Assert.Equal(Turn.monster, Battle.turn);
         host.Do("wait 3");
         Assert.Equal(Turn.me, Battle.turn);
-        Assert.Contains(EngineHost.Log, l => l.Contains("end monster turn"));
+        Assert.Equal(121 - (12 - 7), Battle.currentPoomiState.currentHP);
+        Assert.True(UIMgr.Instance.hp_poom.localScale.x < 1f);
     }
 
     [Fact]

@@ -19,7 +19,6 @@ public class CardBootTests
     {
         Host host = Host.Start(scene, dir);
         host.Do("wait 0.1");
-        UIMgr.Instance.shopUI.SetActive(true);
         return host;
     }
 
@@ -44,6 +43,7 @@ public class CardBootTests
         host.Do("press UIMgr QuitGame");          // the save is written on quit
 
         host = Host.Start("maintitle", dir);
+        host.Do("wait 0.1");
         Assert.Equal(9000, Data.gold);
         Assert.Equal(10010, Data.token);
         Assert.Equal("9000", UIMgr.Instance.gold.text);

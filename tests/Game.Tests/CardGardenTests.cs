@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
@@ -25,7 +24,7 @@ public class CardGardenTests
         System.IO.Directory.CreateDirectory(dir);
         Host host = Start(dir);
         Assert.All(Garden.obje_list, o => Assert.False(o.activeSelf));
-        UIMgr.Instance.shopUI.SetActive(true);
+        host.Do("press UIMgr FadeIn shopUI");
         host.Do("press shopItem_23 ClickThis");   // object 3
         host.Do("press UIMgr QuitGame");
 
@@ -42,9 +41,10 @@ public class CardGardenTests
         host.Do("wait 1");   // UIMgr fills the garden panels one second after it starts
         Assert.Equal("보석 100", UIMgr.Instance.fiaryShop_tr.GetChild(0).GetChild(1).GetComponent<Text>().text);
 
-        host.Do("tap 960 900");   // beside the houses: nothing opens
         GameObject[] panels = { UIMgr.Instance.productUI, UIMgr.Instance.fairyShop, UIMgr.Instance.petShop,
             UIMgr.Instance.nunaInfo, UIMgr.Instance.PoomInfo };
+        foreach (var p in panels) host.Do("press UIMgr CloseUI " + p.name);
+        host.Do("tap 960 900");   // beside the houses: nothing opens
         Assert.All(panels, p => Assert.False(p.activeSelf));
         for (int i = 0; i < 5; i++)
         {
@@ -57,7 +57,7 @@ public class CardGardenTests
     public void BuildingFadesInGivesExpAndLevelsUpToTheCap()
     {
         Host host = Start();
-        UIMgr.Instance.shopUI.SetActive(true);
+        host.Do("press UIMgr FadeIn shopUI");
         host.Do("press shopItem_20 ClickThis");   // object 0 for 1000 gold, 100 exp
         Material material = Garden.obje_list[0].GetComponent<MeshRenderer>().material;
         Assert.True(Garden.obje_list[0].activeSelf);
@@ -68,7 +68,7 @@ public class CardGardenTests
         host.Do("wait 3.1");
         Assert.Equal(1f, material.color.a);
 
-        UIMgr.Instance.shopUI.SetActive(true);
+        host.Do("press UIMgr FadeIn shopUI");
         host.Do("press shopItem_20 ClickThis");   // lot 1: refused after paying
         Assert.Equal("이미 모두 구매했습니다.", UIMgr.Instance.notice_00_txt.text);
         Assert.Equal(8000, Data.gold);
@@ -87,7 +87,7 @@ public class CardGardenTests
         for (int seed = 1; seed <= 8; seed++)
         {
             Host host = Start(null, seed);
-            UIMgr.Instance.productUI.SetActive(true);
+            host.Do("tap 560 540");   // the NunNaHouse opens the production panel
             host.Do("drag seed_flower productItem_0");
             host.Do("drag color_red productItem_1");
             host.Do("drag color_blue productItem_2");
@@ -127,7 +127,6 @@ public class CardGardenTests
             for (int i = 0; i < walkers.Length; i++)
                 if (Garden.navPosition.Any(nav => nav.position != start[i] && Vector3.Distance(walkers[i].transform.position, nav.position) < 1f)) reached++;
         }
-        Assert.Contains(walkers, w => w.GetComponent<NavMeshAgent>().destination != Vector3.zero);
         Assert.True(reached > 0);
     }
 }

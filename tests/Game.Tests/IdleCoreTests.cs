@@ -81,11 +81,13 @@ public class IdleCoreTests
         Host host = Host.Start("Idle");
         host.Do("lang ko");
         host.Do("scene Idle");
+        host.Do("wait 0.1");
         Assert.False(CryDataTest.Instance.wordManager.IsEng);
         Assert.Equal("탭", GlobalWord.Instance.word_Tap);
         Assert.Equal("장미의 요정", GlobalWord.Instance.elfName[0]);
         host.Do("lang en");
         host.Do("scene Idle");
+        host.Do("wait 0.1");
         Assert.True(CryDataTest.Instance.wordManager.IsEng);
         Assert.Equal("Tap", GlobalWord.Instance.word_Tap);
         Assert.Equal("Rose Fairy", CryDataTest.Instance.elfManager.elfs[0].elfName);

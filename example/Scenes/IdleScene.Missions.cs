@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class IdleScene
+{
+    /// <summary>
+    /// Missions: MissionManager with its fourteen gauges and claim blocks, the mission icon, the
+    /// managers it reads and AdsManager.
+    /// </summary>
+    static partial void BuildMissions()
+    {
+        GameObject missionsGo = SkillsGo("MissionManager", root, true);
+        MissionManager missions = missionsGo.AddComponent<MissionManager>();
+        MissionUIManager ui = missionsGo.AddComponent<MissionUIManager>();
+        ui.gage = new Image[14];
+        ui.buttonBlock = new GameObject[14];
+        GameObject window = SkillsGo("MissionWindow", canvas, true);
+        for (int i = 0; i < 14; i++)
+        {
+            ui.gage[i] = SkillsGo("MissionGage" + i, window, true).AddComponent<Image>();
+            ui.buttonBlock[i] = SkillsGo("MissionBlock" + i, window, true);
+        }
+        ui.collectElfMissionText = SkillsGo("CollectElfMissionText", window, true).AddComponent<Text>();
+        ui.gardenLevelMissionText = SkillsGo("GardenLevelMissionText", window, true).AddComponent<Text>();
+        ui.tearLevelMissionText = SkillsGo("TearLevelMissionText", window, true).AddComponent<Text>();
+        missions.uiManager = ui;
+        missions.missionNewIcon = SkillsGo("MissionNewIcon", canvas, false);
+        missions.adsManager = SkillsGo("AdsManager", root, true).AddComponent<AdsManager>();
+
+        missions.elfManager = cry.elfManager;
+        missions.elfMgrManager = cry.elfManager != null ? cry.elfManager.mgrManager : null;
+        missions.gardenManager = cry.gardenManager;
+        missions.skillManager = cry.skillManager;
+        missions.noonaManager = cry.noonaManager;
+        missions.decoManager = Object.FindObjectOfType<DecoManager>(true);
+        missions.elfCostumeManager = Object.FindObjectOfType<ElfCostumeManager>(true);
+        missions.storyManager = dataManager.storyManager;
+        dataManager.missionDataManager.missionManager = missions;
+    }
+}
