@@ -18,7 +18,7 @@ using Random = UnityEngine.Random;
 public class Host
 {
     public const string Help =
-        "tap X Y | press OBJECT METHOD [ARG] | drag ITEM TARGET | drag ITEM X Y | key NAME | wait SECONDS\n" +
+        "tap X Y | press OBJECT METHOD [ARG...] | drag ITEM TARGET | drag ITEM X Y | key NAME | wait SECONDS\n" +
         "show OBJECT[.FIELD] | scene NAME | seed N | lang en|ko | help | quit\n" +
         "OBJECT: a GameObject name, a path (Canvas/Bar) or a component type name; quote names with spaces.";
 
@@ -70,7 +70,7 @@ public class Host
         switch (a[0])
         {
             case "tap": EngineHost.Tap(new Vector2(F(1), F(2))); return "tapped " + a[1] + " " + a[2];
-            case "press": return Press(a[1], a[2], a.Length > 3 ? a[3] : null);
+            case "press": return Press(a[1], a[2], a.Skip(3).ToArray());
             case "drag": return Drag(a[1], a.Length > 3 ? null : a[2], a.Length > 3 ? new Vector2(F(2), F(3)) : Vector2.zero);
             case "key": EngineHost.HoldKey(Enum.Parse<KeyCode>(a[1], true)); return "held " + a[1];
             case "wait": EngineHost.Run(F(1)); return "waited " + a[1] + " s";
@@ -109,22 +109,28 @@ public class Host
         return go.GetComponents<Component>().OrderBy(c => c.GetType().Name == last ? 0 : 1);
     }
 
-    string Press(string obj, string method, string arg)
+    string Press(string obj, string method, string[] args)
     {
         foreach (var go in Find(obj))
             foreach (var c in Components(go, obj))
             {
-                var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                var m = c.GetType().GetMethods().FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
                 if (m == null) continue;
                 var button = go.GetComponent<Button>();
                 if (button != null && (!button.enabled || !button.interactable)) return obj + " is disabled";
+                var ps = m.GetParameters();
                 object r = null;
-                try { r = m.Invoke(c, arg == null ? null : new[] { Arg(arg, m.GetParameters()[0].ParameterType) }); }
-                catch (TargetInvocationException e) { Debug.LogException(e.InnerException); }
+                try { r = m.Invoke(c, args.Select((a, i) => Arg(a, ps[i].ParameterType)).ToArray()); }
+                catch (TargetInvocationException e)
+                {
+                    // As an onClick handler's exception in Unity: logged, and the frame goes on.
+                    EngineHost.Exceptions.Add(e.InnerException);
+                    Debug.LogException(e.InnerException);
+                }
                 EngineHost.Step();
-                return "pressed " + obj + "." + method + (arg == null ? "" : " " + arg) + (m.ReturnType == typeof(void) ? "" : " = " + Fmt(r));
+                return "pressed " + obj + "." + method + " " + string.Join(" ", args) + (m.ReturnType == typeof(void) ? "" : " = " + Fmt(r));
             }
-        return Find(obj).Count == 0 ? "no object " + obj : "no method " + method + " on " + obj;
+        return Find(obj).Count == 0 ? "no object " + obj : "no method " + method + " with " + args.Length + " argument(s) on " + obj;
     }
 
     static object Arg(string s, Type t)
@@ -191,7 +197,7 @@ public class Host
         string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TMP_Text>()?.text;
         if (text != null) s += " text \"" + text + "\"";
         var image = go.GetComponent<Image>();
-        if (image != null) s += " fill " + Fmt(image.fillAmount);
+        if (image != null && image.type == Image.Type.Filled) s += " fill " + Fmt(image.fillAmount);
         return s;
     }
 

@@ -412,8 +412,11 @@ public class DataMgr : MonoBehaviour
             gamedata.battle_win = data.battle_win;
             gamedata.battle_lose = data.battle_lose;
 
-            // Skill levels, skillSet, skills_I_have and isClearStage are not copied here, so after
-            // loading they keep their current values.
+            gamedata.skillSet = data.skillSet;
+            gamedata.petSet = data.petSet;
+
+            // Skill levels, skills_I_have and isClearStage are not copied here, so after loading
+            // they keep their current values.
             gamedata.currentOpenedStage = data.currentOpenedStage;
 
             gamedata.productInven.green = data.productInven.green;

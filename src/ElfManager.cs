@@ -18,6 +18,7 @@ public class ElfManager : MonoBehaviour
 
     public ElfUIManager uiManager;
     public ElfMgrManager mgrManager;
+    public CameraEffectManager cameraEffectManager;
 
     // GlobalWord의 이름을 엘프에 넣습니다. 불러온 엘프가 없으면 (첫 실행) 이름마다 엘프를 만듭니다.
     public void SetBaseElfInfo()
@@ -35,6 +36,16 @@ public class ElfManager : MonoBehaviour
         {
             elfs[i].elfName = names[i];
         }
+    }
+
+    // 엘프 탄생: 카메라가 그 엘프에게 다가가 탄생 이펙트를 보여 주고, 돌아오면 엘프가 걷습니다
+    public void BornElf(int index)
+    {
+        bornSelectedIndex = index;
+        GameObject elf = uiManager.elfRoot.transform.GetChild(index).gameObject;
+        cameraEffectManager.targetElfSplineMove = elf.GetComponent<SWS.splineMove>();
+        cameraEffectManager.enabled = true;
+        cameraEffectManager.ZoomInTheElfTarget(elf);
     }
 
     // 탄생 이펙트가 끝나면 엘프가 정원에 나옵니다

@@ -342,9 +342,8 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// After a reward, ownNum is reset to 0 while the old count stays in
-    /// currentCostumeCollectionNum. The difference can then be negative, which gives a negative
-    /// rate.
+    /// After a reward, ownNum keeps counting and currentCostumeCollectionNum holds the count at
+    /// that reward, so the next goal is 5 more.
     /// </summary>
     private void CheckCostumeMission(Mission mission)
     {
@@ -455,21 +454,21 @@ public class MissionManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Counts a day when today differs from firstGameOfToday. Missions 1 and 2 both run this in the
-    /// same pass, and the attendance check runs before them and stores today, so the counter
-    /// usually does not move.
+    /// Counts a day when today differs from the last day counted (datePointDay). Missions 1 and 2
+    /// both run this in the same pass; the first one stores today, so a day counts once.
     /// </summary>
     private void CheckDataPointSumCore(Mission mission, int targetDate)
     {
         // Convert.ToInt32 throws if the stored text is not a number.
         int dayFromLastDoing = Convert.ToInt32(PlayerPrefs.GetString("sumOfDatePoint"));
-        string firstGameOfTodat = PlayerPrefs.GetString("firstGameOfToday");
+        string lastCountedDay = PlayerPrefs.GetString("datePointDay");
         string today = DateTime.Now.ToShortDateString();
 
-        if (today != firstGameOfTodat)
+        if (lastCountedDay != string.Empty && today != lastCountedDay)
         {
             dayFromLastDoing++;
         }
+        PlayerPrefs.SetString("datePointDay", today);
 
         if (dayFromLastDoing >= targetDate)
         {
@@ -717,10 +716,8 @@ public class MissionManager : MonoBehaviour
 
     private void RewardCostumeMission(Mission mission)
     {
-        // Saves the current count as a baseline, then zeroes ownNum. The next CheckCostumeMission
-        // compares against that baseline.
+        // Saves the current count as a baseline; the next CheckCostumeMission compares against it.
         currentCostumeCollectionNum = elfCostumeManager.ownNum;
-        elfCostumeManager.ownNum = 0;
     }
 
     private void RewardElfMission(Mission mission)

@@ -14,6 +14,21 @@ public class NoonaManager : MonoBehaviour
     public StoryDirector storyDirector;
     // 성장 단계별 노나 모습.
     public GameObject[] noonas;
+    public CameraEffectManager cameraEffectManager;
+
+    /// <summary>
+    /// Noona grows one stage: the camera flies to her and the magic effect changes her look.
+    /// </summary>
+    public void GrowNoona()
+    {
+        PrevNoonaNum = SelectedNoonaNum;
+        SelectedNoonaNum++;
+        isGrowth[SelectedNoonaNum] = true;
+        isGrowthForMission = true;
+        cameraEffectManager.needNoonaChange = true;
+        cameraEffectManager.enabled = true;
+        cameraEffectManager.ZoomInTheTarget(noonas[PrevNoonaNum]);
+    }
 
     public void ChangeNoona(int prev, int next)
     {

@@ -74,6 +74,8 @@ public class SkillManager : MonoBehaviour
     // 황금꽃은 일정 시간마다 정원에 피어납니다.
     IEnumerator Start()
     {
+        GoldenFlower goldenFlower = (GoldenFlower)skills[4];
+        uiManager.UpdateGoldenFlowerNumberText(goldenFlower.flowerSum, goldenFlower.flowerNeedNums[goldenFlower.currentLevel - 1]);
         while (true)
         {
             yield return new WaitForSeconds(flowerSpawnTime);
@@ -127,6 +129,10 @@ public class SkillManager : MonoBehaviour
             yield return new WaitForSeconds(1f);
             natureTouch.timeRemaining--;
         }
+        if (skillEffectManager.currentWeatherObjectIndex == 5)
+        {
+            skillEffectManager.FinishCurrentWeatherEffect();
+        }
         natureTouch.isAlreadyActivating = false;
         natureTouch.isOff = true;
         natureTouch.natureTouchStillNeedAds = true;
@@ -145,9 +151,10 @@ public class SkillManager : MonoBehaviour
         levelUpButtons[index].SetActive(skills[index].currentLevel < maxLevel);
     }
 
+    // The load runs before GlobalWord.Start, so the texts take the language from the word manager.
     public void UpdateSkillDesc(int index)
     {
-        skillDescTexts[index].text = GlobalWord.Instance.word_Level + " " + skills[index].currentLevel;
+        skillDescTexts[index].text = (CryDataTest.Instance.wordManager.IsEng ? "Level " : "레벨 ") + skills[index].currentLevel;
     }
 
     public void SetSealButtonInfo(string skillName)
@@ -156,7 +163,7 @@ public class SkillManager : MonoBehaviour
         {
             if (skills[i].name == skillName)
             {
-                sealButtonTexts[i].text = skills[i].isReleased ? GlobalWord.Instance.word_Level + " " + skills[i].currentLevel : skillName;
+                sealButtonTexts[i].text = skills[i].isReleased ? "" : CryDataTest.Instance.wordManager.IsEng ? "Sealed" : "잠금";
             }
         }
     }

@@ -29,7 +29,7 @@ public static partial class CardScenes
     /// <summary>
     /// Makes DataMgr (with the lists Unity's serializer would create), SceneMgr, GlobalWord and UIMgr
     /// unless a live DataMgr exists. GlobalWord's Start reads the idle game's CryDataTest, which the
-    /// card game lacks, so it stays disabled and only its words (ETC) are filled.
+    /// card game lacks, so it stays disabled and only its language and words (ETC) are set.
     /// </summary>
     public static void EnsureCore()
     {
@@ -52,6 +52,7 @@ public static partial class CardScenes
         GlobalWord word = core.AddComponent<GlobalWord>();
         word.enabled = false;
         GlobalWord.Instance = word;
+        word.isEng = core.AddComponent<WordManager>().IsEng;
         word.ETC();
 
         BuildUI();

@@ -43,9 +43,11 @@ public static partial class IdleScene
         dataManager.elfMgrDataManager.elfMgrManager = mgr;
         dataManager.elfCostumeDataManager.elfCostumeManager = ecm;
 
-        // Elves in the garden, off until born. Elf i: children 0-2 with Animators (child 2, child 1
-        // is its preview camera), 3-5 the hat, wing and staff roots (items 0-9, then BaseWing/BaseWand).
+        // Elves in the garden, off until born, then walking (splineMove). Elf i: children 0-2 with
+        // Animators (child 2, child 1 is its preview camera), 3-5 the hat, wing and staff roots
+        // (items 0-9, then BaseWing/BaseWand).
         elfUi.elfRoot = ElvesGo("ElfRoot", root);
+        Transform[] walk = { ElvesGo("ElfWalkPoint", root).transform };
         ecmUi.hatRoot = new GameObject[ElvesCount];
         ecmUi.wingRoot = new GameObject[ElvesCount];
         ecmUi.staffRoot = new GameObject[ElvesCount];
@@ -53,6 +55,7 @@ public static partial class IdleScene
         for (int i = 0; i < ElvesCount; i++)
         {
             GameObject elf = ElvesGo("Elf" + i, elfUi.elfRoot, false);
+            elf.AddComponent<SWS.splineMove>().points = walk;
             changer.renderCameras[i] = ElvesBody(elf);
             GameObject[] roots = new GameObject[3];
             for (int t = 0; t < 3; t++)

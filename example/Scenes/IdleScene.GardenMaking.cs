@@ -96,6 +96,7 @@ public static partial class IdleScene
         cameraEffect.noonaManager = cry.noonaManager;
         cameraEffect.elfManager = cry.elfManager;
         make.cameraEffectManager = cameraEffect;
+        cry.noonaManager.cameraEffectManager = cameraEffect;
 
         GameObject rising = GardenChild(null, "GardenRisingText", true);
         rising.AddComponent<RectTransform>();

@@ -17,7 +17,7 @@ public static partial class IdleScene
         GameObject window = SkillsGo("MissionWindow", canvas, true);
         for (int i = 0; i < 14; i++)
         {
-            ui.gage[i] = SkillsGo("MissionGage" + i, window, true).AddComponent<Image>();
+            ui.gage[i] = SkillsGauge("MissionGage" + i, window, 0f);
             ui.buttonBlock[i] = SkillsGo("MissionBlock" + i, window, true);
         }
         ui.collectElfMissionText = SkillsGo("CollectElfMissionText", window, true).AddComponent<Text>();

@@ -38,7 +38,7 @@ public static partial class IdleScene
         for (int i = 0; i < 6; i++)
         {
             GameObject button = SkillsGo("SkillButton" + i, canvas, true);
-            ui.overlays[i] = SkillsGo("Overlay" + i, button, true).AddComponent<Image>();
+            ui.overlays[i] = SkillsGauge("Overlay" + i, button, i == 0 || i == 4 ? 1f : 0f);
             ui.timeTexts[i] = SkillsGo("TimeText" + i, button, true).AddComponent<Text>();
             ui.adButtons[i] = SkillsGo("AdButton" + i, button, false);
             ui.refillButtons[i] = SkillsGo("RefillButton" + i, button, false);
@@ -92,6 +92,16 @@ public static partial class IdleScene
         cry.flowerManager = flowerManager;
         dataManager.skillDataManager.skillManager = skillManager;
         dataManager.skillDataManager.coolTimeManager = coolTime;
+    }
+
+    // A filled image; the skill overlays cover what is not ready yet (the empty fever and golden
+    // flower gauges), the mission gauges start empty.
+    static Image SkillsGauge(string name, GameObject parent, float fill)
+    {
+        Image gauge = SkillsGo(name, parent, true).AddComponent<Image>();
+        gauge.type = Image.Type.Filled;
+        gauge.fillAmount = fill;
+        return gauge;
     }
 
     static GameObject SkillsGo(string name, GameObject parent, bool active)

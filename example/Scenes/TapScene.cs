@@ -62,15 +62,17 @@ public static class TapScene
         var sound = Obj("SoundManager", null, 0, 0);
         sound.AddComponent<AudioSource>();
         cry.soundEffectManager = sound.AddComponent<SoundManager>();
+        cry.soundEffectManager.soundEffects = new[] { Resources.Load<AudioClip>("Sounds/Button") };
+        cry.wordManager = cry.gameObject.AddComponent<WordManager>();
         // GlobalWord.Start needs the idle game's managers; this scene takes only its words.
         var words = Obj("GlobalWord", null, 0, 0).AddComponent<GlobalWord>();
         words.enabled = false;
-        words.isEng = Application.systemLanguage == SystemLanguage.English;
+        words.isEng = cry.wordManager.IsEng;
         words.ETC();
         GlobalWord.Instance = words;
 
         // Tears land in the arrival area (a trigger); the ground below stops blossoms.
-        var area = Obj("TearArrivalArea", null, 0, -3.5f);
+        var area = Obj("TearArrivalArea", null, 0, -1.5f);
         area.tag = "TearArrivalArea";
         Box(area, 6, 1).isTrigger = true;
         Box(Obj("Ground", null, 0, -4.25f), 20, 0.5f);

@@ -10,9 +10,9 @@ public class CardBattleTests
     static BattleMgr Battle => DataMgr.Instance.battleMgr;
 
     /// <summary>A battle whose hand is drawn from these skills only, past the countdown (and a monster opening).</summary>
-    static Host StartBattle(int seed, params int[] skills)
+    static Host StartBattle(params int[] skills)
     {
-        Host host = Host.Start("maintitle", null, seed);
+        Host host = Host.Start("maintitle");
         Data.skills_I_have.Clear();
         Data.skills_I_have.AddRange(skills);
         host.Do("scene battle");
@@ -102,7 +102,7 @@ public class CardBattleTests
     [Fact]
     public void ACardOnTheWrongSideGoesBack()
     {
-        Host host = StartBattle(1, 0);
+        Host host = StartBattle(0);
         host.Do("drag card_1 300 540");
         host.Do("wait 1");
         Assert.Equal(CardPos(1), GameObject.Find("card_1").transform.localPosition, new Vec3Near());
@@ -113,7 +113,7 @@ public class CardBattleTests
     [Fact]
     public void DefenceAndMagicCardsWork()
     {
-        Host host = StartBattle(1, 13);
+        Host host = StartBattle(13);
         Data.skills_I_have[0] = 28;
         host.Do("drag card_0 300 540");
         Assert.Equal(2 * 7 * 5, Battle.currentPoomiState.currentDefence);
@@ -144,16 +144,23 @@ public class CardBattleTests
     }
 
     [Fact]
-    public void TheBattleIsLostWhenThePlayerFalls()
+    public void TheBattleEndsInALossWhenThePlayerFalls()
     {
-        Host host = StartBattle(1, 0);
+        // Round 0 is won by one combo; the player falls to the round-1 monster.
+        Host host = StartBattle(0);
+        host.Do("drag card_0 1500 540");
+        host.Do("wait 7");
+        Assert.Equal(1, Battle.currentRound);
         Battle.currentPoomiState.currentHP = 1;
         Battle.turn = Turn.monster;
         Battle.currentMonsterList[0].curerntReservatedSkill = MonsterInfo.SkillType.attack;
+        int gold = Data.gold;
         host.Do("press UIMgr BattleTest");
         Assert.Equal(0f, UIMgr.Instance.hp_poom.localScale.x);
         Assert.Equal("전투에서 패했다", UIMgr.Instance.battle_result.text);
         Assert.Equal(1, Data.battle_lose);
+        Assert.Equal(1, Data.battle_count);
+        Assert.InRange(Data.gold - gold, 0, 9);
     }
 
     class Vec3Near : IEqualityComparer<Vector3>

@@ -148,4 +148,17 @@ public class CardBootTests
         Assert.Equal(10000, Data.gold);
         Assert.Equal(0, Data.productInven.tree_seed);
     }
+
+    [Fact]
+    public void TheTeamSetOnTheReadyScreenComesBackAfterARestart()
+    {
+        string dir = NewDir();
+        Host host = Host.Start("ready2battle", dir);
+        host.Do("wait 0.1");
+        host.Do("drag atk_2 skillSlot_3");
+        host.Do("press UIMgr QuitGame");
+
+        Host.Start("maintitle", dir);
+        Assert.Equal(new System.Collections.Generic.List<int> { 0, 1, 13, 3, 255 }, Data.skillSet);
+    }
 }

@@ -120,13 +120,13 @@ public class CardGardenTests
         var walkers = Object.FindObjectsOfType<CharacterAI>();
         Assert.Equal(4, walkers.Length);
         var start = walkers.Select(w => w.transform.position).ToArray();
-        int reached = 0;   // walker arrivals at a navigation point other than where it began
-        for (int t = 0; t < 60; t++)
+        bool reached = false;   // a walker at a navigation point other than where it began
+        for (int t = 0; t < 60 && !reached; t++)
         {
             host.Do("wait 1");
             for (int i = 0; i < walkers.Length; i++)
-                if (Garden.navPosition.Any(nav => nav.position != start[i] && Vector3.Distance(walkers[i].transform.position, nav.position) < 1f)) reached++;
+                reached |= Garden.navPosition.Any(nav => nav.position != start[i] && Vector3.Distance(walkers[i].transform.position, nav.position) < 1f);
         }
-        Assert.True(reached > 0);
+        Assert.True(reached);
     }
 }

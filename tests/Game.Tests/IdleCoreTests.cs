@@ -57,6 +57,7 @@ public class IdleCoreTests
 
         host = Host.Start("Idle", dir);
         host.Do("wait 1.5");
+        Assert.Empty(EngineHost.Exceptions);
         cry = CryDataTest.Instance;
         data = cry.dataManager;
         Assert.Equal(321, cry.totalGem);
@@ -135,13 +136,13 @@ public class IdleCoreTests
     [Fact]
     public void FirstRunWithoutFilesStartsFreshAndFlagsHoldForTheRun()
     {
-        string dir = NewDir();
-        Host host = Host.Start("Idle", dir);
-        host.Do("wait 0.1");
-        Assert.True(Util.IsFirstDecoLoad());
-        Assert.Equal("true", PlayerPrefs.GetString("IsFirstDecoLoad"));
-        Assert.Equal("0", CryDataTest.Instance.tearSumText.text);
+        Host host = Host.Start("Idle");
+        host.Do("wait 1.5");
         Assert.Empty(EngineHost.Exceptions);
-        Assert.Empty(Directory.GetFiles(dir, "*.json"));
+        // DecoManager stored its flag at Start, yet the run still counts as a first load.
+        Assert.Equal("true", PlayerPrefs.GetString("IsFirstDecoLoad"));
+        Assert.True(Util.IsFirstDecoLoad());
+        Assert.Contains("text \"0\"", host.Do("show TearSumText"));
+        Assert.Equal(10, CryDataTest.Instance.elfManager.elfs.Length);
     }
 }

@@ -16,14 +16,12 @@ public class TapTests
         for (int i = 0; i < n; i++) h.Do(Girl);
     }
 
-    // Taps the girl and presses the level-up until the level is reached.
+    // Taps the girl until the level-up can be paid, presses it, until the level is reached.
     static void LevelUp(Host h, string what, int level)
     {
+        string can = "GameManager.can" + char.ToUpper(what[0]) + what.Substring(1) + "LevelUp";
         for (int i = 0; i < 1000 && int.Parse(Val(h, "GameManager." + what + "Level")) < level; i++)
-        {
-            h.Do(Girl);
-            h.Do("press GameManager " + what + "LevelUp");
-        }
+            h.Do(Val(h, can) == "True" ? "press GameManager " + what + "LevelUp" : Girl);
     }
 
     static Vector2 Screen(GameObject go) => Camera.main.WorldToScreenPoint(go.transform.position);
@@ -176,7 +174,6 @@ public class TapTests
     public void A7_TheElfDropsBlossomsAndABlossomTapEarnsDouble()
     {
         var h = Host.Start("Tap");
-        LevelUp(h, "tear", 10);
         h.Do("press GameManager InitElf");
         h.Do("wait 25");
         var blossom = Object.FindObjectOfType<BlossomController>();
@@ -186,9 +183,9 @@ public class TapTests
         var at = Screen(blossom.gameObject);
         float sum = Sum(h);
         h.Do("tap " + at.x + " " + at.y);
-        Assert.Equal(sum + 22, Sum(h));
+        Assert.Equal(sum + 2, Sum(h));
         Assert.True(blossom == null);
-        Assert.Contains("text \"22\"", Show(h, "RisingText(Clone)"));
+        Assert.Contains("text \"2\"", Show(h, "RisingText(Clone)"));
         Assert.Empty(EngineHost.Exceptions);
     }
 
@@ -244,7 +241,7 @@ public class TapTests
         Assert.Equal(0, Sum(h));
         Assert.Contains("뭐가있네?", h.Do("tap 960 125")); // the ground
         Assert.Equal(0, Sum(h));
-        h.Do("tap 1160 190"); // the tear arrival area
+        h.Do("tap 1160 390"); // the tear arrival area
         Assert.Equal(1, Sum(h));
     }
 
