@@ -35,7 +35,6 @@ public class Host
             .ToDictionary(p => p.n, p => p.m);
         EngineHost.Reset();
         EngineHost.DataPath = dataDir ?? Path.Combine(Path.GetTempPath(), "game-" + Guid.NewGuid().ToString("N"));
-        Directory.CreateDirectory(EngineHost.DataPath);
         EngineHost.SceneBuilder = name =>
         {
             if (!builders.TryGetValue(name, out var m)) throw new ArgumentException("no scene " + name + "; scenes: " + string.Join(", ", builders.Keys));
@@ -128,7 +127,7 @@ public class Host
                     Debug.LogException(e.InnerException);
                 }
                 EngineHost.Step();
-                return "pressed " + obj + "." + method + " " + string.Join(" ", args) + (m.ReturnType == typeof(void) ? "" : " = " + Fmt(r));
+                return ("pressed " + obj + "." + method + " " + string.Join(" ", args)).TrimEnd() + (m.ReturnType == typeof(void) ? "" : " = " + Fmt(r));
             }
         return Find(obj).Count == 0 ? "no object " + obj : "no method " + method + " with " + args.Length + " argument(s) on " + obj;
     }

@@ -816,9 +816,9 @@ public class BattleMgr : MonoBehaviour
             Debug.Log("is_endBattle ");
         }
 
-        // monIndex advances on both outcomes. Once the round's list is used up, round 0 moves to
-        // round 1, and passing round 1 ends the whole battle.
-        if (is_endBattle)
+        // Only a won monster makes way for the next; a loss has already ended the battle. Once the
+        // round's list is used up, round 0 moves to round 1, and passing round 1 ends the whole battle.
+        if (is_endBattle && is_win)
         {
             monIndex++;
 

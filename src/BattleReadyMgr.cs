@@ -82,8 +82,8 @@ public class BattleReadyMgr : MonoBehaviour
 
     private void Initialize()
     {
-        // Drag indices are 1-based over the whole card list: attack 1 to 12, defence 13 to 24,
-        // magic 25 to 29.
+        // Drag indices are the skill ids, 0-based over the whole card list like cardSpr and
+        // skillSet: attack 0 to 11, defence 12 to 23, magic 24 to 28.
         for (int i = 0; i < count_attack_skill; i++) //데이터 매니저에서 스프라이트 가져오기
         {
             skillCardImg_Aattack[i].sprite = DataMgr.Instance.cardSpr[i];
@@ -91,7 +91,7 @@ public class BattleReadyMgr : MonoBehaviour
             dragMgrAttack.Add(drag);
 
             //드래그앤 드랍의 정보 세팅
-            drag.index = i + 1;
+            drag.index = i;
             drag.type = DragItemType.attackSkill_Ready;
         }
 
@@ -102,7 +102,7 @@ public class BattleReadyMgr : MonoBehaviour
             dragMgrDefence.Add(drag);
 
             //드래그앤 드랍의 정보 세팅
-            drag.index = i + 1 + count_attack_skill;
+            drag.index = i + count_attack_skill;
             drag.type = DragItemType.defenceSkill_Ready;
         }
 
@@ -113,7 +113,7 @@ public class BattleReadyMgr : MonoBehaviour
             dragMgrMagic.Add(drag);
 
             //드래그앤 드랍의 정보 세팅
-            drag.index = i + 1 + count_attack_skill + count_defence_skill;
+            drag.index = i + count_attack_skill + count_defence_skill;
             drag.type = DragItemType.magicSkill_Ready;
         }
 
@@ -188,6 +188,8 @@ public class BattleReadyMgr : MonoBehaviour
 
         for (int i = 0; i < petSetCount; i++)
         {
+            // 255 marks an empty pet slot, as for skills.
+            if (DataMgr.Instance.gamedata.petSet[i] == 255) { petSlotImg[i].color = new Vector4(1, 1, 1, 0.1f); continue; }
             petSlotImg[i].color = Color.white;
             int spriteIndex = (int)DataMgr.Instance.petInfo[DataMgr.Instance.gamedata.petSet[i]]["icon_idx"];
             petSlotImg[i].sprite = DataMgr.Instance.iconSpr[spriteIndex];

@@ -24,11 +24,7 @@ public class MemoryDataManager : MonoBehaviour
     public void MemoryDataLoad()
     {
         string path = Application.persistentDataPath + "/MemorySave.json";
-        // A first run has no save file yet: nothing to load.
-        if (!File.Exists(path))
-        {
-            return;
-        }
+        if (!File.Exists(path)) return;
         string jsonString = File.ReadAllText(path);
         SimpleJSON.JSONObject jsonObject = (SimpleJSON.JSONObject)SimpleJSON.JSON.Parse(jsonString);
 

@@ -34,7 +34,5 @@ public class NoonaManager : MonoBehaviour
     {
         noonas[prev].SetActive(false);
         noonas[next].SetActive(true);
-        PrevNoonaNum = next;
-        SelectedNoonaNum = next;
     }
 }

@@ -64,9 +64,11 @@ public static class Util
         }
     }
 
+    // A costume never bought has no on/off array yet: nothing on, nothing off.
     public static int CountOnItem(bool[] items)
     {
         int count = 0;
+        if (items == null) return count;
         foreach (bool item in items)
         {
             if (item) count++;
@@ -76,6 +78,6 @@ public static class Util
 
     public static int CountOFFItem(bool[] items)
     {
-        return items.Length - CountOnItem(items);
+        return items == null ? 0 : items.Length - CountOnItem(items);
     }
 }

@@ -12,41 +12,40 @@ public static partial class IdleScene
     /// </summary>
     static partial void BuildDecoNoonaStory()
     {
-        GameObject decoGo = SkillsGo("DecoManager", root, true);
+        GameObject decoGo = DecoGo("DecoManager", root, true);
         DecoManager deco = decoGo.AddComponent<DecoManager>();
         DecoUIManager decoUi = decoGo.AddComponent<DecoUIManager>();
         deco.uiManager = decoUi;
-        deco.decoNames = new string[12];
+        deco.decoNames = new[] { "노나의 집", "요정의 집", "요정 쉼터", "분수", "바닥 돌", "요정 카페", "펫 하우스", "풍차", "하트 덤불", "열기구", "물레방아", "하트 풍선" };
         decoUi.decoGreenHeartTexts = new TextMeshProUGUI[12];
         decoUi.decoCostTexts = new TextMeshProUGUI[12];
         decoUi.decoBonusHeartTexts = new TextMeshProUGUI[12];
         decoUi.bonusBlueHearts = new GameObject[12];
         decoUi.decoObjects = new GameObject[12];
         decoUi.iconImages = new Image[12];
-        GameObject decoWindow = SkillsGo("DecoWindow", canvas, true);
+        GameObject decoWindow = DecoGo("DecoWindow", canvas, true);
         for (int i = 0; i < 12; i++)
         {
-            deco.decoNames[i] = "데코" + i;
-            GameObject slot = SkillsGo("DecoSlot" + i, decoWindow, true);
+            GameObject slot = DecoGo("DecoSlot" + i, decoWindow, true);
             slot.AddComponent<Image>();
             decoUi.decoCostTexts[i] = DecoText(slot, "DecoCost" + i);
-            SkillsGo("DecoGem" + i, slot, true);
+            DecoGo("DecoGem" + i, slot, true);
             decoUi.decoGreenHeartTexts[i] = DecoText(slot, "DecoGreenHeart" + i);
             decoUi.decoBonusHeartTexts[i] = DecoText(slot, "DecoBonus" + i);
-            decoUi.bonusBlueHearts[i] = SkillsGo("DecoBlueHeart" + i, slot, true);
-            decoUi.iconImages[i] = SkillsGo("DecoIcon" + i, slot, true).AddComponent<Image>();
+            decoUi.bonusBlueHearts[i] = DecoGo("DecoBlueHeart" + i, slot, true);
+            decoUi.iconImages[i] = DecoGo("DecoIcon" + i, slot, true).AddComponent<Image>();
             decoUi.iconImages[i].sprite = Resources.Load<Sprite>("Deco/icon" + i);
-            decoUi.decoObjects[i] = SkillsGo("DecoObject" + i, root, false);
+            decoUi.decoObjects[i] = DecoGo("DecoObject" + i, root, false);
         }
-        decoUi.decoPurchasePopup = SkillsGo("DecoPurchasePopup", canvas, false);
-        decoUi.decoPlacePopup = SkillsGo("DecoPlacePopup", canvas, false);
-        decoUi.decoKeepPopup = SkillsGo("DecoKeepPopup", canvas, false);
+        decoUi.decoPurchasePopup = DecoGo("DecoPurchasePopup", canvas, false);
+        decoUi.decoPlacePopup = DecoGo("DecoPlacePopup", canvas, false);
+        decoUi.decoKeepPopup = DecoGo("DecoKeepPopup", canvas, false);
         decoUi.decoPurchasePopupMessage = DecoText(decoUi.decoPurchasePopup, "Message");
         decoUi.decoPlacePopupMessage = DecoText(decoUi.decoPlacePopup, "Message");
         decoUi.decoKeepPopupMessage = DecoText(decoUi.decoKeepPopup, "Message");
-        decoUi.purchaseIcon = SkillsGo("Icon", decoUi.decoPurchasePopup, true).AddComponent<Image>();
-        decoUi.placeIcon = SkillsGo("Icon", decoUi.decoPlacePopup, true).AddComponent<Image>();
-        decoUi.keepIcon = SkillsGo("Icon", decoUi.decoKeepPopup, true).AddComponent<Image>();
+        decoUi.purchaseIcon = DecoGo("Icon", decoUi.decoPurchasePopup, true).AddComponent<Image>();
+        decoUi.placeIcon = DecoGo("Icon", decoUi.decoPlacePopup, true).AddComponent<Image>();
+        decoUi.keepIcon = DecoGo("Icon", decoUi.decoKeepPopup, true).AddComponent<Image>();
         decoUi.ownNumText = DecoText(decoWindow, "DecoOwnNumText");
         decoUi.batchNumText = DecoText(decoWindow, "DecoBatchNumText");
         decoUi.keepNumText = DecoText(decoWindow, "DecoKeepNumText");
@@ -54,38 +53,38 @@ public static partial class IdleScene
         decoUi.buttonNormal = Resources.Load<Sprite>("Deco/buttonNormal");
         dataManager.decoDataManager.decoManager = deco;
 
-        GameObject noonaGo = SkillsGo("NoonaCostumeManager", root, true);
+        GameObject noonaGo = DecoGo("NoonaCostumeManager", root, true);
         NoonaCostumeManager noonaCostume = noonaGo.AddComponent<NoonaCostumeManager>();
         ElfCostumeUIManager noonaUi = noonaGo.AddComponent<ElfCostumeUIManager>();
         noonaCostume.uiManager = noonaUi;
         noonaGo.AddComponent<ShopManager>();
-        GameObject noonaWindow = SkillsGo("NoonaCostumeWindow", canvas, true);
+        GameObject noonaWindow = DecoGo("NoonaCostumeWindow", canvas, true);
         NoonaCostumeTexts(noonaWindow, "Hat", out noonaUi.hatQuantityTexts, out noonaUi.hatActiveNumTexts, out noonaUi.hatCostTexts, out noonaUi.hatBonusTexts);
         NoonaCostumeTexts(noonaWindow, "Wing", out noonaUi.wingQuantityTexts, out noonaUi.wingActiveNumTexts, out noonaUi.wingCostTexts, out noonaUi.wingBonusTexts);
         NoonaCostumeTexts(noonaWindow, "Staff", out noonaUi.staffQuantityTexts, out noonaUi.staffActiveNumTexts, out noonaUi.staffCostTexts, out noonaUi.staffBonusTexts);
         noonaUi.purchaseCost = DecoText(noonaWindow, "NoonaPurchaseCost");
 
-        NoonaManager noona = SkillsGo("NoonaManager", root, true).AddComponent<NoonaManager>();
+        NoonaManager noona = DecoGo("NoonaManager", root, true).AddComponent<NoonaManager>();
         noona.noonas = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
-            noona.noonas[i] = SkillsGo("Noona" + i, noona.gameObject, i == 0);
+            noona.noonas[i] = DecoGo("Noona" + i, noona.gameObject, i == 0);
         }
-        noonaUi.hatRoot = new[] { NoonaCostumeRoot(noona.noonas[0], "NoonaHats") };
-        noonaUi.wingRoot = new[] { NoonaCostumeRoot(noona.noonas[0], "NoonaWings") };
-        noonaUi.staffRoot = new[] { NoonaCostumeRoot(noona.noonas[0], "NoonaStaffs") };
+        noonaUi.hatRoot = new[] { NoonaCostumeRoot(noona.gameObject, "NoonaHats") };
+        noonaUi.wingRoot = new[] { NoonaCostumeRoot(noona.gameObject, "NoonaWings") };
+        noonaUi.staffRoot = new[] { NoonaCostumeRoot(noona.gameObject, "NoonaStaffs") };
         noona.unsealLevels = new[] { 1, 5, 10, 15, 20 };
-        StoryDirector director = SkillsGo("StoryDirector", root, true).AddComponent<StoryDirector>();
+        StoryDirector director = DecoGo("StoryDirector", root, true).AddComponent<StoryDirector>();
         director.storyImages = new Sprite[102];
         for (int i = 0; i < director.storyImages.Length; i++)
         {
             director.storyImages[i] = Resources.Load<Sprite>("Story/" + i);
         }
-        director.hintImage = SkillsGo("HintImage", canvas, false).AddComponent<Image>();
+        director.hintImage = DecoGo("HintImage", canvas, false).AddComponent<Image>();
         noona.storyDirector = director;
         cry.noonaManager = noona;
 
-        StoryManager story = SkillsGo("StoryManager", root, true).AddComponent<StoryManager>();
+        StoryManager story = DecoGo("StoryManager", root, true).AddComponent<StoryManager>();
         StoryUIManager storyUi = story.gameObject.AddComponent<StoryUIManager>();
         story.noonaManager = noona;
         story.uiManager = storyUi;
@@ -97,20 +96,20 @@ public static partial class IdleScene
         storyUi.viewButtonText = new TextMeshProUGUI[5];
         storyUi.normalButton = new GameObject[5];
         storyUi.sealButton = new GameObject[5];
-        GameObject storyWindow = SkillsGo("StoryWindow", canvas, true);
+        GameObject storyWindow = DecoGo("StoryWindow", canvas, true);
         for (int i = 0; i < 5; i++)
         {
-            storyUi.gageFront[i] = SkillsGo("StoryGage" + i, storyWindow, true).AddComponent<Image>();
+            storyUi.gageFront[i] = DecoGo("StoryGage" + i, storyWindow, true).AddComponent<Image>();
             storyUi.gageValue[i] = DecoText(storyWindow, "StoryGageValue" + i);
-            storyUi.normalButton[i] = SkillsGo("StoryButton" + i, storyWindow, false);
+            storyUi.normalButton[i] = DecoGo("StoryButton" + i, storyWindow, false);
             storyUi.viewButton[i] = storyUi.normalButton[i].AddComponent<Image>();
             storyUi.viewButtonText[i] = DecoText(storyUi.normalButton[i], "StoryButtonText" + i);
-            storyUi.sealButton[i] = SkillsGo("StorySeal" + i, storyWindow, true);
+            storyUi.sealButton[i] = DecoGo("StorySeal" + i, storyWindow, true);
         }
         storyUi.bornSprite = Resources.Load<Sprite>("Story/born");
         storyUi.normalSprite = Resources.Load<Sprite>("Story/normal");
 
-        MemoryManager memory = SkillsGo("MemoryManager", root, true).AddComponent<MemoryManager>();
+        MemoryManager memory = DecoGo("MemoryManager", root, true).AddComponent<MemoryManager>();
         memory.storyDirector = director;
         memory.noonaManager = noona;
         memory.main = cry;
@@ -129,7 +128,12 @@ public static partial class IdleScene
 
     static TextMeshProUGUI DecoText(GameObject parent, string name)
     {
-        return SkillsGo(name, parent, true).AddComponent<TextMeshProUGUI>();
+        return DecoGo(name, parent, true).AddComponent<TextMeshProUGUI>();
+    }
+
+    static GameObject DecoGo(string name, GameObject parent, bool active)
+    {
+        return CoreChild(parent, name, active);
     }
 
     // Each costume row: a slot (opened on the first purchase) holding the quantity and active
@@ -142,7 +146,7 @@ public static partial class IdleScene
         bonus = new TextMeshProUGUI[5];
         for (int i = 0; i < 5; i++)
         {
-            GameObject slot = SkillsGo("Noona" + type + "Slot" + i, window, false);
+            GameObject slot = DecoGo("Noona" + type + "Slot" + i, window, false);
             quantity[i] = DecoText(slot, "Noona" + type + "Quantity" + i);
             active[i] = DecoText(slot, "Noona" + type + "Active" + i);
             cost[i] = DecoText(window, "Noona" + type + "Cost" + i);
@@ -152,10 +156,10 @@ public static partial class IdleScene
 
     static GameObject NoonaCostumeRoot(GameObject noona, string name)
     {
-        GameObject costumeRoot = SkillsGo(name, noona, true);
+        GameObject costumeRoot = DecoGo(name, noona, true);
         for (int i = 0; i < 5; i++)
         {
-            SkillsGo(name + i, costumeRoot, false);
+            DecoGo(name + i, costumeRoot, false);
         }
         return costumeRoot;
     }

@@ -25,6 +25,7 @@ public static class TapScene
         Obj("EventSystem", null, 0, 0).AddComponent<EventSystem>();
         canvas = new GameObject("Canvas", typeof(RectTransform));
         canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+        canvas.AddComponent<CavasController>();
         ((RectTransform)canvas.transform).sizeDelta = new Vector2(1920, 1080);
         canvas.transform.position = new Vector3(960, 540);
 

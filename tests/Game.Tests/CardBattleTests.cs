@@ -40,15 +40,21 @@ public class CardBattleTests
     }
 
     [Fact]
-    public void C5_ReadyScreenSetsSkillsAndPetsByDrag()
+    public void C5_ReadyScreenSetsSkillsAndPetsByDragAndShowsThemAgain()
     {
         Host host = Host.Start("ready2battle");
         host.Do("wait 0.1");
-        host.Do("drag atk_2 skillSlot_3");
-        Assert.Equal(new List<int> { 0, 1, 13, 3, 255 }, Data.skillSet);
+        host.Do("drag def_0 skillSlot_3");
+        Assert.Equal(new List<int> { 0, 1, 13, 12, 255 }, Data.skillSet);
         host.Do("drag pet(Clone) petSlot_0");
         Assert.Equal(new List<int> { 0, 255 }, Data.petSet);
         Assert.Equal("포옹 펫", GameObject.Find("petName").GetComponent<Text>().text);
+
+        host.Do("scene ready2battle");
+        host.Do("wait 0.1");
+        Assert.Empty(EngineHost.Exceptions);
+        Assert.Equal("card_12", GameObject.Find("skillSlot_3").GetComponent<Image>().sprite.name);
+        Assert.Equal(0.1f, GameObject.Find("petSlot_1").GetComponent<Image>().color.a, 3);
     }
 
     [Fact]
@@ -56,11 +62,10 @@ public class CardBattleTests
     {
         Host host = Host.Start("ready2battle");
         host.Do("wait 0.1");
-        host.Do("drag atk_2 skillSlot_3");
-        host.Do("drag atk_2 skillSlot_4");
+        host.Do("drag def_1 skillSlot_4");
         host.Do("drag pet(Clone) petSlot_1");
         host.Do("drag pet(Clone) petSlot_0");
-        Assert.Equal(new List<int> { 0, 1, 13, 3, 255 }, Data.skillSet);
+        Assert.Equal(new List<int> { 0, 1, 13, 255, 255 }, Data.skillSet);
         Assert.Equal(255, GameObject.Find("skillSlot_4").GetComponent<DragAndDropItem>().index);
         Assert.Equal(new List<int> { 255, 0 }, Data.petSet);
     }

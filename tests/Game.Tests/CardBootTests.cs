@@ -159,6 +159,6 @@ public class CardBootTests
         host.Do("press UIMgr QuitGame");
 
         Host.Start("maintitle", dir);
-        Assert.Equal(new System.Collections.Generic.List<int> { 0, 1, 13, 3, 255 }, Data.skillSet);
+        Assert.Equal(new System.Collections.Generic.List<int> { 0, 1, 13, 2, 255 }, Data.skillSet);
     }
 }

@@ -85,6 +85,10 @@ public class ElvesTests
         Assert.Equal(1f, missions.uiManager.gage[8].fillAmount);
         Assert.True(missions.missionNewIcon.activeSelf);
         Assert.Contains("text \"5\"", host.Do("show HatSlot4/Owned/Quantity"));
+
+        host.Do("press ElfCostumeManager UIReset");
+        Assert.Contains(": inactive", host.Do("show HatSlot4/Owned/Quantity"));
+        Assert.Contains(": inactive", host.Do("show HatSlot4/ActiveNum"));
     }
 
     [Fact]

@@ -27,7 +27,7 @@ public class GardenMakingTests
         Assert.True(effect.nova.activeSelf);
         Assert.Contains("Canvas: active", Show(h, "Canvas"));
         Assert.Contains("text \"+2\"", Show(h, "GardenRisingText(Clone)"));
-        Assert.False(Object.FindObjectOfType<CameraEffectManager>().enabled);
+        Assert.False(GameObject.Find("CameraEffectManager").GetComponent<CameraEffectManager>().enabled);
         Assert.Equal(new Vector3(0f, 0f, -30f), Camera.main.transform.position);
 
         // A slot with copies shows the next copy on the next make; the garden opens one more stage.

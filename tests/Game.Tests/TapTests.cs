@@ -195,7 +195,7 @@ public class TapTests
         var h = Host.Start("Tap");
         h.Do("key Escape");
         Assert.Contains("QuitPopup: active", Show(h, "QuitPopup"));
-        h.Do("press MainManager QuitGame");
+        Assert.Contains("the game quit", h.Do("press MainManager QuitGame"));
 
         h.Do("tap 1760 840");
         Assert.Contains("BottomPopup: active", Show(h, "BottomPopup"));
