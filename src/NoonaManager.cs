@@ -21,6 +21,7 @@ public class NoonaManager : MonoBehaviour
     /// </summary>
     public void GrowNoona()
     {
+        if (SelectedNoonaNum + 1 >= noonas.Length) return; // her last look: no stage left to grow into
         PrevNoonaNum = SelectedNoonaNum;
         SelectedNoonaNum++;
         isGrowth[SelectedNoonaNum] = true;

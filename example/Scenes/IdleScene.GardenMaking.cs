@@ -97,6 +97,7 @@ public static partial class IdleScene
         cameraEffect.elfManager = cry.elfManager;
         make.cameraEffectManager = cameraEffect;
         cry.noonaManager.cameraEffectManager = cameraEffect;
+        cry.elfManager.cameraEffectManager = cameraEffect;
 
         GameObject rising = GardenChild(null, "GardenRisingText", true);
         rising.AddComponent<RectTransform>();

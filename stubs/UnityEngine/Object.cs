@@ -63,7 +63,7 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T FindObjectOfType<T>(bool includeInactive) where T : Object => FindObjectsOfType<T>(includeInactive).FirstOrDefault();
         public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object => FindObjectsOfType(typeof(T), includeInactive).Cast<T>().ToArray();
-        /// <summary>Scene (and DontDestroyOnLoad) objects, never prefab assets.</summary>
+        /// <summary>Scene (and DontDestroyOnLoad) objects, never prefab assets; disabled components count, inactive objects only on request.</summary>
         public static Object[] FindObjectsOfType(Type type, bool includeInactive = false)
         {
             var res = new List<Object>();
@@ -71,7 +71,7 @@ namespace UnityEngine
             {
                 if (go.destroyed || !includeInactive && !go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) res.Add(go);
-                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed && (includeInactive || !(c is Behaviour b) || b.enabled)) res.Add(c);
+                foreach (var c in go.components) if (type.IsInstanceOfType(c) && !c.destroyed) res.Add(c);
             }
             return res.ToArray();
         }

@@ -26,6 +26,9 @@ public class DecoNoonaStoryTests
     public void B6_Deco_RefusedWithoutGems_BoughtPlacedAtOnce_KeptAndPlacedAgain()
     {
         Host h = Idle();
+        h.Do("press DecoManager InitUIInfo"); // the shop window shows price, green hearts and bonus
+        Assert.Contains("text \"200\"", Show(h, "DecoSlot3/DecoCost3"));
+        Assert.Contains("text \"2.00A\"", Show(h, "DecoSlot3/DecoBonus3"));
         h.Do("press DecoManager SetSelectedIndex 3");
         Assert.Contains("DecoPurchasePopup: active", Show(h, "DecoPurchasePopup"));
         h.Do("press DecoManager BuyDeco");
