@@ -125,7 +125,7 @@ public class CameraEffectManager : MonoBehaviour {
 
             //lerp 에 camera.distance 30등으로 해주고있음. 참고바람.
 
-            if (!needNoonaChange && !objectSaved.isEffectForElf)
+            if (!objectSaved.isEffectForNoona && !objectSaved.isEffectForElf)
             {
                 gardenManager.MakeRisingText();
 

@@ -92,8 +92,13 @@ public class GardenMakingTests
         Assert.True(CryDataTest.Instance.elfManager.elfs[1].elfIsOn);
         Assert.Contains("Elf1: active", Show(h, "Elf1"));
 
+        // After a garden trip, Noona's trip floats no garden text of its own.
+        h.Do("press GardenManager MakeGardenItem 0 grass");
+        h.Do("wait 13");
         h.Do("press NoonaManager GrowNoona");
-        h.Do("wait 12");
+        h.Do("wait 9");
+        Assert.Empty(Object.FindObjectsOfType<DisapearringTextController>());
+        h.Do("wait 3");
         Assert.Contains("Noona0: inactive", Show(h, "Noona0"));
         Assert.Contains("Noona1: active", Show(h, "Noona1"));
         Assert.True(CryDataTest.Instance.noonaManager.isGrowth[1]);
