@@ -48,6 +48,15 @@ public class ElfManager : MonoBehaviour
         cameraEffectManager.ZoomInTheElfTarget(elf);
     }
 
+    // 불러온 엘프 중 태어난 엘프는 정원에 다시 나옵니다.
+    void Start()
+    {
+        for (int i = 0; elfs != null && i < elfs.Length; i++)
+        {
+            uiManager.elfRoot.transform.GetChild(i).gameObject.SetActive(elfs[i].elfIsOn);
+        }
+    }
+
     // 탄생 이펙트가 끝나면 엘프가 정원에 나옵니다
     public void MakeElfEvent(int index)
     {

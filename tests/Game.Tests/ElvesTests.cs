@@ -46,6 +46,8 @@ public class ElvesTests
         Assert.Contains("text \"1/0\"", host.Do("show WingSlot3/ActiveNum"));
         Assert.Contains("inactive text \"0\"", host.Do("show WingSlot4/Owned/Quantity"));
         Assert.True(Elves.elfs[0].elfIsOn);
+        Assert.Contains("Elf0: active", host.Do("show Elf0"));
+        Assert.Contains("Elf1: inactive", host.Do("show Elf1"));
         Assert.True(On(Shop.uiManager.wingRoot[0], "Wing3"));
         Assert.False(On(Shop.uiManager.wingRoot[0], "BaseWing"));
         Assert.False(On(Shop.uiManager.wingRoot[1], "Wing3"));
