@@ -123,7 +123,8 @@ public class GameManager : MonoBehaviour
 
     private void InitBottomValues()
     {
-        RefreshItemValue(tearSumPointText.GetComponent<TextMeshProUGUI>(), tearPointSum.ToString());
+        RefreshSumPointIconValue();
+        RefreshBar();
         RefreshItemValue(tearPointText.GetComponent<TextMeshProUGUI>(), tearPoint.ToString());
         RefreshItemValue(elfPointText.GetComponent<TextMeshProUGUI>(), elfPoint.ToString());
     }

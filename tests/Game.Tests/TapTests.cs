@@ -246,6 +246,16 @@ public class TapTests
     }
 
     [Fact]
+    public void ALevelUpShowsTheSumInThousandsFromOneThousandOn()
+    {
+        var h = Host.Start("Tap");
+        h.Do("press GameManager AddTearPointToSum 1500");
+        h.Do(Girl);
+        h.Do("press GameManager tearLevelUp");
+        Assert.Contains("text \"1.49a\"", Show(h, "TearSum"));
+    }
+
+    [Fact]
     public void TearLevelUpNeedsTheCostWhichGrowsByHalf()
     {
         var h = Host.Start("Tap");
@@ -256,6 +266,7 @@ public class TapTests
         h.Do("press GameManager tearLevelUp");
         Assert.Equal("1", Val(h, "GameManager.tearLevel"));
         Assert.Equal(0, Sum(h));
+        Assert.EndsWith("fill 0", Show(h, "Bar"));
         foreach (var cost in new[] { "15", "22", "33", "49" })
         {
             h.Do("press GameManager UpdateDIsplayInformationForTearWindow");
