@@ -169,7 +169,7 @@ public class SkillManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Moonlight (2) ends with its light: once it finishes, the sky goes back to day.
+    /// Moonlight (2) has finished with its light, so it no longer counts as running.
     /// </summary>
     public void CheckLight(int index)
     {

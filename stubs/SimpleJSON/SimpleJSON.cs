@@ -42,10 +42,7 @@ namespace SimpleJSON
 
         // A missing key or index reads as a JSONNull: 0, false and null through the conversions.
         public virtual JSONNode this[string aKey] { get { return new JSONNull(); } set { } }
-        public virtual JSONNode this[int aIndex] { get { return new JSONNull(); } set { } }
-        public virtual int Count { get { return 0; } }
-        public virtual IEnumerable<string> Keys { get { yield break; } }
-        public virtual string Value { get { return ""; } set { } }
+        public virtual string Value { get { return ""; } }
         public virtual void Add(string aKey, JSONNode aItem) { }
         public void Add(JSONNode aItem) { Add(null, aItem); }
 
@@ -63,8 +60,6 @@ namespace SimpleJSON
         {
             get { bool b; return bool.TryParse(Value, out b) ? b : AsDouble != 0; }
         }
-        public JSONArray AsArray { get { return this as JSONArray; } }
-        public JSONObject AsObject { get { return this as JSONObject; } }
 
         internal abstract void Write(StringBuilder sb);
         public override string ToString() { var sb = new StringBuilder(); Write(sb); return sb.ToString(); }
@@ -116,8 +111,6 @@ namespace SimpleJSON
             get { JSONNode n; return aKey != null && dict.TryGetValue(aKey, out n) ? n : new JSONNull(); }
             set { Add(aKey, value); }
         }
-        public override int Count { get { return dict.Count; } }
-        public override IEnumerable<string> Keys { get { return dict.Keys; } }
         // Adding an existing key replaces its value, as SimpleJSON does.
         public override void Add(string aKey, JSONNode aItem)
         {
@@ -144,12 +137,6 @@ namespace SimpleJSON
     {
         readonly List<JSONNode> list = new List<JSONNode>();
 
-        public override JSONNode this[int aIndex]
-        {
-            get { return aIndex >= 0 && aIndex < list.Count ? list[aIndex] : new JSONNull(); }
-            set { if (aIndex >= 0 && aIndex < list.Count) list[aIndex] = value; else list.Add(value); }
-        }
-        public override int Count { get { return list.Count; } }
         public override void Add(string aKey, JSONNode aItem) { list.Add(aItem ?? new JSONNull()); }
 
         internal override void Write(StringBuilder sb)
@@ -168,7 +155,7 @@ namespace SimpleJSON
     {
         string data;
         public JSONString(string aData) { data = aData; }
-        public override string Value { get { return data; } set { data = value; } }
+        public override string Value { get { return data; } }
         internal override void Write(StringBuilder sb) { Quote(sb, data); }
     }
 
@@ -176,8 +163,7 @@ namespace SimpleJSON
     {
         string data; // the number's text as written, so long values keep every digit
         public JSONNumber(string aData) { data = aData; }
-        public JSONNumber(double aData) { data = aData.ToString("R", CultureInfo.InvariantCulture); }
-        public override string Value { get { return data; } set { data = value; } }
+        public override string Value { get { return data; } }
         internal override void Write(StringBuilder sb) { sb.Append(data); }
     }
 
@@ -185,7 +171,7 @@ namespace SimpleJSON
     {
         bool data;
         public JSONBool(bool aData) { data = aData; }
-        public override string Value { get { return data ? "true" : "false"; } set { bool.TryParse(value, out data); } }
+        public override string Value { get { return data ? "true" : "false"; } }
         public override bool AsBool { get { return data; } }
         public override double AsDouble { get { return data ? 1 : 0; } }
         internal override void Write(StringBuilder sb) { sb.Append(Value); }

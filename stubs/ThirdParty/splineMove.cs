@@ -9,7 +9,6 @@ namespace SWS
     {
         public Transform[] points;
         public float speed = 1f;
-        public bool isMoving;
 
         public void StartMove()
         {
@@ -19,7 +18,6 @@ namespace SWS
 
         IEnumerator Move()
         {
-            isMoving = true;
             foreach (Transform point in points)
             {
                 while (transform.position != point.position)
@@ -28,7 +26,6 @@ namespace SWS
                     yield return null;
                 }
             }
-            isMoving = false;
         }
     }
 }

@@ -10,25 +10,20 @@ namespace UnityEngine.AI
         public float stoppingDistance;
         public bool isStopped;
         public bool hasPath { get; private set; }
-        public Vector3 velocity;
         Vector3? target;
 
-        public bool pathPending => false;
         public Vector3 destination { get => target ?? transform.position; set => SetDestination(value); }
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, destination) : 0f;
 
         public bool SetDestination(Vector3 target) { this.target = target; hasPath = true; return true; }
-        public void ResetPath() { hasPath = false; velocity = Vector3.zero; }
-        public bool Warp(Vector3 newPosition) { transform.position = newPosition; ResetPath(); target = null; return true; }
+        public void ResetPath() { hasPath = false; }
         public void Stop() => isStopped = true;
         public void Resume() => isStopped = false;
 
         internal override void EngineUpdate(float dt)
         {
-            if (!hasPath || isStopped) { velocity = Vector3.zero; return; }
+            if (!hasPath || isStopped) return;
             Vector3 pos = transform.position, goal = destination, to = goal - pos;
             if (to.magnitude <= Mathf.Max(stoppingDistance, 1e-4f)) { ResetPath(); return; }
-            velocity = to.normalized * speed;
             if (to.x != 0f || to.z != 0f) transform.LookAt(new Vector3(goal.x, pos.y, goal.z));
             transform.position = Vector3.MoveTowards(pos, goal, speed * dt);
         }

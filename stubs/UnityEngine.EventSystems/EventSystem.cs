@@ -1,5 +1,5 @@
 // Stand-in for Unity's UnityEngine.EventSystems: the EventSystem with a UI hit test over the Graphics
-// (rect = position +/- sizeDelta*lossyScale/2), pointer event data and the drag/drop/pointer handlers.
+// (rect = position +/- sizeDelta*lossyScale/2), pointer event data and the drag/drop handlers.
 using System.Collections.Generic;
 using UnityEngine.UI;
 
@@ -19,10 +19,7 @@ namespace UnityEngine.EventSystems
                 if (s_Current == null || !s_Current.isActiveAndEnabled) s_Current = FindObjectOfType<EventSystem>();
                 return s_Current;
             }
-            set { s_Current = value; }
         }
-
-        public bool IsPointerOverGameObject() { return IsPointerOverGameObject(-1); }
 
         public bool IsPointerOverGameObject(int pointerId)
         {
@@ -74,13 +71,10 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left, Right, Middle }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public GameObject pointerDrag { get; set; }
         public GameObject pointerEnter { get; set; }
-        public InputButton button { get; set; }
     }
 
     public interface IEventSystemHandler { }
@@ -88,7 +82,4 @@ namespace UnityEngine.EventSystems
     public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
     public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
     public interface IDropHandler : IEventSystemHandler { void OnDrop(PointerEventData eventData); }
-    public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
-    public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
 }

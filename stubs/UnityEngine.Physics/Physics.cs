@@ -11,18 +11,13 @@ namespace UnityEngine
     {
         Vector3 dir;
         public Vector3 origin;
-        public Vector3 direction { get => dir; set => dir = value.normalized; }
+        public Vector3 direction { get => dir; }
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; dir = direction.normalized; }
-        public Vector3 GetPoint(float distance) => origin + dir * distance;
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
-        public Transform transform => collider == null ? null : collider.transform;
-        public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
     }
 
     public struct Bounds
@@ -30,16 +25,14 @@ namespace UnityEngine
         public Vector3 center;
         public Vector3 extents;
         public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
-        public Vector3 size { get => extents * 2f; set => extents = value * 0.5f; }
+        public Vector3 size { get => extents * 2f; }
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-        public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
         public bool Intersects(Bounds o)
         {
             Vector3 a = min, b = max, c = o.min, d = o.max;
             return a.x <= d.x && b.x >= c.x && a.y <= d.y && b.y >= c.y && a.z <= d.z && b.z >= c.z;
         }
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
         // distance is where the ray enters (negative when it starts inside).
         public bool IntersectRay(Ray ray, out float distance)
         {
@@ -61,9 +54,6 @@ namespace UnityEngine
     public class Collision
     {
         public Collider collider { get; }
-        public Rigidbody rigidbody => collider.attachedRigidbody;
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         internal Collision(Collider other) { collider = other; }
     }
 
@@ -100,7 +90,7 @@ namespace UnityEngine
                 if (c.bounds.IntersectRay(ray, out float d) && d >= 0 && d <= best)
                 {
                     best = d;
-                    hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;

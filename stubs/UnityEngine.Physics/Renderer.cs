@@ -3,7 +3,6 @@ namespace UnityEngine
 {
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         Material own;
 
@@ -18,7 +17,6 @@ namespace UnityEngine
                     sharedMaterial = own = sharedMaterial == null ? new Material(name) : new Material(sharedMaterial);
                 return own;
             }
-            set { sharedMaterial = own = value; }
         }
     }
 

@@ -6,20 +6,20 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine
 {
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
+    public enum RenderMode { ScreenSpaceOverlay }
 
     public class Canvas : Behaviour
     {
         [SerializeField] internal RenderMode m_RenderMode;
         [SerializeField] internal int m_SortingOrder;
         public RenderMode renderMode { get { return m_RenderMode; } set { m_RenderMode = value; } }
-        public int sortingOrder { get { return m_SortingOrder; } set { m_SortingOrder = value; } }
+        public int sortingOrder { get { return m_SortingOrder; } }
     }
 
     [Serializable]
     public class RectOffset
     {
-        public int left, right, top, bottom;
+        public int left;
     }
 }
 
@@ -56,7 +56,7 @@ namespace UnityEngine.UI
     public class Selectable : UIBehaviour
     {
         [SerializeField] internal bool m_Interactable = true;
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
+        public bool interactable { get { return m_Interactable; } }
     }
 
     public class Button : Selectable
@@ -64,22 +64,10 @@ namespace UnityEngine.UI
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
 
         [SerializeField] internal ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
-        public ButtonClickedEvent onClick { get { return m_OnClick; } set { m_OnClick = value; } }
+        public ButtonClickedEvent onClick { get { return m_OnClick; } }
     }
 
-    public class Toggle : Selectable
-    {
-        [Serializable] public class ToggleEvent : UnityEvent<bool> { }
-
-        [SerializeField] internal bool m_IsOn;
-        [SerializeField] internal ToggleEvent m_OnValueChanged = new ToggleEvent();
-        public ToggleEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public bool isOn
-        {
-            get { return m_IsOn; }
-            set { if (m_IsOn == value) return; m_IsOn = value; onValueChanged.Invoke(value); }
-        }
-    }
+    public class Toggle : Selectable { }
 
     public class ScrollRect : UIBehaviour
     {
@@ -90,13 +78,13 @@ namespace UnityEngine.UI
     public abstract class LayoutGroup : UIBehaviour
     {
         [SerializeField] internal RectOffset m_Padding = new RectOffset();
-        public RectOffset padding { get { return m_Padding; } set { m_Padding = value; } }
+        public RectOffset padding { get { return m_Padding; } }
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         [SerializeField] internal float m_Spacing;
-        public float spacing { get { return m_Spacing; } set { m_Spacing = value; } }
+        public float spacing { get { return m_Spacing; } }
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }

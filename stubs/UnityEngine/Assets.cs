@@ -25,7 +25,6 @@ namespace UnityEngine
         static Object As(Object o, Type type) =>
             type.IsInstanceOfType(o) ? o : o is GameObject g && typeof(Component).IsAssignableFrom(type) ? g.GetComponent(type) : null;
 
-        public static Object Load(string path) => Load(path, typeof(Object));
         public static T Load<T>(string path) where T : Object => (T)Load(path, typeof(T));
         public static Object Load(string path, Type type)
         {
@@ -58,10 +57,7 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text); }
         internal TextAsset(byte[] bytes) { data = bytes; }
-        public byte[] bytes => data;
         public string text => new UTF8Encoding(false).GetString(data).TrimStart('\uFEFF');
         public override string ToString() => text;
     }

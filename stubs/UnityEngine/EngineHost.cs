@@ -21,7 +21,6 @@ namespace UnityEngine
         internal static bool building, inEndOfFrame;
         internal static Scene activeScene;
         internal static string pendingScene;
-        internal static readonly List<string> sceneNames = new List<string>();
 
         public static readonly List<string> Log = new List<string>();
         public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -55,8 +54,7 @@ namespace UnityEngine
             foreach (var g in objects.ToArray())
                 if (!g.destroyed && g.tr.parent == null && !g.dontDestroy) g.DestroyNow();
             destroyQueue.RemoveAll(d => d.obj.destroyed);
-            if (!sceneNames.Contains(name)) sceneNames.Add(name);
-            activeScene = new Scene(name, sceneNames.IndexOf(name));
+            activeScene = new Scene(name);
             pending.Clear();
             building = true;
             try
@@ -121,7 +119,6 @@ namespace UnityEngine
         {
             Input.touchList = new[] { new Touch { position = screenPos, phase = TouchPhase.Began } };
             Input.mousePos = screenPos;
-            Input.down[0] = Input.held[0] = true;
             if (MouseDown != null) Guard(() => MouseDown(screenPos));
             Step();
         }
@@ -164,48 +161,41 @@ namespace UnityEngine
 
     public static class Time
     {
-        internal static double timeD, unscaledTimeD;
+        internal static double timeD;
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float time => (float)timeD;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
         internal static void Advance(float dt)
         {
             frameCount++;
-            unscaledDeltaTime = dt; deltaTime = dt * timeScale;
-            unscaledTimeD += dt; timeD += deltaTime;
+            deltaTime = dt * timeScale;
+            timeD += deltaTime;
         }
-        internal static void Reset() { timeD = unscaledTimeD = 0; deltaTime = unscaledDeltaTime = 0; timeScale = 1; frameCount = 0; }
+        internal static void Reset() { timeD = 0; deltaTime = 0; timeScale = 1; frameCount = 0; }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 
-    /// <summary>Input as the host feeds it: one-frame touches, mouse button and keys.</summary>
+    /// <summary>Input as the host feeds it: one-frame touches, mouse position and keys.</summary>
     public static class Input
     {
         internal static Touch[] touchList = new Touch[0];
         internal static Vector3 mousePos;
-        internal static bool[] down = new bool[3], held = new bool[3];
         internal static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
         public static int touchCount => touchList.Length;
         public static Touch GetTouch(int index) => touchList[index];
         public static Vector3 mousePosition => mousePos;
-        public static bool GetMouseButton(int button) => held[button];
-        public static bool GetMouseButtonDown(int button) => down[button];
         public static bool GetKey(KeyCode key) => keysHeld.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
         internal static void Clear(bool all = true)
         {
             touchList = new Touch[0];
-            Array.Clear(down); Array.Clear(held);
             keysHeld.Clear(); keysDown.Clear();
             if (all) mousePos = Vector3.zero;
         }

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    internal enum Lifecycle { Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy, FixedUpdate }
+    internal enum Lifecycle { Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy }
 
     public class MonoBehaviour : Behaviour
     {
@@ -24,7 +24,6 @@ namespace UnityEngine
                     if (m.Name == name && m.GetParameters().Length <= maxParams && !m.IsGenericMethodDefinition) return m;
             return null;
         }
-        internal bool Has(Lifecycle l) => Messages()[(int)l] != null;
         MethodInfo[] Messages()
         {
             var t = GetType();
@@ -92,13 +91,11 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(string methodName) { foreach (var c in routines.Where(r => r.method == methodName).ToArray()) c.Stop(); }
-        public void StopCoroutine(IEnumerator routine) { foreach (var c in routines.Where(r => r.root == routine).ToArray()) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
         public void StopAllCoroutines() { foreach (var c in routines.ToArray()) c.Stop(); }
 
         // ---- Invoke ----
         public void Invoke(string methodName, float time) => EngineHost.invokes.Add(new EngineHost.Invocation { owner = this, method = methodName, at = Time.timeD + time });
-        public void CancelInvoke() => EngineHost.invokes.RemoveAll(i => i.owner == this);
     }
 
     public class YieldInstruction { }

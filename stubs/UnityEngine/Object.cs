@@ -29,15 +29,9 @@ namespace UnityEngine
 
         // ---- Instantiate ----
         public static Object Instantiate(Object original) => Clone.Of(original, null, false, null, null);
-        public static Object Instantiate(Object original, Transform parent) => Clone.Of(original, parent, false, null, null);
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) => Clone.Of(original, parent, instantiateInWorldSpace, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone.Of(original, null, true, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) => Clone.Of(original, parent, true, position, rotation);
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)Instantiate((Object)original, parent);
-        public static T Instantiate<T>(T original, Transform parent, bool worldSpace) where T : Object => (T)Instantiate((Object)original, parent, worldSpace);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Instantiate((Object)original, position, rotation);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => (T)Instantiate((Object)original, position, rotation, parent);
 
         // ---- Destroy ----
         public static void Destroy(Object obj) => Destroy(obj, 0f);
@@ -47,8 +41,6 @@ namespace UnityEngine
             if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
             EngineHost.destroyQueue.Add((obj, Time.timeD + t));
         }
-        public static void DestroyImmediate(Object obj) => DestroyImmediate(obj, false);
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (!Dead(obj)) obj.DestroyNow(); }
         internal virtual void DestroyNow() { destroyed = true; }
         internal Object CloneAsset() { var o = (Object)MemberwiseClone(); o.id = ++nextId; o.name = name + "(Clone)"; return o; }
         public static void DontDestroyOnLoad(Object target)
@@ -85,7 +77,6 @@ namespace UnityEngine
         string tagName = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] components)
         {
             this.name = name;
@@ -99,7 +90,6 @@ namespace UnityEngine
         public Transform transform => tr;
         public GameObject gameObject => this;
         public string tag { get => tagName; set => tagName = value ?? "Untagged"; }
-        public bool CompareTag(string t) => tagName == t;
         public bool activeSelf => selfActive;
         public bool activeInHierarchy => selfActive && (tr.parent == null || tr.parent.go.activeInHierarchy);
         [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
@@ -207,16 +197,10 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.tr;
         public override string name { get => go?.name; set { if (go != null) go.name = value; } }
-        public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.CompareTag(t);
+        public string tag { get => go.tag; }
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>(false);
-        public T GetComponentInChildren<T>(bool includeInactive) => go.GetComponentInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>(false);
-        public T GetComponentInParent<T>(bool includeInactive) => go.GetComponentInParent<T>(includeInactive);
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
 
         /// <summary>Per-frame work of built-in components (NavMeshAgent, Animator...), run after LateUpdate.</summary>
         internal virtual void EngineUpdate(float dt) { }

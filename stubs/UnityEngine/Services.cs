@@ -2,7 +2,6 @@
 // SceneManager/Scene, and the SerializeField and Header attributes.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
@@ -12,18 +11,11 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineHost.Write(message?.ToString() ?? "Null");
-        public static void Log(object message, Object context) => Log(message);
-        public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
-        public static void LogWarning(object message) => EngineHost.Write("Warning: " + (message ?? "Null"));
-        public static void LogWarning(object message, Object context) => LogWarning(message);
         public static void LogError(object message) => EngineHost.Write("Error: " + (message ?? "Null"));
-        public static void LogError(object message, Object context) => LogError(message);
         public static void LogException(Exception exception) => EngineHost.Write("Exception: " + exception.GetType().Name + ": " + exception.Message);
-        public static void LogException(Exception exception, Object context) => LogException(exception);
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
-    public enum SystemLanguage { Chinese = 6, English = 10, French = 14, German = 15, Japanese = 22, Korean = 23, Spanish = 34, Unknown = 42 }
+    public enum SystemLanguage { English = 10, Korean = 23 }
 
     public static class Application
     {
@@ -35,12 +27,10 @@ namespace UnityEngine
             quitRequested = true;
             foreach (var mb in EngineHost.Scripts()) if (!mb.destroyed) mb.Call("OnApplicationQuit", null, false);
         }
-        public static void Quit(int exitCode) => Quit();
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
         internal static void Reset()
         {
-            quitRequested = false; platform = RuntimePlatform.Android; systemLanguage = SystemLanguage.English;
+            quitRequested = false; systemLanguage = SystemLanguage.English;
             Screen.width = 1920; Screen.height = 1080;
         }
     }
@@ -68,11 +58,7 @@ namespace UnityEngine
         }
         static void Set(string key, string v) { prefs[key] = v; Save(); }
         static string Get(string key, char kind) => prefs.TryGetValue(key, out var v) && v[0] == kind ? v.Substring(1) : null;
-        public static void SetInt(string key, int value) => Set(key, "i" + value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, "f" + value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "s" + value);
-        public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, 'i'); return v == null ? defaultValue : int.Parse(v, CultureInfo.InvariantCulture); }
-        public static float GetFloat(string key, float defaultValue = 0) { var v = Get(key, 'f'); return v == null ? defaultValue : float.Parse(v, CultureInfo.InvariantCulture); }
         public static string GetString(string key, string defaultValue = "") => Get(key, 's') ?? defaultValue;
         public static bool HasKey(string key) => prefs.ContainsKey(key);
         public static void DeleteKey(string key) { if (prefs.Remove(key)) Save(); }
@@ -82,9 +68,6 @@ namespace UnityEngine
     public struct LayerMask
     {
         static readonly string[] names = new string[32];
-        public int value;
-        public static implicit operator int(LayerMask m) => m.value;
-        public static implicit operator LayerMask(int v) => new LayerMask { value = v };
         internal static void ResetLayers()
         {
             Array.Clear(names);
@@ -112,15 +95,13 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; }
-        public int buildIndex { get; }
-        internal Scene(string name, int buildIndex) { this.name = name; this.buildIndex = buildIndex; }
+        internal Scene(string name) { this.name = name; }
     }
 
     public static class SceneManager
     {
         /// <summary>Queued: the host's scene builder runs at the end of the frame.</summary>
         public static void LoadScene(string sceneName) => EngineHost.pendingScene = sceneName;
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(EngineHost.sceneNames[sceneBuildIndex]);
         public static Scene GetActiveScene() => EngineHost.activeScene;
     }
 }

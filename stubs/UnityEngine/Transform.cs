@@ -13,14 +13,13 @@ namespace UnityEngine
         public Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
-        public Transform parent { get => parentTr; set => SetParent(value, true); }
+        public Transform parent { get => parentTr; }
         public int childCount => children.Count;
         [Obsolete] public int GetChildCount() => children.Count;
         public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
         public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentTr) if (t == p) return true; return false; }
 
-        public void SetParent(Transform p) => SetParent(p, true);
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if ((object)p == parentTr) return;
@@ -64,7 +63,6 @@ namespace UnityEngine
             set => localRotation = parentTr == null ? value : Quaternion.Inverse(parentTr.rotation) * value;
         }
         public Vector3 lossyScale => parentTr == null ? localScale : Vector3.Scale(parentTr.lossyScale, localScale);
-        public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
         {
