@@ -18,20 +18,20 @@ public static partial class CardScenes
         for (int i = 0; i < 8; i++) BattleSprite("sprite/Iconz/icon_" + i);
 
         // Battle card: SkillCardMgr and the dragged item on its root.
-        GameObject card = BattleUI("card", null);
+        GameObject card = UI("card", null);
         SkillCardMgr cardMgr = card.AddComponent<SkillCardMgr>();
         cardMgr.img = card.AddComponent<Image>();
         cardMgr.rect = card.GetComponent<RectTransform>();
-        cardMgr.skillName = BattleUI("skillName", card.transform).AddComponent<Text>();
-        cardMgr.cost = BattleUI("cost", card.transform).AddComponent<Text>();
+        cardMgr.skillName = UI("skillName", card.transform).AddComponent<Text>();
+        cardMgr.cost = UI("cost", card.transform).AddComponent<Text>();
         card.AddComponent<DragAndDropItem>();
         Resources.Register("prefab/card", EngineHost.MakePrefab(card));
 
         // Pet of the ready screen's inventory.
-        GameObject pet = BattleUI("pet", null);
+        GameObject pet = UI("pet", null);
         PetSlotMgr petMgr = pet.AddComponent<PetSlotMgr>();
         petMgr.petImg = pet.AddComponent<Image>();
-        petMgr.petName = BattleUI("petName", pet.transform).AddComponent<Text>();
+        petMgr.petName = UI("petName", pet.transform).AddComponent<Text>();
         pet.AddComponent<DragAndDropItem>();
         Resources.Register("prefab/petSlot", EngineHost.MakePrefab(pet));
 
@@ -49,26 +49,26 @@ public static partial class CardScenes
     /// </summary>
     static partial void BuildStageMap(GameObject canvas)
     {
-        GameObject map = BattleUI("stageMap", canvas.transform);
+        GameObject map = UI("stageMap", canvas.transform);
         SelectMap selectMap = map.AddComponent<SelectMap>();
         selectMap.chapterTr = new List<Transform>();
         selectMap.stageNouse = new List<Image>();
         selectMap.stageClear = new List<Image>();
         selectMap.stageButton = new List<Button>();
-        selectMap.chapterRoot = BattleUI("chapterRoot", map.transform).transform;
+        selectMap.chapterRoot = UI("chapterRoot", map.transform).transform;
 
-        GameObject chapter = BattleUI("chapter_0", selectMap.chapterRoot);
-        GameObject stages = BattleUI("stages", chapter.transform);
-        BattleUI("path", stages.transform);
+        GameObject chapter = UI("chapter_0", selectMap.chapterRoot);
+        GameObject stages = UI("stages", chapter.transform);
+        UI("path", stages.transform);
         for (int i = 0; i < 5; i++)
         {
-            GameObject node = BattleUI("stage_" + i, stages.transform, 400 + 280 * i, 540);
+            GameObject node = UI("stage_" + i, stages.transform, true, 400 + 280 * i, 540);
             node.AddComponent<Image>();
             stageButton button = node.AddComponent<stageButton>();
             node.AddComponent<Button>().onClick.AddListener(button.SelectStage);
-            BattleUI("clear_" + i, node.transform).AddComponent<Image>().enabled = false;
-            BattleUI("name_" + i, node.transform).AddComponent<Text>().text = "Stage " + (i + 1);
-            BattleUI("lock_" + i, node.transform).AddComponent<Image>();
+            UI("clear_" + i, node.transform).AddComponent<Image>().enabled = false;
+            UI("name_" + i, node.transform).AddComponent<Text>().text = "Stage " + (i + 1);
+            UI("lock_" + i, node.transform).AddComponent<Image>();
         }
     }
 
@@ -93,7 +93,7 @@ public static partial class CardScenes
         ready.petSlotRootTr = BattleCells(canvas, "petSlot", 2, 200);
         ready.skillSlotImg = BattleSlots(ready.skillPreSetSlotRootTr);
         ready.petSlotImg = BattleSlots(ready.petSlotRootTr);
-        ready.petInvenRootTr = BattleUI("petInven", canvas.transform, 1200, 200).transform;
+        ready.petInvenRootTr = UI("petInven", canvas.transform, true, 1200, 200).transform;
     }
 
     /// <summary>
@@ -136,14 +136,6 @@ public static partial class CardScenes
         Resources.Register(path, Resources.Load<Sprite>(path));
     }
 
-    static GameObject BattleUI(string name, Transform parent, float x = 0, float y = 0)
-    {
-        GameObject go = new GameObject(name, typeof(RectTransform));
-        if (parent != null) go.transform.SetParent(parent, false);
-        go.transform.position = new Vector3(x, y, 0);
-        return go;
-    }
-
     static GameObject BattleChild(string name, Transform parent, Vector3 localPosition)
     {
         GameObject go = new GameObject(name);
@@ -183,11 +175,11 @@ public static partial class CardScenes
     /// <summary>A row of count cells name+"Cell_"+i, each with a child name+"_"+i (Image + DragAndDropItem).</summary>
     static Transform BattleCells(GameObject canvas, string name, int count, float y)
     {
-        Transform row = BattleUI(name + "Row", canvas.transform).transform;
+        Transform row = UI(name + "Row", canvas.transform).transform;
         for (int i = 0; i < count; i++)
         {
-            GameObject cell = BattleUI(name + "Cell_" + i, row, 100 + 150 * i, y);
-            GameObject item = BattleUI(name + "_" + i, cell.transform, 100 + 150 * i, y);
+            GameObject cell = UI(name + "Cell_" + i, row, true, 100 + 150 * i, y);
+            GameObject item = UI(name + "_" + i, cell.transform, true, 100 + 150 * i, y);
             item.AddComponent<Image>();
             item.AddComponent<DragAndDropItem>();
         }

@@ -9,23 +9,23 @@ public static partial class IdleScene
     /// </summary>
     static partial void BuildMissions()
     {
-        GameObject missionsGo = SkillsGo("MissionManager", root, true);
+        GameObject missionsGo = CoreChild(root, "MissionManager", true);
         MissionManager missions = missionsGo.AddComponent<MissionManager>();
         MissionUIManager ui = missionsGo.AddComponent<MissionUIManager>();
         ui.gage = new Image[14];
         ui.buttonBlock = new GameObject[14];
-        GameObject window = SkillsGo("MissionWindow", canvas, true);
+        GameObject window = CoreChild(canvas, "MissionWindow", true);
         for (int i = 0; i < 14; i++)
         {
             ui.gage[i] = SkillsGauge("MissionGage" + i, window, 0f);
-            ui.buttonBlock[i] = SkillsGo("MissionBlock" + i, window, true);
+            ui.buttonBlock[i] = CoreChild(window, "MissionBlock" + i, true);
         }
-        ui.collectElfMissionText = SkillsGo("CollectElfMissionText", window, true).AddComponent<Text>();
-        ui.gardenLevelMissionText = SkillsGo("GardenLevelMissionText", window, true).AddComponent<Text>();
-        ui.tearLevelMissionText = SkillsGo("TearLevelMissionText", window, true).AddComponent<Text>();
+        ui.collectElfMissionText = CoreChild(window, "CollectElfMissionText", true).AddComponent<Text>();
+        ui.gardenLevelMissionText = CoreChild(window, "GardenLevelMissionText", true).AddComponent<Text>();
+        ui.tearLevelMissionText = CoreChild(window, "TearLevelMissionText", true).AddComponent<Text>();
         missions.uiManager = ui;
-        missions.missionNewIcon = SkillsGo("MissionNewIcon", canvas, false);
-        missions.adsManager = SkillsGo("AdsManager", root, true).AddComponent<AdsManager>();
+        missions.missionNewIcon = CoreChild(canvas, "MissionNewIcon", false);
+        missions.adsManager = CoreChild(root, "AdsManager", true).AddComponent<AdsManager>();
 
         missions.elfManager = cry.elfManager;
         missions.elfMgrManager = cry.elfManager != null ? cry.elfManager.mgrManager : null;

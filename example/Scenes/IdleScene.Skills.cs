@@ -12,12 +12,12 @@ public static partial class IdleScene
     /// </summary>
     static partial void BuildSkills()
     {
-        GameObject skillsGo = SkillsGo("SkillManager", root, true);
+        GameObject skillsGo = CoreChild(root, "SkillManager", true);
         SkillManager skillManager = skillsGo.AddComponent<SkillManager>();
         skillManager.skills = new SkillBase[5];
         for (int i = 0; i < 5; i++)
         {
-            GameObject skillGo = SkillsGo(SkillsNames[i], skillsGo, true);
+            GameObject skillGo = CoreChild(skillsGo, SkillsNames[i], true);
             SkillBase skill = i == 0 ? skillGo.AddComponent<Fever>() : i == 4 ? skillGo.AddComponent<GoldenFlower>() : skillGo.AddComponent<SkillBase>();
             skill.coolTimes = new[] { 2, 2, 1, 1, 1 };
             skill.isWeather = i == 1 || i == 2;
@@ -37,27 +37,27 @@ public static partial class IdleScene
         skillManager.levelUpButtons = new GameObject[5];
         for (int i = 0; i < 6; i++)
         {
-            GameObject button = SkillsGo("SkillButton" + i, canvas, true);
+            GameObject button = CoreChild(canvas, "SkillButton" + i, true);
             ui.overlays[i] = SkillsGauge("Overlay" + i, button, i == 0 || i == 4 ? 1f : 0f);
-            ui.timeTexts[i] = SkillsGo("TimeText" + i, button, true).AddComponent<Text>();
-            ui.adButtons[i] = SkillsGo("AdButton" + i, button, false);
-            ui.refillButtons[i] = SkillsGo("RefillButton" + i, button, false);
+            ui.timeTexts[i] = CoreChild(button, "TimeText" + i, true).AddComponent<Text>();
+            ui.adButtons[i] = CoreChild(button, "AdButton" + i, false);
+            ui.refillButtons[i] = CoreChild(button, "RefillButton" + i, false);
             if (i < 5)
             {
-                skillManager.sealButtons[i] = SkillsGo("SealButton" + i, button, true);
+                skillManager.sealButtons[i] = CoreChild(button, "SealButton" + i, true);
                 skillManager.sealButtonTexts[i] = skillManager.sealButtons[i].AddComponent<Text>();
-                skillManager.skillDescTexts[i] = SkillsGo("SkillDesc" + i, button, true).AddComponent<Text>();
-                skillManager.levelUpButtons[i] = SkillsGo("SkillLevelUp" + i, button, false);
+                skillManager.skillDescTexts[i] = CoreChild(button, "SkillDesc" + i, true).AddComponent<Text>();
+                skillManager.levelUpButtons[i] = CoreChild(button, "SkillLevelUp" + i, false);
             }
         }
-        ui.goldenFlowerNumberText = SkillsGo("GoldenFlowerNumberText", canvas, true).AddComponent<Text>();
+        ui.goldenFlowerNumberText = CoreChild(canvas, "GoldenFlowerNumberText", true).AddComponent<Text>();
         skillManager.uiManager = ui;
 
-        NatureTouch natureTouch = SkillsGo("NatureTouch", skillsGo, true).AddComponent<NatureTouch>();
+        NatureTouch natureTouch = CoreChild(skillsGo, "NatureTouch", true).AddComponent<NatureTouch>();
         natureTouch.overlay = ui.overlays[5];
         skillManager.natureTouch = natureTouch;
 
-        SkillEffectManager effects = SkillsGo("SkillEffectManager", root, true).AddComponent<SkillEffectManager>();
+        SkillEffectManager effects = CoreChild(root, "SkillEffectManager", true).AddComponent<SkillEffectManager>();
         effects.skilManager = skillManager;
         effects.skillEffects = new GameObject[4];
         for (int i = 0; i < 4; i++)
@@ -69,21 +69,21 @@ public static partial class IdleScene
         effects.skyboxShader_snow = new Material("SnowSky");
         effects.skyboxShader_moon = new Material("MoonSky");
         effects.skyboxShader_star = new Material("StarSky");
-        effects.bearObj = SkillsGo("SkillBear", root, false);
+        effects.bearObj = CoreChild(root, "SkillBear", false);
         skillManager.skillEffectManager = effects;
 
-        CoolTimeManager coolTime = SkillsGo("CoolTimeManager", root, true).AddComponent<CoolTimeManager>();
+        CoolTimeManager coolTime = CoreChild(root, "CoolTimeManager", true).AddComponent<CoolTimeManager>();
         coolTime.skillManager = skillManager;
         skillManager.coolTimeManager = coolTime;
 
-        FlowerManager flowerManager = SkillsGo("FlowerManager", root, true).AddComponent<FlowerManager>();
+        FlowerManager flowerManager = CoreChild(root, "FlowerManager", true).AddComponent<FlowerManager>();
         GameObject flower = new GameObject("GoldenFlower");
         flower.AddComponent<BoxCollider>();
         GoldenFlowerController flowerController = flower.AddComponent<GoldenFlowerController>();
         flowerController.effect = EngineHost.MakePrefab(new GameObject("GoldenFlowerEffect"));
         flowerController.point = 1;
         EngineHost.MakePrefab(flower);
-        GoldenFlowerGenerator generator = SkillsGo("GoldenFlowerGenerator", root, true).AddComponent<GoldenFlowerGenerator>();
+        GoldenFlowerGenerator generator = CoreChild(root, "GoldenFlowerGenerator", true).AddComponent<GoldenFlowerGenerator>();
         generator.goldenFlower = flower;
         generator.flowerManager = flowerManager;
         skillManager.goldenFlowerGenerator = generator;
@@ -98,17 +98,9 @@ public static partial class IdleScene
     // flower gauges), the mission gauges start empty.
     static Image SkillsGauge(string name, GameObject parent, float fill)
     {
-        Image gauge = SkillsGo(name, parent, true).AddComponent<Image>();
+        Image gauge = CoreChild(parent, name, true).AddComponent<Image>();
         gauge.type = Image.Type.Filled;
         gauge.fillAmount = fill;
         return gauge;
-    }
-
-    static GameObject SkillsGo(string name, GameObject parent, bool active)
-    {
-        GameObject made = new GameObject(name);
-        made.transform.SetParent(parent.transform, false);
-        made.SetActive(active);
-        return made;
     }
 }
