@@ -25,7 +25,8 @@ public class Host
     static Dictionary<string, MethodInfo> builders;
     public bool Quit;
 
-    /// <summary>Resets the engine, points it at a data folder (a new one when null), seeds Random and loads the scene.</summary>
+    /// <summary>Resets the engine, points it at a data folder (a new one when null), seeds Random, loads the scene
+    /// and runs its first frame (every Start has run before the player's first command, as in Unity).</summary>
     public static Host Start(string scene, string dataDir = null, int seed = 1)
     {
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -43,6 +44,7 @@ public class Host
         };
         Random.InitState(seed);
         EngineHost.LoadScene(scene);
+        EngineHost.Step();
         return new Host();
     }
 
@@ -74,13 +76,17 @@ public class Host
             case "key": EngineHost.HoldKey(Enum.Parse<KeyCode>(a[1], true)); return "held " + a[1];
             case "wait": EngineHost.Run(F(1)); return "waited " + a[1] + " s";
             case "show": return Show(a[1]);
-            case "scene": EngineHost.LoadScene(a[1]); return "loaded " + a[1];
+            case "scene": EngineHost.LoadScene(a[1]); EngineHost.Step(); return "loaded " + a[1];
             case "seed": Random.InitState(int.Parse(a[1])); return "seeded " + a[1];
             case "lang":
                 Application.systemLanguage = a[1] == "ko" ? SystemLanguage.Korean : SystemLanguage.English;
                 return "language " + Application.systemLanguage + " (read by scenes loaded from now on)";
             case "help": return Help;
-            case "quit": Quit = true; return "bye";
+            case "quit":
+                // As a phone's quit: the live scripts get OnApplicationQuit (unless the game quit itself already).
+                if (!Application.quitRequested) Application.Quit();
+                Quit = true;
+                return "bye";
         }
         return "unknown command " + a[0] + "\n" + Help;
     }

@@ -24,6 +24,7 @@ public static class Program
         Console.WriteLine("scene " + args[0] + " ready; type help");
         string line;
         while (!host.Quit && (line = Console.ReadLine()) != null) host.Do(line);
+        if (!host.Quit) host.Do("quit");
         return 0;
     }
 }
