@@ -1,5 +1,6 @@
 using TMPro;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// The idle game's singleton: tear and gem totals, the big number units ("", "A" … "Z", "AA" …,
@@ -47,6 +48,36 @@ public class CryDataTest : MonoBehaviour
     void Awake()
     {
         Instance = this;
+    }
+
+    // 게임 화면을 탭하면 탭 한번의 눈물을 더하고 탭 미션과 피버 게이지를 채웁니다.
+    // UI나 콜라이더(황금꽃) 위의 탭은 그쪽이 받습니다. The tap scene holds this object only for its
+    // tears (no DataManager there): its GameManager takes the taps.
+    void Update()
+    {
+        for (int i = 0; dataManager != null && i < Input.touchCount; i++)
+        {
+            if (EventSystem.current.IsPointerOverGameObject(i))
+            {
+                return;
+            }
+            Touch touch = Input.GetTouch(i);
+            if (touch.phase == TouchPhase.Began)
+            {
+                RaycastHit hit;
+                if (Physics.Raycast(Camera.main.ScreenPointToRay(touch.position), out hit))
+                {
+                    return;
+                }
+                Util.AddBonusTearToTearSum(tearPointDegree, tearPoint);
+                DisplayTearSum();
+                tapCountForMission++;
+                Fever fever = (Fever)skillManager.skills[0];
+                fever.tabSum++;
+                dataManager.skillDataManager.UpdateFeverGague(fever);
+                break;
+            }
+        }
     }
 
     // 1500, "" -> "1.50A" : 1000 이상은 다음 단위로 보여주기만 합니다.
@@ -135,5 +166,14 @@ public class CryDataTest : MonoBehaviour
     public void ControlSave()
     {
         dataManager.SaveAllData();
+    }
+
+    // 게임을 떠날 때도 저장합니다 (탭 씬에는 저장할 방치형 게임이 없습니다).
+    void OnApplicationQuit()
+    {
+        if (dataManager != null)
+        {
+            ControlSave();
+        }
     }
 }

@@ -171,7 +171,7 @@ public class SkillDataManager
         skillManager.StartFromLoading(i);
     }
 
-    private void UpdateFeverGague(Fever fever)
+    public void UpdateFeverGague(Fever fever)
     {
         // The overlay shows the fraction still missing, e.g. a need of 100 with 30 taps gives 0.7.
         // A level of 0 indexes -1 and throws.

@@ -14,6 +14,7 @@ public static partial class IdleScene
         root = new GameObject("Idle");
         canvas = CoreChild(root, "Canvas", true);
         canvas.AddComponent<Canvas>().renderMode = RenderMode.ScreenSpaceOverlay;
+        CoreObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
 
         cry = CoreObject("CryDataTest").AddComponent<CryDataTest>();
         cry.canvas = canvas.GetComponent<Canvas>();

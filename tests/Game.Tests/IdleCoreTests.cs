@@ -30,7 +30,7 @@ public class IdleCoreTests
     }
 
     [Fact]
-    public void B2_ControlSaveComesBackAfterARestart()
+    public void B2_TheGameSavedOnLeavingComesBackAfterARestart()
     {
         string dir = NewDir();
         Host host = Host.Start("Idle", dir);
@@ -43,15 +43,16 @@ public class IdleCoreTests
         host.Do("press DecoManager SetSelectedIndex 5");
         host.Do("press DecoManager BuyDeco");
         cry.gardenLevel = 3;
+        for (int i = 0; i < 7; i++) host.Do("tap 960 540");
         cry.tearSum = 0;
         Util.AddBonusTearToTearSum("B", 42);
-        cry.tapCountForMission = 77;
         DataManager data = cry.dataManager;
         data.gardenDataManager.gardenManager.trees[0].greenHeart = 9;
         data.noonaDataManager.noonaManager.isGrowth[1] = true;
         data.memoryManager.chapter2Watched[4] = true;
         data.skillDataManager.skillManager.skills[2].currentLevel = 3;
-        host.Do("press CryDataTest ControlSave");
+        // Left without pressing save: the game saves as it quits.
+        host.Do("quit");
         foreach (string file in new[] { "Elf", "ElfMgr", "hat", "wing", "staff", "tree", "grasses", "flowers", "NoonaSave", "MemorySave", "PlayerSave" })
         {
             Assert.True(File.Exists(Path.Combine(dir, file + ".json")), file);
@@ -65,7 +66,7 @@ public class IdleCoreTests
         Assert.Equal(760, cry.totalGem);
         Assert.Equal(3, cry.gardenLevel);
         Assert.Equal((42L, "B"), (cry.tearSum, cry.tearSumDegree));
-        Assert.Equal(77, cry.tapCountForMission);
+        Assert.Equal(7, cry.tapCountForMission);
         Assert.True(data.elfDataManager.elfManager.elfs[2].elfIsOn);
         Assert.Equal(1, data.elfMgrDataManager.elfMgrManager.elfNumbers[2]);
         Assert.Equal(1, data.elfCostumeDataManager.elfCostumeManager.hatList[1].currentQuantity);

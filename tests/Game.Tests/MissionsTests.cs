@@ -50,14 +50,13 @@ public class MissionsTests
         host.Do("press SkillManager UseSkill 1");
         cry.tearLevel = 10;
         cry.gardenLevel = 3;
-        cry.tapCountForMission = 2500;
+        for (int i = 0; i < 5; i++) host.Do("tap 960 540");
         cry.healingLetterCountForMission = 10;
         Missions.elfManager.elfCountForMission = 1;
         Missions.noonaManager.isGrowthForMission = true;
-        Missions.adsManager.watchCount = 5;
         host.Do("press MissionManager CheckMission 0");
-        Assert.Equal(new[] { "1", "1", "0.25", "0.1", "0.5", "1", "0.5" },
-            new[] { Gage(host, 3), Gage(host, 4), Gage(host, 9), Gage(host, 10), Gage(host, 11), Gage(host, 12), Gage(host, 13) });
+        Assert.Equal(new[] { "1", "1", "0.0005", "0.1", "0.5", "1" },
+            new[] { Gage(host, 3), Gage(host, 4), Gage(host, 9), Gage(host, 10), Gage(host, 11), Gage(host, 12) });
 
         // The tear goal moves from level 10 to 30; the garden goal from 2 to 3, already reached.
         host.Do("press MissionManager GetMissionReward 3");
@@ -129,8 +128,11 @@ public class MissionsTests
         host.Do("wait 0.1");
         CryDataTest cry = CryDataTest.Instance;
         cry.tearLevel = 10;
-        cry.tapCountForMission = 5000;
-        Missions.adsManager.watchCount = 3;
+        for (int i = 0; i < 5; i++) host.Do("tap 960 540");
+        host.Do("press SkillManager Unseal 1");
+        host.Do("press SkillManager UseSkill 1");
+        host.Do("wait 32");
+        host.Do("press AdsManager ShowRewardedAd 1");
         host.Do("press MissionManager CheckMission 0");
         host.Do("press MissionManager GetMissionReward 3");
         host.Do("press CryDataTest ControlSave");
@@ -139,9 +141,9 @@ public class MissionsTests
         host.Do("wait 0.1");
         Assert.Equal(1, Missions.currentTearLevelMissionIndex);
         Assert.Contains("30", host.Do("show TearLevelMissionText"));
-        Assert.Equal(3, Missions.adsManager.watchCount);
-        Assert.Equal("0.5", Gage(host, 9));
-        Assert.Equal("0.3", Gage(host, 13));
+        Assert.Equal(1, Missions.adsManager.watchCount);
+        Assert.Equal("0.0005", Gage(host, 9));
+        Assert.Equal("0.1", Gage(host, 13));
         Assert.Equal("0", Gage(host, 3));
     }
 }

@@ -30,10 +30,14 @@ public class SkillsTests
         host.Do("press SkillManager UseSkill 2");
         Assert.False(Skills.skills[2].isActivating);
 
-        host.Do("press CoolTimeManager ResetCoolTime 2");
+        // The ad button's ad ends at once and ends the cooldown; the ad mission counts it.
+        host.Do("press AdsManager ShowRewardedAd 2");
         Assert.False(Skills.coolTimeManager.coolTimeOn[2]);
         Assert.Contains("text \"\"", host.Do("show TimeText2"));
         Assert.EndsWith("fill 0", host.Do("show Overlay2"));
+        Assert.Contains("AdButton2: inactive", host.Do("show AdButton2"));
+        host.Do("press MissionManager CheckMission 0");
+        Assert.EndsWith("fill 0.1", host.Do("show MissionGage13"));
         host.Do("press SkillManager UseSkill 2");
         Assert.True(Skills.skills[2].isActivating);
     }
@@ -55,7 +59,7 @@ public class SkillsTests
         Assert.False(Skills.natureTouch.isAlreadyActivating);
 
         int used = effects.usedNatureNum;
-        host.Do("press CoolTimeManager SetNatureTouchOn");
+        host.Do("press AdsManager ShowRewardedAd 5");
         host.Do("press SkillManager StartNatureTouch");
         Assert.NotEqual(used, effects.usedNatureNum);
         Assert.Equal(effects.natureEffects[effects.usedNatureNum].name + "(Clone)", effects.currentObjects[5].name);
@@ -68,7 +72,7 @@ public class SkillsTests
         Host host = Host.Start("Idle", dir);
         host.Do("press SkillManager Unseal 1");
         Skills.skills[3].currentLevel = 3;
-        ((Fever)Skills.skills[0]).tabSum = 50;
+        for (int i = 0; i < 50; i++) host.Do("tap 960 540");
         ((GoldenFlower)Skills.skills[4]).flowerSum = 2;
         host.Do("press SkillManager UseSkill 1");
         host.Do("wait 35.5");
@@ -95,11 +99,17 @@ public class SkillsTests
         host.Do("press SkillManager Unseal 0");
         host.Do("press SkillManager Unseal 4");
         Fever fever = (Fever)Skills.skills[0];
-        fever.tabSum = 99;
+        // A tap on the game view cries one tap's tears and feeds the tap mission and the fever
+        // gauge; one on the HUD does not.
+        host.Do("tap 0 0");
+        for (int i = 0; i < 99; i++) host.Do("tap 960 540");
+        Assert.Equal((99L, 99, 99f), (CryDataTest.Instance.tearSum, CryDataTest.Instance.tapCountForMission, fever.tabSum));
+        Assert.Contains("\"99\"", host.Do("show TearSumText"));
+        Assert.EndsWith("fill 0.01", host.Do("show Overlay0"));
         host.Do("press SkillManager UseSkill 0");
         Assert.False(fever.isActivating);
 
-        fever.tabSum = 100;
+        host.Do("tap 960 540");
         ((GoldenFlower)Skills.skills[4]).flowerSum = 4;
         host.Do("press SkillManager UseSkill 0");
         host.Do("press SkillManager UseSkill 4");
