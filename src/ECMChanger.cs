@@ -371,7 +371,8 @@ public class ECMChanger : MonoBehaviour
 
     public void CheckExtraArrow()
     {
-       
+        uiManager.elfExtraLeftArrow.SetActive(currentExtraIndex > 0);
+        uiManager.elfExtraRightArrow.SetActive(currentExtraIndex + 1 < elfManager.mgrManager.elfNumbers[currentIndex]);
     }
 
 

@@ -35,6 +35,7 @@ public class ElfCostumeManager : MonoBehaviour
             ReInit();
             // 모자, 날개, 스태프의 정보를 가져옴
         }
+        SetAllBounus();
     }
 
     public void Init()
@@ -163,9 +164,9 @@ public class ElfCostumeManager : MonoBehaviour
     void CostumeObjectOn(int i, ElfCostumeItem item, GameObject rootObject)
     {
         Debug.Log("CostumeObjectOn 입니다!! i = " + i + ", type" + item.type);
-        // The main-elf costume child is only turned on when IsNeedToStartAddtionalElf(i) is false.
-        // The base wand or wing is hidden either way.
-        if (!elfMgrManager.IsNeedToStartAddtionalElf(i)) // 아무것도 없을때
+        // The main-elf costume child is only turned on when the elf (selectedElfIndex) has no extra
+        // copies. The base wand or wing is hidden either way.
+        if (!elfMgrManager.IsNeedToStartAddtionalElf(selectedElfIndex)) // 아무것도 없을때
         {
             rootObject.transform.GetChild(i).gameObject.SetActive(true);
         }

@@ -25,6 +25,7 @@ public class NoonaCostumeManager : MonoBehaviour
         // Init must run first, because InitBaseInfo fills the arrays it creates and writes their
         // texts through uiManager.
         InitBaseInfo();
+        SetAllBounus();
     }
     
     public void Init()

@@ -17,11 +17,13 @@ public class NoonaManager : MonoBehaviour
     public CameraEffectManager cameraEffectManager;
 
     /// <summary>
-    /// Noona grows one stage: the camera flies to her and the magic effect changes her look.
+    /// Noona grows one stage once every memory of her next chapter is watched: the camera flies to
+    /// her and the magic effect changes her look.
     /// </summary>
     public void GrowNoona()
     {
         if (SelectedNoonaNum + 1 >= noonas.Length) return; // her last look: no stage left to grow into
+        if (!CryDataTest.Instance.dataManager.memoryManager.CheckNextChapterAllWatched()) return;
         PrevNoonaNum = SelectedNoonaNum;
         SelectedNoonaNum++;
         isGrowth[SelectedNoonaNum] = true;

@@ -22,6 +22,15 @@ public class DecoNoonaStoryTests
 
     static int Watched(bool[] chapter) => chapter.Count(w => w);
 
+    // Noona grows only once the fifteen pictures of her next chapter are watched.
+    public static void WatchChapter(Host h)
+    {
+        for (int i = 0; i < 15; i++)
+        {
+            h.Do("press MemoryManager ShowNextChapterMemory");
+        }
+    }
+
     [Fact]
     public void B6_Deco_RefusedWithoutGems_BoughtPlacedAtOnce_KeptAndPlacedAgain()
     {
@@ -91,6 +100,7 @@ public class DecoNoonaStoryTests
         h.Do("press NoonaCostumeManager SetHatPurchasePopupPrice 2");
         h.Do("press NoonaCostumeManager BuySelectedItem");
         Assert.Equal(40, Cry.totalGem);
+        Assert.Equal(3000, Cry.tearSum); // bonus: tearPoint 1 x 60 x 50
         Assert.Contains("NoonaHatSlot2: active", Show(h, "NoonaHatSlot2"));
         Assert.Contains("text \"0/1\"", Show(h, "NoonaHatActive2"));
 
@@ -154,6 +164,22 @@ public class DecoNoonaStoryTests
         int shown = System.Array.IndexOf(Memory.chapter2, hint.sprite);
         Assert.True(Memory.chapter2Watched[shown]);
         Assert.Equal(1, Watched(Memory.chapter2Watched));
+    }
+
+    [Fact]
+    public void B8_AllFifteenPicturesWatched_EndsTheChapter_AndOnlyThenNoonaGrows()
+    {
+        Host h = Idle();
+        for (int i = 0; i < 15; i++)
+        {
+            Assert.Contains("= False", h.Do("press MemoryManager CheckNextChapterAllWatched"));
+            h.Do("press NoonaManager GrowNoona");
+            h.Do("press MemoryManager ShowNextChapterMemory");
+        }
+        Assert.Equal(0, Cry.noonaManager.SelectedNoonaNum);
+        Assert.Equal(15, Watched(Memory.chapter2Watched));
+        Assert.Contains("= True", h.Do("press MemoryManager CheckNextChapterAllWatched"));
+        Assert.DoesNotContain("안본 넘버", h.Do("press MemoryManager ShowNextChapterMemory"));
 
         // Noona grows: her look changes and the pictures now come from the chapter after.
         h.Do("press NoonaManager GrowNoona");
@@ -162,21 +188,6 @@ public class DecoNoonaStoryTests
         Assert.True(Cry.noonaManager.isGrowthForMission);
         h.Do("press MemoryManager ShowNextChapterMemory");
         Assert.Equal(1, Watched(Memory.chapter3Watched));
-        Assert.Equal(1, Watched(Memory.chapter2Watched));
-    }
-
-    [Fact]
-    public void B8_AllFifteenPicturesWatched_EndsTheChapter()
-    {
-        Host h = Idle();
-        for (int i = 0; i < 15; i++)
-        {
-            Assert.Contains("= False", h.Do("press MemoryManager CheckNextChapterAllWatched"));
-            h.Do("press MemoryManager ShowNextChapterMemory");
-        }
-        Assert.Equal(15, Watched(Memory.chapter2Watched));
-        Assert.Contains("= True", h.Do("press MemoryManager CheckNextChapterAllWatched"));
-        Assert.DoesNotContain("안본 넘버", h.Do("press MemoryManager ShowNextChapterMemory"));
     }
 
     [Fact]
@@ -184,6 +195,7 @@ public class DecoNoonaStoryTests
     {
         string dir = Path.Combine(Path.GetTempPath(), "noona-" + Path.GetRandomFileName());
         Host h = Idle(dir);
+        WatchChapter(h);
         h.Do("press NoonaManager GrowNoona");
         h.Do("wait 12");
         h.Do("press MemoryManager ShowNextChapterMemory");

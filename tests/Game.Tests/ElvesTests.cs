@@ -36,6 +36,9 @@ public class ElvesTests
 
         CryDataTest.Instance.totalGem = 1000;
         host.Do("press ElfManager MakeElfEvent 0");
+        // Elf 3 gets a copy: that must not hide wing 3 on elf 0 after the restart.
+        host.Do("press ElfManager MakeElfEvent 3");
+        host.Do("press ElfManager MakeElfEvent 3");
         host.Do("press ElfCostumeManager SetWingPurchasePopupPrice 3");
         host.Do("press ElfCostumeManager BuySelectedItem");
         host.Do("press ElfCostumeManager WingCostumeOnOff 3");
@@ -58,7 +61,6 @@ public class ElvesTests
     {
         Host host = Idle();
         CryDataTest cry = CryDataTest.Instance;
-        host.Do("press ElfCostumeManager SetAllBounus");
         Assert.Contains("text \"+3.00A\"", host.Do("show StaffSlot0/Bonus"));
         host.Do("press ElfCostumeManager SetHatPurchasePopupPrice 4");
         Assert.Contains("text \"100\"", host.Do("show PurchaseCost"));
@@ -138,6 +140,8 @@ public class ElvesTests
         Assert.True(changer.renderCameras[1].gameObject.activeInHierarchy);
         Assert.False(changer.renderCameras[0].gameObject.activeSelf);
         Assert.Contains(": active", host.Do("show ElfLeftArrow"));
+        Assert.Contains("ElfExtraLeftArrow: inactive", host.Do("show ElfExtraLeftArrow"));
+        Assert.Contains("ElfExtraRightArrow: active", host.Do("show ElfExtraRightArrow"));
 
         // The copy is not in the garden: it is shown on the "virtual" layer for its own camera.
         host.Do("press ECMChanger ChangeToNextExtra");
@@ -147,6 +151,8 @@ public class ElvesTests
         Assert.Equal(LayerMask.NameToLayer("others"), changer.renderCameras[1].transform.parent.gameObject.layer);
         Assert.True(copy.transform.GetChild(9).gameObject.activeInHierarchy);
         Assert.Equal(LayerMask.NameToLayer("virtual"), copy.layer);
+        Assert.Contains("ElfExtraLeftArrow: active", host.Do("show ElfExtraLeftArrow"));
+        Assert.Contains("ElfExtraRightArrow: inactive", host.Do("show ElfExtraRightArrow"));
         host.Do("press ECMChanger ChangeToPrevExtra");
         Assert.Equal(1, Shop.selectedElfIndex);
         Assert.True(changer.renderCameras[1].gameObject.activeInHierarchy);

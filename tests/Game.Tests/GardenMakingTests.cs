@@ -95,6 +95,7 @@ public class GardenMakingTests
         // After a garden trip, Noona's trip floats no garden text of its own.
         h.Do("press GardenManager MakeGardenItem 0 grass");
         h.Do("wait 13");
+        DecoNoonaStoryTests.WatchChapter(h);
         h.Do("press NoonaManager GrowNoona");
         h.Do("wait 9");
         Assert.Empty(Object.FindObjectsOfType<DisapearringTextController>());
