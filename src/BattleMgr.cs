@@ -183,11 +183,12 @@ public class BattleMgr : MonoBehaviour
         monIndex = 0;
 
         Debug.Log("child count : " + UIMgr.Instance.cardtRoot.transform.childCount);
-        // Destroy is deferred to the end of the frame, so childCount stays fixed while this loop
-        // runs and every old card is removed.
-        for (int i = 0; i < UIMgr.Instance.cardtRoot.transform.childCount; i++)
+        // Destroy is deferred to the end of the frame, so each old card is also taken off the row
+        // at once; AddSkillList below then numbers only the new hand.
+        for (int i = UIMgr.Instance.cardtRoot.transform.childCount - 1; i >= 0; i--)
         {
             GameObject temp02 = UIMgr.Instance.cardtRoot.transform.GetChild(i).gameObject;
+            temp02.transform.SetParent(null, false);
             Destroy(temp02);
         }
 

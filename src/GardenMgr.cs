@@ -89,6 +89,8 @@ public class GardenMgr : MonoBehaviour {
         DataMgr.Instance.currentState = DataMgr.State.garden;
         UIMgr.Instance.UISET_GardenMode();
         Initialize();
+        // The info panel shows with the garden; the house panels are filled as a tap opens them.
+        UIMgr.Instance.UISetGardenInfo();
     }
 
     /// <summary>
@@ -223,15 +225,18 @@ public class GardenMgr : MonoBehaviour {
                 break;
             case "FairyHouse":
                 UIMgr.Instance.fairyShop.SetActive(true);
+                UIMgr.Instance.UISetFairyInfo();
                 break;
             case "PetHouse":
                 UIMgr.Instance.petShop.SetActive(true);
+                UIMgr.Instance.UISetPetInfo();
                 break;
             case "NunNa":
                 UIMgr.Instance.nunaInfo.SetActive(true);
                 break;
             case "Pumi":
                 UIMgr.Instance.PoomInfo.SetActive(true);
+                UIMgr.Instance.UISetPoomInfo();
                 break;
             default:
 

@@ -179,27 +179,9 @@ public class UIMgr : MonoBehaviour {
 	/// </summary>
 	void Start()
 	{
-		SetAllLayout();
 		UISetShopInfo();
+		SetAllLayout();
 		ShowCoin(0, 0, 0);
-		
-		// Invoke looks the method up by name, so renaming DelayUISet silently breaks this call.
-		// The one-second delay runs on scaled time.
-		Invoke("DelayUISet", 1);
-	}
-	void DelayUISet()
-	{
-		// If gardenMgr is still null at this moment, these panels are not filled here and this
-		// check is not retried.
-		if (DataMgr.Instance.gardenMgr != null)
-		{
-			UISetGardenInfo();
-			UISetFairyInfo();
-			UISetPetInfo();
-			UISetPoomInfo();
-		}
-		
-
 	}
 	void SetAllLayout()
 	{
@@ -842,14 +824,15 @@ public class UIMgr : MonoBehaviour {
 		return atNumber;
 	}
 	/// <summary>
-	/// Each objeHList entry is used as a child index of gardenInfo_obje_tr. Repeated ids just hide
-	/// the same child again. An id past the child count throws.
+	/// Each objeHList entry is an object id, and cell i of shop_objeRootTr sells object i, so the
+	/// bought object's cell is hidden. Repeated ids just hide the same cell again. An id past the
+	/// child count throws. Start fills the cells first, as a hidden cell's texts cannot be found.
 	/// </summary>
 	public void DisableSelledObjeInShop()
 	{
 		for (int i = 0; i < DataMgr.Instance.gamedata.objeHList.Count; i++)
 		{
-			gardenInfo_obje_tr.GetChild(DataMgr.Instance.gamedata.objeHList[i]).gameObject.SetActive(false);
+			shop_objeRootTr.GetChild(DataMgr.Instance.gamedata.objeHList[i]).gameObject.SetActive(false);
 		}
 	}
 

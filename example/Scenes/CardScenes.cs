@@ -101,9 +101,9 @@ public static partial class CardScenes
         ui.shop_materialRootTr = ShopRow(ui.shopUI, "shop_materialRootTr", 12, 8);
         ui.shop_objeRootTr = ShopRow(ui.shopUI, "shop_objeRootTr", 20, 12);
 
-        // Garden: the panels a house opens; UISET_GardenMode opens every child of the garden set,
-        // and UIMgr's DelayUISet fills them then.
-        ui.productUI = UI("productUI", garden, false);
+        // Garden: the panels a house tap opens are closed popups (UISET_GardenMode keeps the popup
+        // set's children closed; GardenMgr opens and fills one on a tap).
+        ui.productUI = UI("productUI", popup, false);
         Transform product = ui.productUI.transform;
         ui.productPanelTr = UI("productPanel", product).transform;
         for (int i = 0; i < 3; i++)
@@ -124,18 +124,18 @@ public static partial class CardScenes
         ui.product_grass_seed = Txt("product_grass_seed", product);
         ui.product_flower_seed = Txt("product_flower_seed", product);
 
-        ui.fairyShop = UI("fairyShop", garden, false);
+        ui.fairyShop = UI("fairyShop", popup, false);
         ui.fiaryShop_tr = Row(ui.fairyShop, "fiaryShop_tr", 3, "ITT");
-        ui.petShop = UI("petShop", garden, false);
+        ui.petShop = UI("petShop", popup, false);
         ui.petShop_tr = Row(ui.petShop, "petShop_tr", 4, "ITT");
-        ui.nunaInfo = UI("nunaInfo", garden, false);
+        ui.nunaInfo = UI("nunaInfo", popup, false);
         ui.nunaInfo_nuna_tr = Row(ui.nunaInfo, "nunaInfo_nuna_tr", 3, "I");
         ui.nunaInfo_obj_tr = Row(ui.nunaInfo, "nunaInfo_obj_tr", 3, "I");
         ui.nunaInfo_tear_tr = Row(ui.nunaInfo, "nunaInfo_tear_tr", 3, "I");
 
         // Poom's panel: four stats (child 1 lock with its text at child 1, child 2 cost panel,
         // 3 title, 4 value) and the skill cards (child 0 card, child 1 lock).
-        ui.PoomInfo = UI("PoomInfo", garden, false);
+        ui.PoomInfo = UI("PoomInfo", popup, false);
         ui.poomInfo_stat_tr = Row(ui.PoomInfo, "poomInfo_stat_tr", 4, "IITTT");
         for (int i = 0; i < 4; i++)
         {
@@ -150,7 +150,8 @@ public static partial class CardScenes
         ui.poomInfo_skillMagic_tr = Row(ui.PoomInfo, "poomInfo_skillMagic_tr", 5, "II");
         ui.poomInfo_costume_tr = Row(ui.PoomInfo, "poomInfo_costume_tr", 3, "I");
 
-        // Garden information and storage: child 1 of each cell is its count.
+        // Garden information and storage, shown with the garden (UISET_GardenMode opens it and
+        // GardenMgr fills it): child 1 of each cell is its count.
         GameObject info = UI("gardenInfo", garden, false);
         ui.gardenInfo_Exp = Txt("gardenInfo_Exp", info.transform);
         ui.gardenInfo_ExpBar = UI("gardenInfo_ExpBar", info.transform).transform;

@@ -105,6 +105,21 @@ public class CardBattleTests
     }
 
     [Fact]
+    public void ASecondBattleDealsAFreshHandThatPlaysAsTheFirst()
+    {
+        Host host = StartBattle(0);
+        host.Do("scene battle");
+        host.Do("wait 7");
+        Transform hand = UIMgr.Instance.cardtRoot.transform;
+        Assert.Equal(5, hand.childCount);
+        for (int i = 0; i < 5; i++) Assert.Equal("card_" + i, hand.GetChild(i).name);
+        host.Do("drag card_2 1500 540");   // five equal attack cards: one combo of 16 x 5
+        Assert.Equal("Heal +80", UIMgr.Instance.monsterBattleValue.text);
+        host.Do("wait 1");
+        Assert.Equal(5, hand.childCount);
+    }
+
+    [Fact]
     public void ACardOnTheWrongSideGoesBack()
     {
         Host host = StartBattle(0);

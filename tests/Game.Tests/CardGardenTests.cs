@@ -32,18 +32,23 @@ public class CardGardenTests
         Assert.True(Garden.obje_list[3].activeSelf);
         Assert.Equal(1, Garden.obje_list.Count(o => o.activeSelf));
         Assert.False(Garden.tree_green[0].activeSelf);
+        // The sold object leaves the shop; the garden info keeps its row and reads it.
+        Assert.False(UIMgr.Instance.shop_objeRootTr.GetChild(3).gameObject.activeSelf);
+        Assert.True(UIMgr.Instance.shop_objeRootTr.GetChild(2).gameObject.activeSelf);
+        Assert.Equal("1 / 1", UIMgr.Instance.gardenInfo_obje_tr.GetChild(3).GetChild(1).GetComponent<Text>().text);
     }
 
     [Fact]
-    public void ATapOnEachHouseOpensItsPanel()
+    public void TheGardenOpensWithItsInfoFilledAndATapOnEachHouseOpensItsPanelFilled()
     {
-        Host host = Start();
-        host.Do("wait 1");   // UIMgr fills the garden panels one second after it starts
-        Assert.Equal("보석 100", UIMgr.Instance.fiaryShop_tr.GetChild(0).GetChild(1).GetComponent<Text>().text);
+        Host host = Host.Start("maintitle");
+        host.Do("wait 2");
+        host.Do("press UIMgr ContinueGame");
+        host.Do("wait 0.1");
+        Assert.Equal("0 / 100", UIMgr.Instance.gardenInfo_Exp.text);
 
         GameObject[] panels = { UIMgr.Instance.productUI, UIMgr.Instance.fairyShop, UIMgr.Instance.petShop,
             UIMgr.Instance.nunaInfo, UIMgr.Instance.PoomInfo };
-        foreach (var p in panels) host.Do("press UIMgr CloseUI " + p.name);
         host.Do("tap 960 900");   // beside the houses: nothing opens
         Assert.All(panels, p => Assert.False(p.activeSelf));
         for (int i = 0; i < 5; i++)
@@ -51,6 +56,10 @@ public class CardGardenTests
             host.Do("tap " + (560 + 200 * i) + " 540");
             Assert.True(panels[i].activeSelf, panels[i].name);
         }
+        Assert.Equal("보석 100", UIMgr.Instance.fiaryShop_tr.GetChild(0).GetChild(1).GetComponent<Text>().text);
+        Assert.NotEqual("", UIMgr.Instance.petShop_tr.GetChild(0).GetChild(1).GetComponent<Text>().text);
+        Assert.Equal("체력 LV 1", UIMgr.Instance.poomInfo_stat_tr.GetChild(0).GetChild(3).GetComponent<Text>().text);
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     [Fact]
