@@ -5,7 +5,7 @@ public static partial class IdleScene
 {
     /// <summary>
     /// Missions: MissionManager with its fourteen gauges and claim blocks, the mission icon, the
-    /// managers it reads and AdsManager, which the skills' ad buttons call.
+    /// managers it reads and AdsManager, whose ShowRewardedAd is what a skill's ad button presses.
     /// </summary>
     static partial void BuildMissions()
     {
@@ -26,12 +26,6 @@ public static partial class IdleScene
         missions.uiManager = ui;
         missions.missionNewIcon = CoreChild(canvas, "MissionNewIcon", false);
         missions.adsManager = CoreChild(root, "AdsManager", true).AddComponent<AdsManager>();
-        // Each skill's ad button (slot 5: the nature touch) shows the ad for its own slot.
-        for (int i = 0; i < 6; i++)
-        {
-            int slot = i;
-            cry.skillManager.uiManager.adButtons[i].AddComponent<Button>().onClick.AddListener(() => missions.adsManager.ShowRewardedAd(slot));
-        }
 
         missions.elfManager = cry.elfManager;
         missions.elfMgrManager = cry.elfManager != null ? cry.elfManager.mgrManager : null;
