@@ -57,7 +57,7 @@ public class CryDataTest : MonoBehaviour
     {
         for (int i = 0; dataManager != null && i < Input.touchCount; i++)
         {
-            if (EventSystem.current.IsPointerOverGameObject(i))
+            if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId))
             {
                 return;
             }

@@ -95,9 +95,9 @@ public class ElfController : MonoBehaviour
 
         transform.Translate(direction);
 
-        // The left bound is a fixed constant, not taken from the collider; reversing only flips
-        // direction, so at one step per frame the character may sit just past a bound for a frame.
-        if (transform.position.x >= maxMoveX || transform.position.x <= -1.579)
+        // The left bound is a fixed constant, not taken from the collider. Past a bound only an
+        // outward step turns back, so the character walks in again even after a timed reversal.
+        if ((transform.position.x >= maxMoveX && isGoingRight) || (transform.position.x <= -1.579 && !isGoingRight))
         {
             SetDirectionReverse();
             Debug.Log("범위밖이라서 전환");

@@ -149,7 +149,7 @@ public class GameManager : MonoBehaviour
             for (int i = 0; i < Input.touchCount; i++) {
                 // Returning here skips the rest of Update for this frame, including the sad-face
                 // countdown, whenever a touch is over UI.
-                if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(i))
+                if (UnityEngine.EventSystems.EventSystem.current.IsPointerOverGameObject(Input.GetTouch(i).fingerId))
                 {
                     return;
                 }
@@ -280,7 +280,7 @@ public class GameManager : MonoBehaviour
     {
         RaycastHit hit;
         GameObject target = null;
-        Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+        Ray ray = Camera.main.ScreenPointToRay(tempTouch.position);
         if (Physics.Raycast(ray.origin, ray.direction * 10, out hit)) {
             target = hit.collider.gameObject;
 

@@ -33,11 +33,12 @@ public class HeartGenerator : MonoBehaviour {
     }
 
     /// <summary>
-    /// Call again after a heart is collected; the coroutine stops itself once both hearts are
-    /// active.
+    /// Call again after a heart is collected: the running refill is stopped and the 3 seconds start
+    /// again. The coroutine stops itself once both hearts are active.
     /// </summary>
     public void RestartHeartCoroutine()
     {
+        if (heartCoroutine != null) StopCoroutine(heartCoroutine);
         heartCoroutine = HeartCoroutine();
         StartCoroutine(heartCoroutine);
     }

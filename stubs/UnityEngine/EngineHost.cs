@@ -178,6 +178,7 @@ namespace UnityEngine
     public enum TouchPhase { Began }
     public struct Touch
     {
+        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public TouchPhase phase { get; set; }
     }

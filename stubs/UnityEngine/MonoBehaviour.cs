@@ -91,6 +91,7 @@ namespace UnityEngine
             return c;
         }
         public void StopCoroutine(string methodName) { foreach (var c in routines.Where(r => r.method == methodName).ToArray()) c.Stop(); }
+        public void StopCoroutine(IEnumerator routine) { foreach (var c in routines.Where(r => r.root == routine).ToArray()) c.Stop(); }
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) routine.Stop(); }
         public void StopAllCoroutines() { foreach (var c in routines.ToArray()) c.Stop(); }
 
