@@ -217,7 +217,7 @@ public class BattleMgr : MonoBehaviour
         monsterList_round_1.Clear();
 
         // A stage already cleared has a 50% chance of the "cleared" roster, where each round
-        // spawns Random.Range(0, 2) monsters. That count is 0 or 1, since the int overload
+        // spawns Random.Range(1, 3) monsters. That count is 1 or 2, since the int overload
         // excludes the max. An uncleared stage always gets one monster per round.
         if (DataMgr.Instance.gamedata.isClearStage[DataMgr.Instance.currentSelecteStageIndex] == 1)
         {
@@ -245,7 +245,7 @@ public class BattleMgr : MonoBehaviour
         if (is_ClearedStage)
         {
             // round 00  -----------------------------------------
-            count = UnityEngine.Random.Range(0, 2);
+            count = UnityEngine.Random.Range(1, 3);
             for (int i = 0; i < count; i++)
             {
                 MonsterInfo temp = new MonsterInfo();
@@ -284,7 +284,7 @@ public class BattleMgr : MonoBehaviour
             }
 
             // round 01  -----------------------------------------
-            count = UnityEngine.Random.Range(0, 2);
+            count = UnityEngine.Random.Range(1, 3);
             for (int i = 0; i < count; i++)
             {
                 MonsterInfo temp = new MonsterInfo();
@@ -615,6 +615,12 @@ public class BattleMgr : MonoBehaviour
     /// </summary>
     public void Battle()
     {
+        // Once BattleEnd has shown the result, a card still in hand plays no further turn.
+        if (state == BattleState.result)
+        {
+            return;
+        }
+
         if (currentRound == 0)
         {
             currentMonsterList = monsterList_round_0;
@@ -835,6 +841,12 @@ public class BattleMgr : MonoBehaviour
                 {
                     currentMonsterList[monIndex].obj.GetComponent<CharacterAI>().MoveChar(monBattleTr_1.position, 0.3f);
                 }
+                ReservateMonsterSkill();
+                // The killing card may have used up the cost, which handed the turn to this monster.
+                if (turn == Turn.monster)
+                {
+                    StartCoroutine(TurnTimmer(2));
+                }
             }
             else
             {
@@ -850,6 +862,7 @@ public class BattleMgr : MonoBehaviour
                     state = BattleState.battle_01;
                     monIndex = 0;
                     is_endBattle = false;
+                    ReservateMonsterSkill();
                     NextBattle();
                     // The player character walks to the round-1 standing point while NextBattle
                     // replays the countdown for the new round.

@@ -181,6 +181,42 @@ public class CardBattleTests
         Assert.Equal(1, Data.battle_lose);
         Assert.Equal(1, Data.battle_count);
         Assert.InRange(Data.gold - gold, 0, 9);
+
+        host.Do("wait 1");
+        host.Do("drag card_1 1500 540");   // a card left in hand no longer counts the battle again
+        host.Do("wait 3");
+        Assert.Equal(1, Data.battle_lose);
+        Assert.Equal(1, Data.battle_count);
+    }
+
+    [Fact]
+    public void AReplayedClearedStageFieldsEachRoundAndEachNextMonsterHasAMoveAndActs()
+    {
+        // Play marks no stage cleared, so stage 0 is marked here. Seed 2: the cleared roster, two
+        // monsters in round 0 and one in round 1; the player opens.
+        Host host = Host.Start("maintitle");
+        Data.isClearStage[0] = 1;
+        Data.skills_I_have.Clear();
+        Data.skills_I_have.Add(0);
+        host.Do("seed 2");
+        host.Do("scene battle");
+        Assert.Equal(2, Battle.monsterList_round_0.Count);
+        Assert.Single(Battle.monsterList_round_1);
+        host.Do("wait 7");
+
+        // One combo of five wins the first monster and spends the cost: the second steps up and acts.
+        host.Do("drag card_0 1500 540");
+        Assert.Equal(1, Battle.monIndex);
+        Assert.Equal(Turn.monster, Battle.turn);
+        Assert.False(Battle.monsterList_round_0[1].isFirestAttack);
+        host.Do("wait 2.5");
+        Assert.Equal(Turn.me, Battle.turn);
+
+        host.Do("drag card_0 1500 540");
+        Assert.Equal(1, Battle.currentRound);
+        Assert.False(Battle.monsterList_round_1[0].isFirestAttack);
+        Assert.Equal("attack", UIMgr.Instance.monReserveSkill.text);   // the last monster's was "strong attack"
+        Assert.Empty(EngineHost.Exceptions);
     }
 
     class Vec3Near : IEqualityComparer<Vector3>
