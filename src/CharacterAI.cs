@@ -137,9 +137,8 @@ public class CharacterAI : MonoBehaviour
 
             if (distance < 0.1f)
             {
-                // This also stops ChangeAction, since StopAllCoroutines stops every coroutine on
-                // this component.
-                StopAllCoroutines();
+                // Only this move ends; ChangeAction goes on picking actions.
+                yield break;
             }
         }
     }

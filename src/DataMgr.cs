@@ -388,6 +388,9 @@ public class DataMgr : MonoBehaviour
             gamedata.poom_healLV = data.poom_healLV;
             gamedata.poom_defenceLV = data.poom_defenceLV;
             gamedata.poom_skillCountLV = data.poom_skillCountLV;
+            gamedata.poom_healSkillLevel = data.poom_healSkillLevel;
+            gamedata.poom_defenceSkillLevel = data.poom_defenceSkillLevel;
+            gamedata.poom_magicSkillLevel = data.poom_magicSkillLevel;
 
             gamedata.poom_acc = data.poom_acc;
             gamedata.poom_back = data.poom_back;
@@ -412,12 +415,12 @@ public class DataMgr : MonoBehaviour
             gamedata.battle_win = data.battle_win;
             gamedata.battle_lose = data.battle_lose;
 
+            gamedata.skills_I_have = data.skills_I_have;
             gamedata.skillSet = data.skillSet;
             gamedata.petSet = data.petSet;
 
-            // Skill levels, skills_I_have and isClearStage are not copied here, so after loading
-            // they keep their current values.
             gamedata.currentOpenedStage = data.currentOpenedStage;
+            gamedata.isClearStage = data.isClearStage;
 
             gamedata.productInven.green = data.productInven.green;
             gamedata.productInven.blue = data.productInven.blue;

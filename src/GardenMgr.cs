@@ -422,8 +422,8 @@ public class GardenMgr : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reads the seed from slot 0 and two colours from slots 1 and 2 of productPanelTr. Each slot
-    /// must hold a child with DragAndDropItem, or GetChild or GetComponent fails.
+    /// Reads the seed from slot 0 and two colours from slots 1 and 2 of productPanelTr. A slot with
+    /// no child shows the 'not ready' notice; a child must hold a DragAndDropItem.
     /// </summary>
     public void StartProduction() {
         bool canProduct = true;
@@ -431,17 +431,17 @@ public class GardenMgr : MonoBehaviour {
         ColorType tmp_color = ColorType.green;
         ColorType tmp_color1 = ColorType.green;
 
-        if (UIMgr.Instance.productPanelTr.GetChild(0).GetChild(0).gameObject != null) {
+        if (UIMgr.Instance.productPanelTr.GetChild(0).childCount > 0) {
             tmp_type1 = UIMgr.Instance.productPanelTr.GetChild(0).GetChild(0).gameObject.GetComponent<DragAndDropItem>().type;
         } else {
             canProduct = false;
         }
-        if (UIMgr.Instance.productPanelTr.GetChild(1).GetChild(0).gameObject != null) {
+        if (UIMgr.Instance.productPanelTr.GetChild(1).childCount > 0) {
             tmp_color = UIMgr.Instance.productPanelTr.GetChild(1).GetChild(0).gameObject.GetComponent<DragAndDropItem>().colorType;
         } else {
             canProduct = false;
         }
-        if (UIMgr.Instance.productPanelTr.GetChild(1).GetChild(0).gameObject != null) {
+        if (UIMgr.Instance.productPanelTr.GetChild(2).childCount > 0) {
             tmp_color1 = UIMgr.Instance.productPanelTr.GetChild(2).GetChild(0).gameObject.GetComponent<DragAndDropItem>().colorType;
         } else {
             canProduct = false;

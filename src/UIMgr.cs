@@ -530,7 +530,8 @@ public class UIMgr : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Rewrites the same gardenInfo_* rows as UISetGardenInfo, but without the exp text and bar.
+	/// Fills the storage rows with the same tree, grass and flower counts as UISetGardenInfo, and
+	/// rewrites the gardenInfo object rows, which have no storage row.
 	/// </summary>
 	public void UISetStorage()
 	{
@@ -539,7 +540,7 @@ public class UIMgr : MonoBehaviour {
 		// trees....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text treeNum = gardenInfo_tree_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text treeNum = storage_tree_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:
@@ -563,7 +564,7 @@ public class UIMgr : MonoBehaviour {
 		// grass....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text grassNum = gardenInfo_grass_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text grassNum = storage_grass_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:
@@ -587,7 +588,7 @@ public class UIMgr : MonoBehaviour {
 		// flower....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text flowerguestNum = gardenInfo_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text flowerguestNum = storage_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:

@@ -13,6 +13,13 @@ public class ShopItemInfo : MonoBehaviour {
         string priceType = (string)DataMgr.Instance.shopInfo[index]["price"];
         int priceValue = (int)DataMgr.Instance.shopInfo[index]["price_value"];
 
+        // A garden object already installed up to its lot is refused before anything is paid.
+        int getValue = (int)DataMgr.Instance.shopInfo[index]["get_value"];
+        if ((string)DataMgr.Instance.shopInfo[index]["get"] == "objShopID" && UIMgr.Instance.CurrentObjeInstalled(getValue) >= (int)DataMgr.Instance.objeInfo[getValue]["lot"]) {
+            UIMgr.Instance.PopUPNotice00("이미 모두 구매했습니다.");
+            return;
+        }
+
         switch (priceType) {
             case ("ad"):
                 break;
@@ -98,8 +105,8 @@ public class ShopItemInfo : MonoBehaviour {
                 int installCount = UIMgr.Instance.CurrentObjeInstalled(getValue);
                 int maxBuildCount = (int)DataMgr.Instance.objeInfo[getValue]["lot"];
 
-                // Payment has already happened before this check, so a refused purchase still
-                // costs its price.
+                // ClickThis has already refused a full object before payment, so this check only
+                // repeats that refusal.
                 if (installCount >= maxBuildCount) {
                     UIMgr.Instance.PopUPNotice00("이미 모두 구매했습니다.");
                 } else {

@@ -40,6 +40,10 @@ public class CardBootTests
         Assert.True(File.Exists(Path.Combine(dir, "gamedata.dat")));
 
         host.Do("press shopItem_9 ClickThis");   // 10 tokens for 1000 gold
+        // No play step changes these yet; they are saved and loaded all the same.
+        Data.skills_I_have.Add(2);
+        DataMgr.Instance.gamedata.poom_magicSkillLevel = 3;
+        Data.isClearStage[1] = 1;
         host.Do("press UIMgr QuitGame");          // the save is written on quit
 
         host = Host.Start("maintitle", dir);
@@ -47,6 +51,9 @@ public class CardBootTests
         Assert.Equal(9000, Data.gold);
         Assert.Equal(10010, Data.token);
         Assert.Equal("9000", UIMgr.Instance.gold.text);
+        Assert.Equal(new System.Collections.Generic.List<int> { 0, 1, 13, 2 }, Data.skills_I_have);
+        Assert.Equal(3, Data.poom_magicSkillLevel);
+        Assert.Equal(1, Data.isClearStage[1]);
     }
 
     [Fact]

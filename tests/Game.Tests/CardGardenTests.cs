@@ -46,6 +46,8 @@ public class CardGardenTests
         host.Do("press UIMgr ContinueGame");
         host.Do("wait 0.1");
         Assert.Equal("0 / 100", UIMgr.Instance.gardenInfo_Exp.text);
+        host.Do("press UIMgr UISetStorage");   // the storage rows fill with the plant counts
+        Assert.Equal("0 / 3", UIMgr.Instance.storage_tree_tr.GetChild(0).GetChild(1).GetComponent<Text>().text);
 
         GameObject[] panels = { UIMgr.Instance.productUI, UIMgr.Instance.fairyShop, UIMgr.Instance.petShop,
             UIMgr.Instance.nunaInfo, UIMgr.Instance.PoomInfo };
@@ -78,9 +80,9 @@ public class CardGardenTests
         Assert.Equal(1f, material.color.a);
 
         host.Do("press UIMgr FadeIn shopUI");
-        host.Do("press shopItem_20 ClickThis");   // lot 1: refused after paying
+        host.Do("press shopItem_20 ClickThis");   // lot 1: refused before paying
         Assert.Equal("이미 모두 구매했습니다.", UIMgr.Instance.notice_00_txt.text);
-        Assert.Equal(8000, Data.gold);
+        Assert.Equal(9000, Data.gold);
         Assert.Equal(new List<int> { 0 }, Data.objeHList);
 
         DataMgr.Instance.gamedata.garden_level = 20;
