@@ -96,8 +96,12 @@ public class CameraEffectManager : MonoBehaviour {
         if(distance < 0.1 && !isDone)
         {
             isDone = true;
-            // Undoes the -35 degree tilt applied in HandleWhenElfMoving.
-            targetObject.transform.Rotate(35f, 0f, 0f);
+            // Undoes the -35 degree tilt HandleWhenElfMoving applied to the elf (the effect's
+            // target); targetObject is cameraCenter by now.
+            if (objectSaved.isEffectForElf)
+            {
+                objectSaved.target.transform.Rotate(35f, 0f, 0f);
+            }
             GetComponent<CameraEffectManager>().enabled = false;
             currentState = State.Idle;
             // The orbit state is overwritten while isSwitchingTarget is true so it resumes at the

@@ -16,9 +16,9 @@ public class ElfMgrDataManager : MonoBehaviour
 
     public void ElfMgrDataLoad()
     {
-        // There is no existence check here, unlike the other loaders, so a missing file throws
-        // from ReadAllText.
+        // Before the first save there is no file, and the counts keep their defaults of zero.
         string filePath = Application.persistentDataPath + "/ElfMgr.json";
+        if (!File.Exists(filePath)) return;
         string jsonData = File.ReadAllText(filePath);
 
         SimpleJSON.JSONObject playerJson = (SimpleJSON.JSONObject)SimpleJSON.JSON.Parse(jsonData);

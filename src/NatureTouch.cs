@@ -13,13 +13,16 @@ public class NatureTouch : MonoBehaviour
     public bool natureTouchStillNeedAds;
     public Image overlay;
 
+    // The ad's refill (CoolTimeManager.SetNatureTouchOn): the overlay empties and no ad is needed.
     public void SetOverlayEmpty()
     {
         overlay.fillAmount = 0f;
+        natureTouchStillNeedAds = false;
     }
 
     /// <summary>
-    /// After a load, a nature touch that still needs an ad shows its overlay full and stays off.
+    /// After a load, a nature touch that still needs an ad shows its overlay full and its ad and
+    /// refill buttons, and stays off.
     /// </summary>
     public void PrepareForLoad()
     {
@@ -27,6 +30,8 @@ public class NatureTouch : MonoBehaviour
         {
             isOff = true;
             overlay.fillAmount = 1f;
+            CryDataTest.Instance.skillManager.uiManager.SetAdButtonOnOFF(5, true);
+            CryDataTest.Instance.skillManager.uiManager.SetRefillButtonOnOFF(5, true);
         }
     }
 }

@@ -146,7 +146,7 @@ public class NoonaCostumeManager : MonoBehaviour
     //의상을 구입하면 열림.
     public void BuySelectedItem()
     {
-        // The price is subtracted without checking the gem total, so it can go below zero.
+        if (IsTooExpensive(selectedIndex)) { return; }
         MinusCost(selectedIndex);
         PlusQuantity(selectedIndex);
         IncreaseOnOffSpace(selectedIndex);
@@ -156,6 +156,25 @@ public class NoonaCostumeManager : MonoBehaviour
         // item's default value.
         PlusBonusToTotal(selectedIndex);
         CryDataTest.Instance.DisplayAllInfo();
+    }
+
+    // A price equal to totalGem is still allowed.
+    bool IsTooExpensive(int index)
+    {
+        bool isTooExpensive = false;
+        if (selectedType == "hat")
+        {
+            isTooExpensive = (CryDataTest.Instance.totalGem < hatList[index].price);
+        }
+        else if (selectedType == "wing")
+        {
+            isTooExpensive = (CryDataTest.Instance.totalGem < wingList[index].price);
+        }
+        else if (selectedType == "staff")
+        {
+            isTooExpensive = (CryDataTest.Instance.totalGem < staffList[index].price);
+        }
+        return isTooExpensive;
     }
 
     void PlusBonusToTotal(int index)
@@ -397,13 +416,11 @@ public class NoonaCostumeManager : MonoBehaviour
         // changes.
         for (int i = 0; i < statuePrinceHat.costumeOnOFFBox.Length; i++)
         {
-            // A second press on the same copy worn by the same elf takes it off; otherwise the
-            // first free copy is put on.
-            if (i == selectedHatIndex && statuePrinceHat.costumeOnOFFBox[i] && statuePrinceHat.elfIndexUsingCostume[i] == selectedElfIndex)
+            // A copy this elf wears is taken off; otherwise the first free copy is put on.
+            if (statuePrinceHat.costumeOnOFFBox[i] && statuePrinceHat.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
                 statuePrinceHat.costumeOnOFFBox[i] = false;
-                // Resetting to 0 means a later press can match copy 0 as the one to take off.
                 selectedHatIndex = 0;
                 statuePrinceHat.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 모자를 해제했습니다");
@@ -434,7 +451,7 @@ public class NoonaCostumeManager : MonoBehaviour
 
         for (int i = 0; i < statueprinceWing.costumeOnOFFBox.Length; i++)
         {
-            if (i == selectedWingIndex && statueprinceWing.costumeOnOFFBox[i] && statueprinceWing.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (statueprinceWing.costumeOnOFFBox[i] && statueprinceWing.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
                 statueprinceWing.costumeOnOFFBox[i] = false;
@@ -465,7 +482,7 @@ public class NoonaCostumeManager : MonoBehaviour
 
         for (int i = 0; i < statuePrinceStaff.costumeOnOFFBox.Length; i++)
         {
-            if (i == selectedStaffIndex && statuePrinceStaff.costumeOnOFFBox[i] && statuePrinceStaff.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (statuePrinceStaff.costumeOnOFFBox[i] && statuePrinceStaff.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
                 statuePrinceStaff.costumeOnOFFBox[i] = false;

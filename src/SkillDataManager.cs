@@ -69,15 +69,12 @@ public class SkillDataManager
         natureTouchStillNeedAds = playerJson["natureTouchStillNeedAds"];
     }
 
-    /// <summary>
-    /// UpdateNatureTouch is not called here, so the loaded nature touch state is not pushed to the
-    /// skill manager.
-    /// </summary>
     public void UpdateToSkillMainData()
     {
         UpdateCommonData();
         UpdateFeverData();
         UpdateGoldenFlowerData();
+        UpdateNatureTouch();
     }
 
     private void UpdateNatureTouch()
@@ -186,9 +183,6 @@ public class SkillDataManager
         CryDataTest.Instance.skillManager.uiManager.SetOverlayValue(4, (goldenFlower.flowerNeedNums[goldenFlower.currentLevel-1] - goldenFlower.flowerSum) / goldenFlower.flowerNeedNums[goldenFlower.currentLevel-1]);
     }
 
-    /// <summary>
-    /// Nature touch fields are not refreshed here, so saves keep whatever value was last loaded.
-    /// </summary>
     public void RefreshSkillData()
     {
         for (int i = 0; i < skillLevels.Length; i++)
@@ -208,6 +202,10 @@ public class SkillDataManager
 
         GoldenFlower goldenFlower = (GoldenFlower)skillManager.skills[4];
         goldenFlowerSum = goldenFlower.flowerSum;
+
+        natureTouchTimeRemaining = skillManager.natureTouch.timeRemaining;
+        natureTouchIsAlreadyActivating = skillManager.natureTouch.isAlreadyActivating;
+        natureTouchStillNeedAds = skillManager.natureTouch.natureTouchStillNeedAds;
     }
 
     //セーブ

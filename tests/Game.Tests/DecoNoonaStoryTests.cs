@@ -88,9 +88,14 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B7_NoonaCostume_PriceInThePopup_Buy_DressAndUndress()
+    public void B7_NoonaCostume_PriceInThePopup_RefusedWithoutGems_Buy_DressAndUndress()
     {
         Host h = Idle();
+        h.Do("press NoonaCostumeManager SetHatPurchasePopupPrice 2");
+        h.Do("press NoonaCostumeManager BuySelectedItem");
+        Assert.Equal(0, Cry.totalGem);
+        Assert.Contains("NoonaHatSlot2: inactive", Show(h, "NoonaHatSlot2"));
+
         Cry.totalGem = 100;
         h.Do("press NoonaCostumeManager SetWingPurchasePopupPrice 1");
         Assert.Contains("text \"보석 60\"", Show(h, "PurchasePopup/cost"));

@@ -88,9 +88,16 @@ public class GardenMakingTests
         var h = Host.Start("Idle");
         h.Do("wait 2");
         h.Do("press ElfManager BornElf 1");
-        h.Do("wait 12");
+        h.Do("wait 3");
+        Transform elf = CryDataTest.Instance.elfManager.uiManager.elfRoot.transform.GetChild(1);
+        Quaternion tilted = elf.rotation;
+        h.Do("wait 9");
         Assert.True(CryDataTest.Instance.elfManager.elfs[1].elfIsOn);
         Assert.Contains("Elf1: active", Show(h, "Elf1"));
+        // Back home, the elf's tilt toward the camera is undone; the camera center stays as it was.
+        Assert.Equal(0f, Quaternion.Angle(tilted * Quaternion.Euler(35f, 0f, 0f), elf.rotation), 2);
+        Transform center = GameObject.Find("CameraCenter").transform;
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, center.rotation), 2);
 
         // After a garden trip, Noona's trip floats no garden text of its own.
         h.Do("press GardenManager MakeGardenItem 0 grass");
@@ -103,6 +110,7 @@ public class GardenMakingTests
         Assert.Contains("Noona0: inactive", Show(h, "Noona0"));
         Assert.Contains("Noona1: active", Show(h, "Noona1"));
         Assert.True(CryDataTest.Instance.noonaManager.isGrowth[1]);
+        Assert.Equal(0f, Quaternion.Angle(Quaternion.identity, center.rotation), 2);
     }
 
     [Fact]

@@ -93,6 +93,35 @@ public class SkillsTests
     }
 
     [Fact]
+    public void B10_NatureTouchComesBackRunningSpentOrRefilledAfterARestart()
+    {
+        string dir = Path.Combine(Path.GetTempPath(), "nature-" + System.Guid.NewGuid().ToString("N"));
+        Host host = Host.Start("Idle", dir);
+        host.Do("press SkillManager StartNatureTouch");
+        host.Do("wait 10.5");
+        host.Do("press CryDataTest ControlSave");
+
+        // Still running: it goes on with the time it had left, then needs an ad.
+        host = Host.Start("Idle", dir);
+        Assert.True(Skills.natureTouch.isAlreadyActivating);
+        Assert.Equal(20f, Skills.natureTouch.timeRemaining);
+        Assert.NotNull(Skills.skillEffectManager.currentObjects[5]);
+        host.Do("wait 21");
+        host.Do("press CryDataTest ControlSave");
+
+        host = Host.Start("Idle", dir);
+        Assert.True(Skills.natureTouch.isOff);
+        Assert.EndsWith("fill 1", host.Do("show Overlay5"));
+        Assert.Contains("AdButton5: active", host.Do("show AdButton5"));
+        host.Do("press AdsManager ShowRewardedAd 5");
+        host.Do("press CryDataTest ControlSave");
+
+        host = Host.Start("Idle", dir);
+        host.Do("press SkillManager StartNatureTouch");
+        Assert.True(Skills.natureTouch.isAlreadyActivating);
+    }
+
+    [Fact]
     public void FeverAndGoldenFlowerNeedAFullGaugeWhichTheSkillEmpties()
     {
         Host host = Host.Start("Idle");
