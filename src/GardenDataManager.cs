@@ -70,7 +70,7 @@ public class GardenDataManager
         // Parsed from the text form so a count beyond int range still reads into a long.
         garden.teearPointSaved = long.Parse(playerData[i]["teearPointSaved"].ToString());
        
-        if (playerData[i]["teearPointDegreeSaved"] != null)
+        if (playerData[i].ContainsKey("teearPointDegreeSaved") && playerData[i]["teearPointDegreeSaved"] != null)
         {
             garden.teearPointDegreeSaved = (string)playerData[i]["teearPointDegreeSaved"];
         }
@@ -90,7 +90,7 @@ public class GardenDataManager
         {
         }
 
-        if (playerData[i]["costDegreeSaved"] != null)
+        if (playerData[i].ContainsKey("costDegreeSaved") && playerData[i]["costDegreeSaved"] != null)
         {
             garden.costDegreeSaved = (string)playerData[i]["costDegreeSaved"];
         }

@@ -17,7 +17,7 @@ public class MagicEffectManager : MonoBehaviour
     public bool isEffectForNoona;
 
     public float sphereEffectTime = 5f;
-    public float novaWaitTime = 1f;
+    public float novaWaitTime = 0.3f;
 
     void Start()
     {
@@ -55,7 +55,7 @@ public class MagicEffectManager : MonoBehaviour
 
     IEnumerator NovaCoroutine()
     {
-        yield return new WaitForSeconds(0.3f);
+        yield return new WaitForSeconds(novaWaitTime);
         target.SetActive(true);
         if (isEffectForElf) {
             // The elf is created after the nova delay so it appears together with the effect.
