@@ -55,6 +55,8 @@ public class Host
         string r;
         try { r = Run(Regex.Matches(line, "\"[^\"]*\"|\\S+").Select(m => m.Value.Trim('"')).ToArray()); }
         catch (Exception e) { r = "error: " + (e is TargetInvocationException t ? t.InnerException : e).Message; }
+        // A scene the game loaded in this command's last frame runs its first frame too, so its Start has run.
+        if (EngineHost.SceneFrame == Time.frameCount && !Quit) EngineHost.Step();
         if (Application.quitRequested && !Quit)
         {
             Quit = true;

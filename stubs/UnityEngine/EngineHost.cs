@@ -21,6 +21,8 @@ namespace UnityEngine
         internal static bool building, inEndOfFrame;
         internal static Scene activeScene;
         internal static string pendingScene;
+        /// <summary>The frame in which the last scene was loaded; its Start runs in the next frame.</summary>
+        public static int SceneFrame { get; private set; }
 
         public static readonly List<string> Log = new List<string>();
         public static readonly List<Exception> Exceptions = new List<Exception>();
@@ -55,6 +57,7 @@ namespace UnityEngine
                 if (!g.destroyed && g.tr.parent == null && !g.dontDestroy) g.DestroyNow();
             destroyQueue.RemoveAll(d => d.obj.destroyed);
             activeScene = new Scene(name);
+            SceneFrame = Time.frameCount;
             pending.Clear();
             building = true;
             try

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The host plays Unity's part: a loaded scene has started before the first command, and quit is a phone's quit.</summary>
+/// <summary>The host plays Unity's part: a loaded scene has started before the next command, and quit is a phone's quit.</summary>
 public class HostTests
 {
     [Fact]
@@ -20,7 +20,9 @@ public class HostTests
         host.Do("quit");
         Assert.True(host.Quit);
 
-        Host.Start("maintitle", dir);
+        host = Host.Start("maintitle", dir);
         Assert.Equal(9500, DataMgr.Instance.gamedata.gold);
+        host.Do("press UIMgr ContinueGame");   // a scene the game loads has started too
+        Assert.Contains("active text \"0 / 100\"", host.Do("show gardenInfo_Exp"));
     }
 }
