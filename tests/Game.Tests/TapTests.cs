@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs A1..A8 of the tap scene, played through the host's commands.</summary>
+/// <summary>The tap scene, played through the host's commands.</summary>
 public class TapTests
 {
     const string Girl = "tap 960 540";
@@ -27,7 +27,7 @@ public class TapTests
     static Vector2 Screen(GameObject go) => Camera.main.WorldToScreenPoint(go.transform.position);
 
     [Fact]
-    public void A1_TapEarnsTearPointAndRefreshesTheDisplay()
+    public void TapEarnsTearPointAndRefreshesTheDisplay()
     {
         var h = Host.Start("Tap");
         Assert.Contains("GirlSadFace: inactive", Show(h, "GirlSadFace"));
@@ -51,7 +51,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A2_TearsFlyTurnAndBurstOnTheArrivalArea_SadFaceEndsOnTime()
+    public void TearsFlyTurnAndBurstOnTheArrivalArea_SadFaceEndsOnTime()
     {
         var h = Host.Start("Tap");
         h.Do(Girl);
@@ -82,7 +82,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A3_RisingTextFloatsUpFadesAndGoes()
+    public void RisingTextFloatsUpFadesAndGoes()
     {
         var h = Host.Start("Tap");
         h.Do(Girl);
@@ -96,7 +96,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A4_TearLevelUpsSpendAndUnlockTheElfAtLevelTen()
+    public void TearLevelUpsSpendAndUnlockTheElfAtLevelTen()
     {
         var h = Host.Start("Tap");
         LevelUp(h, "tear", 9);
@@ -115,7 +115,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A5_TheHatchedElfWalksEarnsEachSecondAndLevelsUp()
+    public void TheHatchedElfWalksEarnsEachSecondAndLevelsUp()
     {
         var h = Host.Start("Tap");
         LevelUp(h, "tear", 10);
@@ -144,7 +144,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A6_TheTreeComesAtTearTenAndElfFive_GoldenHeartsReturn()
+    public void TheTreeComesAtTearTenAndElfFive_GoldenHeartsReturn()
     {
         var h = Host.Start("Tap");
         LevelUp(h, "tear", 10);
@@ -171,7 +171,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A7_TheElfDropsBlossomsAndABlossomTapEarnsDouble()
+    public void TheElfDropsBlossomsAndABlossomTapEarnsDouble()
     {
         var h = Host.Start("Tap");
         h.Do("press GameManager InitElf");
@@ -190,7 +190,7 @@ public class TapTests
     }
 
     [Fact]
-    public void A8_SmallControls()
+    public void SmallControls()
     {
         var h = Host.Start("Tap");
         h.Do("key Escape");
