@@ -107,14 +107,12 @@ public class ElfController : MonoBehaviour
 
     private int GetRandomTime(int min, int max)
     {
-        int randomRepeatingTimer = Random.Range(min, max);
-        return randomRepeatingTimer;
+        return Random.Range(min, max);
     }
 
     private int GetRandomDirection()
     {
-        int randomDirection = Random.Range(0, 2);
-        return randomDirection;
+        return Random.Range(0, 2);
     }
 
 
@@ -151,7 +149,7 @@ public class ElfController : MonoBehaviour
 
     private void GenerateBlossom()
     {
-        GameObject tempBlossom = Instantiate(blossom, transform.position, Quaternion.identity);
+        Instantiate(blossom, transform.position, Quaternion.identity);
     }
 
 }

@@ -133,8 +133,8 @@ public class GameManager : MonoBehaviour
     {
         // Sums of 1000 or more are shown in thousands with an "a" suffix, e.g. 1500 becomes
         // "1.50a".
-        string damageText = tearPointSum < 1000.0f ? tearPointSum.ToString() : (tearPointSum / 1000.0f).ToString("N2") + "a";
-        RefreshItemValue(tearSumPointText.GetComponent<TextMeshProUGUI>(), damageText);
+        string sumText = tearPointSum < 1000.0f ? tearPointSum.ToString() : (tearPointSum / 1000.0f).ToString("N2") + "a";
+        RefreshItemValue(tearSumPointText.GetComponent<TextMeshProUGUI>(), sumText);
     }
 
     private void RefreshItemValue(TextMeshProUGUI itemTextView, string value)

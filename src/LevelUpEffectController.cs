@@ -5,17 +5,17 @@ using System.Collections;
 /// Removes the level-up effect 2 seconds after it appears.
 /// </summary>
 public class LevelUpEffectController : MonoBehaviour {
-    public IEnumerator blastEffectCoroutine;
+    public IEnumerator levelUpEffectCoroutine;
 
     void Start () {
-        blastEffectCoroutine = BlastEffectCoroutine();
-        StartCoroutine(blastEffectCoroutine);
+        levelUpEffectCoroutine = LevelUpEffectCoroutine();
+        StartCoroutine(levelUpEffectCoroutine);
 	}
 	
 	void Update () {
 	
 	}
-    IEnumerator BlastEffectCoroutine()
+    IEnumerator LevelUpEffectCoroutine()
     {
         yield return new WaitForSeconds(2f);
         Destroy(gameObject);

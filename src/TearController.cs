@@ -32,9 +32,8 @@ public class TearController : MonoBehaviour
 
     void SelfRotate()
     {
-        Quaternion rotNow = Quaternion.RotateTowards(
+        transform.rotation = Quaternion.RotateTowards(
            transform.rotation, targetRot, CryDataTest.Instance.randomRot * Time.deltaTime * 1.5f);
-        this.transform.rotation = rotNow;
     }
 
     private void OnTriggerEnter(Collider other)

@@ -23,6 +23,6 @@ public class TearGenerator : MonoBehaviour
     private float GetRandomRot()
     {
         // Whole degrees from 120 to 130.
-        return Random.RandomRange(120, 131) *1f;
+        return Random.RandomRange(120, 131);
     }
 }
