@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Decorations (B6), Noona's costumes (B7), story, memories and Noona's growth (B8).</summary>
+/// <summary>Decorations, Noona's costumes, story, memories and Noona's growth.</summary>
 public class DecoNoonaStoryTests
 {
     static CryDataTest Cry => CryDataTest.Instance;
@@ -32,7 +32,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B6_Deco_RefusedWithoutGems_BoughtPlacedAtOnce_KeptAndPlacedAgain()
+    public void Deco_RefusedWithoutGems_BoughtPlacedAtOnce_KeptAndPlacedAgain()
     {
         Host h = Idle();
         h.Do("press DecoManager InitUIInfo"); // the shop window shows price, green hearts and bonus
@@ -67,7 +67,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B6_DecoState_ComesBackAfterASaveAndRestart()
+    public void DecoState_ComesBackAfterASaveAndRestart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "deco-" + Path.GetRandomFileName());
         Host h = Idle(dir);
@@ -88,7 +88,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B7_NoonaCostume_PriceInThePopup_RefusedWithoutGems_Buy_DressAndUndress()
+    public void NoonaCostume_PriceInThePopup_RefusedWithoutGems_Buy_DressAndUndress()
     {
         Host h = Idle();
         h.Do("press NoonaCostumeManager SetHatPurchasePopupPrice 2");
@@ -121,7 +121,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B7_PuttingOnAnotherHat_TakesTheWornOneOff()
+    public void PuttingOnAnotherHat_TakesTheWornOneOff()
     {
         Host h = Idle();
         Cry.totalGem = 200;
@@ -137,7 +137,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B8_Story_UnsealsChaptersByGardenLevel_AndMarksAWatchedOne()
+    public void Story_UnsealsChaptersByGardenLevel_AndMarksAWatchedOne()
     {
         Host h = Idle();
         h.Do("press StoryManager CheckStoryContents");
@@ -158,7 +158,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B8_Memory_ShowsAPictureOfTheNextGrowthStage_AndMarksItWatched()
+    public void Memory_ShowsAPictureOfTheNextGrowthStage_AndMarksItWatched()
     {
         Host h = Idle();
         Assert.Empty(EngineHost.Exceptions); // first run: no MemorySave.json, nothing to load
@@ -172,7 +172,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B8_AllFifteenPicturesWatched_EndsTheChapter_AndOnlyThenNoonaGrows()
+    public void AllFifteenPicturesWatched_EndsTheChapter_AndOnlyThenNoonaGrows()
     {
         Host h = Idle();
         for (int i = 0; i < 15; i++)
@@ -196,7 +196,7 @@ public class DecoNoonaStoryTests
     }
 
     [Fact]
-    public void B8_MemoryAndNoonaSaves_ComeBackAfterARestart()
+    public void MemoryAndNoonaSaves_ComeBackAfterARestart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "noona-" + Path.GetRandomFileName());
         Host h = Idle(dir);

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Elf costumes (B4) and the elf preview screen (B5).</summary>
+/// <summary>Elf costumes and the elf preview screen.</summary>
 public class ElvesTests
 {
     static ElfCostumeManager Shop => CryDataTest.Instance.dataManager.elfCostumeDataManager.elfCostumeManager;
@@ -25,7 +25,7 @@ public class ElvesTests
     static bool On(GameObject root, string path) => root.transform.Find(path).gameObject.activeSelf;
 
     [Fact]
-    public void B4_ShopFillsOnAFirstRunAndIsRestoredAfterASaveAndRestart()
+    public void ShopFillsOnAFirstRunAndIsRestoredAfterASaveAndRestart()
     {
         string dir = NewDir();
         Host host = Idle(dir);
@@ -57,7 +57,7 @@ public class ElvesTests
     }
 
     [Fact]
-    public void B4_PricePopupThenBuyingSpendsGemsCountsTheCopyAndPaysTheBonus()
+    public void PricePopupThenBuyingSpendsGemsCountsTheCopyAndPaysTheBonus()
     {
         Host host = Idle();
         CryDataTest cry = CryDataTest.Instance;
@@ -96,7 +96,7 @@ public class ElvesTests
     }
 
     [Fact]
-    public void B4_ACostumeGoesOnAndComesOffTheSelectedElfOnlyWhenItIsBorn()
+    public void ACostumeGoesOnAndComesOffTheSelectedElfOnlyWhenItIsBorn()
     {
         Host host = Idle();
         CryDataTest.Instance.totalGem = 1000;
@@ -122,7 +122,7 @@ public class ElvesTests
     }
 
     [Fact]
-    public void B5_PreviewMovesBetweenElvesAndCopiesAndItsCamerasGoOffWhenThePanelCloses()
+    public void PreviewMovesBetweenElvesAndCopiesAndItsCamerasGoOffWhenThePanelCloses()
     {
         Host host = Idle();
         host.Do("press ElfManager MakeElfEvent 0");

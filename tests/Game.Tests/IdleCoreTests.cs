@@ -12,7 +12,7 @@ public class IdleCoreTests
     }
 
     [Fact]
-    public void B1_HudTotalsMoveUpAUnitAsTheyGrow()
+    public void HudTotalsMoveUpAUnitAsTheyGrow()
     {
         Host host = Host.Start("Idle");
         host.Do("wait 0.1");
@@ -30,7 +30,7 @@ public class IdleCoreTests
     }
 
     [Fact]
-    public void B2_TheGameSavedOnLeavingComesBackAfterARestart()
+    public void TheGameSavedOnLeavingComesBackAfterARestart()
     {
         string dir = NewDir();
         Host host = Host.Start("Idle", dir);
@@ -79,7 +79,7 @@ public class IdleCoreTests
     }
 
     [Fact]
-    public void B3_WordsFollowTheSystemLanguage()
+    public void WordsFollowTheSystemLanguage()
     {
         Host host = Host.Start("Idle");
         host.Do("lang ko");
