@@ -375,17 +375,17 @@ public class DecoManager : MonoBehaviour
     /// Counts the true entries of any bool array; it is used for both the owned and the placed
     /// flags.
     /// </summary>
-    int CountNum(bool[] isPurchased)
+    int CountNum(bool[] flags)
     {
-        int peopleCount = 0;
-        foreach (var item in isPurchased)
+        int count = 0;
+        foreach (var item in flags)
         {
             if (item)
             {
-                peopleCount++;
+                count++;
             }
         }
-        return peopleCount;
+        return count;
     }
 
     void PlaceDeco(int index)
