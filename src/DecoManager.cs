@@ -169,7 +169,7 @@ public class DecoManager : MonoBehaviour
     void SetBonusHeart(ref int price, ref string degree, ref long bonusHeart)
     {
         string lastDegree = CryDataTest.Instance.tearPointDegree;
-        long result = (long)(CryDataTest.Instance.tearPoint * price) * 10;
+        long result = CryDataTest.Instance.tearPoint * price * 10;
         long backUpResult = result;
         CryDataTest.Instance.DecideDegreeForHighNumber(ref result, ref degree);
         if (result < backUpResult)
