@@ -222,14 +222,14 @@ public class DecoManager : MonoBehaviour
 
     }
 
-    void UIUpdate(int selectedIndex, string text)
+    void UIUpdate(int index, string text)
     {
-        uiManager.decoCostTexts[selectedIndex].text = text;
-        uiManager.decoBonusHeartTexts[selectedIndex].gameObject.SetActive(false);
-        uiManager.decoCostTexts[selectedIndex].transform.parent.gameObject.GetComponent<Image>().sprite = uiManager.buttonNormal;
-        uiManager.decoCostTexts[selectedIndex].transform.parent.GetChild(1).gameObject.SetActive(false);
-        uiManager.decoCostTexts[selectedIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-        uiManager.bonusBlueHearts[selectedIndex].gameObject.SetActive(false);
+        uiManager.decoCostTexts[index].text = text;
+        uiManager.decoBonusHeartTexts[index].gameObject.SetActive(false);
+        uiManager.decoCostTexts[index].transform.parent.gameObject.GetComponent<Image>().sprite = uiManager.buttonNormal;
+        uiManager.decoCostTexts[index].transform.parent.GetChild(1).gameObject.SetActive(false);
+        uiManager.decoCostTexts[index].GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+        uiManager.bonusBlueHearts[index].gameObject.SetActive(false);
     }
 
     void AskKeep() //창고로 갈지 물어보는 창.
@@ -256,9 +256,9 @@ public class DecoManager : MonoBehaviour
         UpdateInfoBar();
     }
 
-    void ShowEffect(int selectedIndex)
+    void ShowEffect(int index)
     {
-        uiManager.decoObjects[selectedIndex].SetActive(true);
+        uiManager.decoObjects[index].SetActive(true);
     }
 
     private void SetPlaceInfo(bool onOff, int index)
