@@ -813,7 +813,7 @@ public class ElfCostumeManager : MonoBehaviour
                     // Wings and staffs swap with a base part, BaseWing or BaseWand, which is shown
                     // when the costume comes off and hidden when it goes on. Hats have no base
                     // part.
-                    uiManager.wingRoot[selectedElfIndex].transform.transform
+                    uiManager.wingRoot[selectedElfIndex].transform
                         .Find("BaseWing").gameObject.SetActive(true);
                 }
                 else
@@ -832,7 +832,7 @@ public class ElfCostumeManager : MonoBehaviour
                 if (!IsExtraElfSelected())
                 {
                     uiManager.wingRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
-                    uiManager.wingRoot[selectedElfIndex].transform.transform
+                    uiManager.wingRoot[selectedElfIndex].transform
                         .Find("BaseWing").gameObject.SetActive(false);
                 }
                 else
@@ -858,7 +858,7 @@ public class ElfCostumeManager : MonoBehaviour
                 if (!IsExtraElfSelected())
                 {
                     uiManager.staffRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
-                    uiManager.staffRoot[selectedElfIndex].transform.transform
+                    uiManager.staffRoot[selectedElfIndex].transform
                         .Find("BaseWand").gameObject.SetActive(true);
                 }
                 else
@@ -877,7 +877,7 @@ public class ElfCostumeManager : MonoBehaviour
                 if (!IsExtraElfSelected())
                 {
                     uiManager.staffRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
-                    uiManager.staffRoot[selectedElfIndex].transform.transform
+                    uiManager.staffRoot[selectedElfIndex].transform
                         .Find("BaseWand").gameObject.SetActive(false);
                 }
                 else
