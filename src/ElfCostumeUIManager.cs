@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Holds the shop texts and costume roots; every per-item array is indexed by the item index, from
-/// 0 to 4.
+/// 0 to 9.
 /// </summary>
 public class ElfCostumeUIManager : MonoBehaviour
 {
