@@ -169,7 +169,7 @@ public class DecoManager : MonoBehaviour
     void SetBonusHeart(ref int price, ref string degree, ref long bonusHeart)
     {
         string lastDegree = CryDataTest.Instance.tearPointDegree;
-        long result = (long)(CryDataTest.Instance.tearPoint * price) * 10;
+        long result = CryDataTest.Instance.tearPoint * price * 10;
         long backUpResult = result;
         CryDataTest.Instance.DecideDegreeForHighNumber(ref result, ref degree);
         if (result < backUpResult)
@@ -222,14 +222,14 @@ public class DecoManager : MonoBehaviour
 
     }
 
-    void UIUpdate(int selectedIndex, string text)
+    void UIUpdate(int index, string text)
     {
-        uiManager.decoCostTexts[selectedIndex].text = text;
-        uiManager.decoBonusHeartTexts[selectedIndex].gameObject.SetActive(false);
-        uiManager.decoCostTexts[selectedIndex].transform.parent.gameObject.GetComponent<Image>().sprite = uiManager.buttonNormal;
-        uiManager.decoCostTexts[selectedIndex].transform.parent.GetChild(1).gameObject.SetActive(false);
-        uiManager.decoCostTexts[selectedIndex].GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
-        uiManager.bonusBlueHearts[selectedIndex].gameObject.SetActive(false);
+        uiManager.decoCostTexts[index].text = text;
+        uiManager.decoBonusHeartTexts[index].gameObject.SetActive(false);
+        uiManager.decoCostTexts[index].transform.parent.gameObject.GetComponent<Image>().sprite = uiManager.buttonNormal;
+        uiManager.decoCostTexts[index].transform.parent.GetChild(1).gameObject.SetActive(false);
+        uiManager.decoCostTexts[index].GetComponent<RectTransform>().anchoredPosition = new Vector2(0f, 0f);
+        uiManager.bonusBlueHearts[index].gameObject.SetActive(false);
     }
 
     void AskKeep() //창고로 갈지 물어보는 창.
@@ -256,9 +256,9 @@ public class DecoManager : MonoBehaviour
         UpdateInfoBar();
     }
 
-    void ShowEffect(int selectedIndex)
+    void ShowEffect(int index)
     {
-        uiManager.decoObjects[selectedIndex].SetActive(true);
+        uiManager.decoObjects[index].SetActive(true);
     }
 
     private void SetPlaceInfo(bool onOff, int index)
@@ -375,17 +375,17 @@ public class DecoManager : MonoBehaviour
     /// Counts the true entries of any bool array; it is used for both the owned and the placed
     /// flags.
     /// </summary>
-    int CountNum(bool[] isPurchased)
+    int CountNum(bool[] flags)
     {
-        int peopleCount = 0;
-        foreach (var item in isPurchased)
+        int count = 0;
+        foreach (var item in flags)
         {
             if (item)
             {
-                peopleCount++;
+                count++;
             }
         }
-        return peopleCount;
+        return count;
     }
 
     void PlaceDeco(int index)
