@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Builds the idle game's scene ("Idle") in code, as the editor's scene would hold it: CryDataTest,
-/// GlobalWord, the data manager and every manager the idle game's jobs need. Each part of the game
+/// GlobalWord, the data manager and every manager the idle game needs. Each part of the game
 /// builds its own objects in its own file (IdleScene.Part.cs).
 /// </summary>
 public static partial class IdleScene

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job B9: garden making, its camera trip and magic effect, the elf and Noona effects, saves.</summary>
+/// <summary>Garden making, its camera trip and magic effect, the elf and Noona effects, saves.</summary>
 public class GardenMakingTests
 {
     static string Show(Host h, string what) => h.Do("show " + what).Split('\n').Last();

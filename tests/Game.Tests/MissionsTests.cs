@@ -13,7 +13,7 @@ public class MissionsTests
     }
 
     [Fact]
-    public void B12_ABoughtDecorationFillsItsMissionWhichPaysOnce()
+    public void ABoughtDecorationFillsItsMissionWhichPaysOnce()
     {
         Host host = Host.Start("Idle");
         host.Do("wait 0.1");
@@ -121,7 +121,7 @@ public class MissionsTests
     }
 
     [Fact]
-    public void B12_MissionStateComesBackAfterARestart()
+    public void MissionStateComesBackAfterARestart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "missions-" + System.Guid.NewGuid().ToString("N"));
         Host host = Host.Start("Idle", dir);

@@ -7,7 +7,7 @@ public class SkillsTests
     static SkillManager Skills { get { return CryDataTest.Instance.skillManager; } }
 
     [Fact]
-    public void B10_SkillRunsItsEffectAndSkyThenCoolsDownUntilReset()
+    public void SkillRunsItsEffectAndSkyThenCoolsDownUntilReset()
     {
         Host host = Host.Start("Idle");
         host.Do("press SkillManager Unseal 2");
@@ -43,7 +43,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void B10_NatureTouchStartsARandomEffectAndNeedsARefillAfterwards()
+    public void NatureTouchStartsARandomEffectAndNeedsARefillAfterwards()
     {
         Host host = Host.Start("Idle");
         SkillEffectManager effects = Skills.skillEffectManager;
@@ -66,7 +66,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void B10_LevelsCooldownsAndGaugesComeBackAfterARestart()
+    public void LevelsCooldownsAndGaugesComeBackAfterARestart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "skills-" + System.Guid.NewGuid().ToString("N"));
         Host host = Host.Start("Idle", dir);
@@ -93,7 +93,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void B10_NatureTouchComesBackRunningSpentOrRefilledAfterARestart()
+    public void NatureTouchComesBackRunningSpentOrRefilledAfterARestart()
     {
         string dir = Path.Combine(Path.GetTempPath(), "nature-" + System.Guid.NewGuid().ToString("N"));
         Host host = Host.Start("Idle", dir);
@@ -153,7 +153,7 @@ public class SkillsTests
     }
 
     [Fact]
-    public void B11_UpToFourGoldenFlowersAndATapFeedsTheGauge()
+    public void UpToFourGoldenFlowersAndATapFeedsTheGauge()
     {
         Host host = Host.Start("Idle");
         host.Do("wait 65");
