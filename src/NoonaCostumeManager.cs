@@ -369,9 +369,9 @@ public class NoonaCostumeManager : MonoBehaviour
     {
         selectedType = "hat";
         selectedIndex = index;
-        var statuePrinceHat = hatList[index];
+        var item = hatList[index];
         // Nothing happens until the item has been bought at least once.
-        if(statuePrinceHat.costumeOnOFFBox == null)
+        if(item.costumeOnOFFBox == null)
         {
             return;
         }
@@ -384,8 +384,8 @@ public class NoonaCostumeManager : MonoBehaviour
     {
         selectedType = "wing";
         selectedIndex = index;
-        var statuePrinceWing = wingList[index];
-        if (statuePrinceWing.costumeOnOFFBox == null)
+        var item = wingList[index];
+        if (item.costumeOnOFFBox == null)
         {
             return;
         }
@@ -398,8 +398,8 @@ public class NoonaCostumeManager : MonoBehaviour
     {
         selectedType = "staff";
         selectedIndex = index;
-        var statuePrinceStaff = staffList[index];
-        if (statuePrinceStaff.costumeOnOFFBox == null)
+        var item = staffList[index];
+        if (item.costumeOnOFFBox == null)
         {
             return;
         }
@@ -410,33 +410,33 @@ public class NoonaCostumeManager : MonoBehaviour
     
     void FindTheFirstAbleHat()
     {
-        var statuePrinceHat = hatList[selectedIndex];
+        var item = hatList[selectedIndex];
 
         // When every copy is in use and none belongs to this elf, the loop ends and nothing
         // changes.
-        for (int i = 0; i < statuePrinceHat.costumeOnOFFBox.Length; i++)
+        for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
             // A copy this elf wears is taken off; otherwise the first free copy is put on.
-            if (statuePrinceHat.costumeOnOFFBox[i] && statuePrinceHat.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
-                statuePrinceHat.costumeOnOFFBox[i] = false;
+                item.costumeOnOFFBox[i] = false;
                 selectedHatIndex = 0;
-                statuePrinceHat.elfIndexUsingCostume[i] = 0;
+                item.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 모자를 해제했습니다");
                 // The child at selectedIndex under the elf's root is that item's model, so the
                 // child order must match the list order.
                 uiManager.hatRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
                 return;
             }
-            else if (!statuePrinceHat.costumeOnOFFBox[i])
+            else if (!item.costumeOnOFFBox[i])
             {
                 // Before an item is put on, any item of the same type worn by this elf is removed,
                 // so each elf wears at most one hat, one wing and one staff.
                 TakeOffOtherItem();
-                statuePrinceHat.costumeOnOFFBox[i] = true;
+                item.costumeOnOFFBox[i] = true;
                 selectedHatIndex = i;
-                statuePrinceHat.elfIndexUsingCostume[i] = selectedElfIndex;
+                item.elfIndexUsingCostume[i] = selectedElfIndex;
                 Debug.Log(i + "번째 모자를 착용하였습니다");
                 //CostumeRoot GameObject 찾아서 하나 Active하기
                 uiManager.hatRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
@@ -447,27 +447,27 @@ public class NoonaCostumeManager : MonoBehaviour
     
     void FindTheFirstAbleWing()
     {
-        var statueprinceWing = wingList[selectedIndex];
+        var item = wingList[selectedIndex];
 
-        for (int i = 0; i < statueprinceWing.costumeOnOFFBox.Length; i++)
+        for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            if (statueprinceWing.costumeOnOFFBox[i] && statueprinceWing.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
-                statueprinceWing.costumeOnOFFBox[i] = false;
+                item.costumeOnOFFBox[i] = false;
                 selectedWingIndex = 0;
-                statueprinceWing.elfIndexUsingCostume[i] = 0;
+                item.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 날개를 해제했습니다");
                 uiManager.wingRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
                 return;
             }
-            else if (!statueprinceWing.costumeOnOFFBox[i])
+            else if (!item.costumeOnOFFBox[i])
             {
                 TakeOffOtherItem();
 
-                statueprinceWing.costumeOnOFFBox[i] = true;
+                item.costumeOnOFFBox[i] = true;
                 selectedWingIndex = i;
-                statueprinceWing.elfIndexUsingCostume[i] = selectedElfIndex;
+                item.elfIndexUsingCostume[i] = selectedElfIndex;
                 Debug.Log(i + "번째 날개를 착용하였습니다");
                 //CostumeRoot GameObject 찾아서 하나 Active하기
                 uiManager.wingRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
@@ -478,26 +478,26 @@ public class NoonaCostumeManager : MonoBehaviour
     
     void FindTheFirstAbleStaff()
     {
-        var statuePrinceStaff = staffList[selectedIndex];
+        var item = staffList[selectedIndex];
 
-        for (int i = 0; i < statuePrinceStaff.costumeOnOFFBox.Length; i++)
+        for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            if (statuePrinceStaff.costumeOnOFFBox[i] && statuePrinceStaff.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
-                statuePrinceStaff.costumeOnOFFBox[i] = false;
+                item.costumeOnOFFBox[i] = false;
                 selectedStaffIndex = 0;
-                statuePrinceStaff.elfIndexUsingCostume[i] = 0;
+                item.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 지팡이를 해제했습니다");
                 uiManager.staffRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
                 return;
             }
-            else if (!statuePrinceStaff.costumeOnOFFBox[i])
+            else if (!item.costumeOnOFFBox[i])
             {
                 TakeOffOtherItem();
-                statuePrinceStaff.costumeOnOFFBox[i] = true;
+                item.costumeOnOFFBox[i] = true;
                 selectedStaffIndex = i;
-                statuePrinceStaff.elfIndexUsingCostume[i] = selectedElfIndex;
+                item.elfIndexUsingCostume[i] = selectedElfIndex;
                 Debug.Log(i + "번째 지팡이를 착용하였습니다");
                 //CostumeRoot GameObject 찾아서 하나 Active하기
                 uiManager.staffRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
