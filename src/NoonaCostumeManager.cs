@@ -55,40 +55,40 @@ public class NoonaCostumeManager : MonoBehaviour
 
     public ElfCostumeItem MakeHat(int index)
     {
-        ElfCostumeItem temp = new ElfCostumeItem();
+        ElfCostumeItem result = new ElfCostumeItem();
         // Hats cost 20, 40, 60, 80 and 100 gems for indices 0 to 4; wings add 20 and staffs add 40
         // to the same step.
-        temp.price = (index + 1) * 20;
-        temp.type = "hat";
+        result.price = (index + 1) * 20;
+        result.type = "hat";
         // Each index must exist in the UI manager's text arrays, since all three lists are built
         // with five slots.
-        uiManager.hatQuantityTexts[index].text = temp.currentQuantity.ToString();
-        uiManager.hatCostTexts[index].text = "보석 " + temp.price.ToString();
-        uiManager.hatBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)temp.bonusHeart , temp.bonusHeartDegree);
-        return temp;
+        uiManager.hatQuantityTexts[index].text = result.currentQuantity.ToString();
+        uiManager.hatCostTexts[index].text = "보석 " + result.price.ToString();
+        uiManager.hatBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)result.bonusHeart , result.bonusHeartDegree);
+        return result;
 
     }
 
     public ElfCostumeItem MakeWing(int index)
     {
-        ElfCostumeItem temp = new ElfCostumeItem();
-        temp.price = (index + 1) * 20 + 20;
-        temp.type = "wing";
-        uiManager.wingQuantityTexts[index].text = temp.currentQuantity.ToString();
-        uiManager.wingCostTexts[index].text = "보석 " + temp.price.ToString();
-        return temp;
+        ElfCostumeItem result = new ElfCostumeItem();
+        result.price = (index + 1) * 20 + 20;
+        result.type = "wing";
+        uiManager.wingQuantityTexts[index].text = result.currentQuantity.ToString();
+        uiManager.wingCostTexts[index].text = "보석 " + result.price.ToString();
+        return result;
 
     }
 
     public ElfCostumeItem MakeStaff(int index)
     {
-        ElfCostumeItem temp = new ElfCostumeItem();
-        temp.price = (index + 1) * 20 + 40;
-        temp.type = "staff";
-        uiManager.staffQuantityTexts[index].text = temp.currentQuantity.ToString();
-        uiManager.staffCostTexts[index].text = "보석 " + temp.price.ToString();
-        uiManager.staffBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)temp.bonusHeart , temp.bonusHeartDegree);
-        return temp;
+        ElfCostumeItem result = new ElfCostumeItem();
+        result.price = (index + 1) * 20 + 40;
+        result.type = "staff";
+        uiManager.staffQuantityTexts[index].text = result.currentQuantity.ToString();
+        uiManager.staffCostTexts[index].text = "보석 " + result.price.ToString();
+        uiManager.staffBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)result.bonusHeart , result.bonusHeartDegree);
+        return result;
 
     }
 
