@@ -508,41 +508,41 @@ public class NoonaCostumeManager : MonoBehaviour
 
     void TakeOffOtherItem()
     {
-        GameObject gm = null;
-        ElfCostumeItem[] target = null;
+        GameObject costumeRoot = null;
+        ElfCostumeItem[] costumeList = null;
         if (selectedType == "hat")
         {
-            target = hatList;
-            gm = uiManager.hatRoot[selectedElfIndex];
+            costumeList = hatList;
+            costumeRoot = uiManager.hatRoot[selectedElfIndex];
         }
         else if (selectedType == "wing")
         {
-            target = wingList;
-            gm = uiManager.wingRoot[selectedElfIndex];
+            costumeList = wingList;
+            costumeRoot = uiManager.wingRoot[selectedElfIndex];
         }
         else if (selectedType == "staff")
         {
-            target = staffList;
-            gm = uiManager.staffRoot[selectedElfIndex];
+            costumeList = staffList;
+            costumeRoot = uiManager.staffRoot[selectedElfIndex];
         }
 
-        for (int i = 0; i < target.Length; i++)
+        for (int i = 0; i < costumeList.Length; i++)
         {
-            var hat = target[i];
-            if(hat.costumeOnOFFBox != null)
+            var item = costumeList[i];
+            if(item.costumeOnOFFBox != null)
             {
-                for (int j = 0; j < hat.costumeOnOFFBox.Length; j++)
+                for (int j = 0; j < item.costumeOnOFFBox.Length; j++)
                 {
                     // The elf index stays set after a copy is taken off; the on/off flag is what
                     // marks a copy as worn.
-                    if (hat.elfIndexUsingCostume[j] == selectedElfIndex && hat.costumeOnOFFBox[j])
+                    if (item.elfIndexUsingCostume[j] == selectedElfIndex && item.costumeOnOFFBox[j])
                     {
-                        hat.costumeOnOFFBox[j] = false;
+                        item.costumeOnOFFBox[j] = false;
 
                         // Refreshes the count text of each item taken off, not just the one being
                         // put on.
                         UpdateToUI(i);
-                        gm.transform.GetChild(i).gameObject.SetActive(false);
+                        costumeRoot.transform.GetChild(i).gameObject.SetActive(false);
                     }
                 }
             }
