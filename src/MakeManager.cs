@@ -188,46 +188,46 @@ public class MakeManager : MonoBehaviour
     }
 
     // 가든 실제 아이템 수량에 따른 생성 처리.
-    private void MakeTheRealItemByQuantity(GameObject treeRoot, int uiIndex, GardenItem gardenItem)
+    private void MakeTheRealItemByQuantity(GameObject root, int uiIndex, GardenItem gardenItem)
     {
         // maxQuantity 1이상만 따로 빼서 처리.
         if (gardenItem.maxQuantity > 1)
         {
             // 가든 아이템의 최대 수량.
             // ui 선택된 아이템을 루트로부터 지정.
-            Transform tree = treeRoot.transform.GetChild(uiIndex);
+            Transform slot = root.transform.GetChild(uiIndex);
 
             // 해당 아이템이 현재 활성화되지 않았다면.
-            if (!tree.gameObject.activeInHierarchy)
+            if (!slot.gameObject.activeInHierarchy)
             {
                 // The zoom effect takes charge of revealing the item, so it is only activated
                 // directly when loading.
                 if (isForDataLoadMaking)
                 {
-                    tree.gameObject.SetActive(true);
+                    slot.gameObject.SetActive(true);
                 }
                 else
                 {
                     // 카메라 이펙트 사용.
                     cameraEffectManager.enabled = true;
-                    cameraEffectManager.ZoomInTheTarget(tree.gameObject);
+                    cameraEffectManager.ZoomInTheTarget(slot.gameObject);
                 }
             }
             else
             {
                 // 현재 활성화되어 있다면. 가든 실제 아이템 하위 자식들 체크 필요.
-                for (int i = 0; i < tree.GetChildCount(); i++)
+                for (int i = 0; i < slot.GetChildCount(); i++)
                 {
-                    if (!tree.GetChild(i).gameObject.activeInHierarchy)
+                    if (!slot.GetChild(i).gameObject.activeInHierarchy)
                     {
                         if (isForDataLoadMaking)
                         {
-                            tree.GetChild(i).gameObject.SetActive(true);
+                            slot.GetChild(i).gameObject.SetActive(true);
                         }
                         else
                         {
                             cameraEffectManager.enabled = true;
-                            cameraEffectManager.ZoomInTheTarget(tree.GetChild(i).gameObject);
+                            cameraEffectManager.ZoomInTheTarget(slot.GetChild(i).gameObject);
                         }
                         // 활성화가 됐다면 탈출.
                         break;
@@ -240,12 +240,12 @@ public class MakeManager : MonoBehaviour
             // if maxQuantity = 1
             if (isForDataLoadMaking)
             {
-                treeRoot.transform.GetChild(uiIndex).gameObject.SetActive(true);
+                root.transform.GetChild(uiIndex).gameObject.SetActive(true);
             }
             else
             {
                 cameraEffectManager.enabled = true;
-                cameraEffectManager.ZoomInTheTarget(treeRoot.transform.GetChild(uiIndex).gameObject);
+                cameraEffectManager.ZoomInTheTarget(root.transform.GetChild(uiIndex).gameObject);
             }
         }
     }
