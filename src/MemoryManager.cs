@@ -120,16 +120,16 @@ public class MemoryManager : MonoBehaviour
             return;
         }
 
-        int theNum = 0;
+        int pictureIndex = 0;
 
-        theNum = GetTheNum(chapter, chapterWatched);
+        pictureIndex = GetUnwatchedPictureIndex(chapter, chapterWatched);
 
-        Debug.Log("안본 넘버 확인" + theNum);
+        Debug.Log("안본 넘버 확인" + pictureIndex);
 
-        storyDirector.HintFadeIn(chapter[theNum]);
+        storyDirector.HintFadeIn(chapter[pictureIndex]);
         // Marked as watched as soon as it fades in; the flag changes in memory only and reaches
         // the file only through SaveMemoryData.
-        chapterWatched[theNum] = true;
+        chapterWatched[pictureIndex] = true;
     }
 
     /// <summary>
@@ -154,34 +154,34 @@ public class MemoryManager : MonoBehaviour
     /// The int overload of RandomRange excludes the upper bound, so the index stays within 0 to
     /// chapter.Length - 1.
     /// </summary>
-    int GetTheNum(Sprite[] chapter, bool[] chapterWatched)
+    int GetUnwatchedPictureIndex(Sprite[] chapter, bool[] chapterWatched)
     {
-        int theNum = 0;
-        theNum = UnityEngine.Random.RandomRange(0, chapter.Length);
-        GetRandomNumNotWatched(ref theNum, chapter, chapterWatched);
-        return theNum;
+        int pictureIndex = 0;
+        pictureIndex = UnityEngine.Random.RandomRange(0, chapter.Length);
+        GetRandomNumNotWatched(ref pictureIndex, chapter, chapterWatched);
+        return pictureIndex;
     }
 
     /// <summary>
     /// Up to three random retries, then a linear scan, so the result is an unwatched index whenever
     /// one exists.
     /// </summary>
-    void GetRandomNumNotWatched(ref int theNum, Sprite[] chapter, bool[] chapterWatched)
+    void GetRandomNumNotWatched(ref int pictureIndex, Sprite[] chapter, bool[] chapterWatched)
     {
         for (int i = 0; i < 3; i++)
         {
-            CheckRandomNum(ref theNum, chapter, chapterWatched);
+            CheckRandomNum(ref pictureIndex, chapter, chapterWatched);
         }
 
-        CheckFinalCheck(ref theNum, chapter, chapterWatched);
+        CheckFinalCheck(ref pictureIndex, chapter, chapterWatched);
     }
 
     /// <summary>
-    /// Takes the lowest unwatched index; if all are watched, theNum keeps its old value.
+    /// Takes the lowest unwatched index; if all are watched, pictureIndex keeps its old value.
     /// </summary>
-    void CheckFinalCheck(ref int theNum, Sprite[] chapter, bool[] chapterWatched)
+    void CheckFinalCheck(ref int pictureIndex, Sprite[] chapter, bool[] chapterWatched)
     {
-        if (chapterWatched[theNum])
+        if (chapterWatched[pictureIndex])
         {
             for (int i = 0; i < chapter.Length; i++)
             {
@@ -190,17 +190,17 @@ public class MemoryManager : MonoBehaviour
                     continue;
                 }
 
-                theNum = i;
+                pictureIndex = i;
                 break;
             }
         }
     }
 
-    void CheckRandomNum(ref int theNum, Sprite[] chapter, bool[] chapterWatched)
+    void CheckRandomNum(ref int pictureIndex, Sprite[] chapter, bool[] chapterWatched)
     {
-        if (chapterWatched[theNum])
+        if (chapterWatched[pictureIndex])
         {
-            theNum = UnityEngine.Random.RandomRange(0, chapter.Length);
+            pictureIndex = UnityEngine.Random.RandomRange(0, chapter.Length);
         }
         else
         {
