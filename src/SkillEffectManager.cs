@@ -67,10 +67,10 @@ public class SkillEffectManager : MonoBehaviour {
         // 0 already differs from 4.
         if (index != 4 || (index == 0 && bearObj.activeInHierarchy)) {
             GameObject effect = skillEffects[index];
-            GameObject obj = Instantiate<GameObject>(effect, effect.transform.position, effect.transform.rotation);
+            GameObject effectObject = Instantiate<GameObject>(effect, effect.transform.position, effect.transform.rotation);
             // Dictionary.Add throws if the same skill index is started again before
             // FinishSkillEffect removes it.
-            currentObjects.Add(index, obj);
+            currentObjects.Add(index, effectObject);
         }
     }
 
@@ -157,14 +157,14 @@ public class SkillEffectManager : MonoBehaviour {
     }
 
     private void SaveAndStartNaturTouchObject() {
-        int otherRanInt = GetOtherRandomNumber();
-        usedNatureNum = otherRanInt;
+        int natureIndex = GetOtherRandomNumber();
+        usedNatureNum = natureIndex;
 
-        GameObject effect = natureEffects[otherRanInt];
-        GameObject obj = Instantiate<GameObject>(effect, effect.transform.position, effect.transform.rotation);
+        GameObject effect = natureEffects[natureIndex];
+        GameObject natureObject = Instantiate<GameObject>(effect, effect.transform.position, effect.transform.rotation);
         // Key 5 is reserved for nature touch; a second start before it is removed makes Add throw.
-        currentObjects.Add(5, obj);
-        currentWeatherObject = obj;
+        currentObjects.Add(5, natureObject);
+        currentWeatherObject = natureObject;
         currentWeatherObjectIndex = 5;
     }
 
