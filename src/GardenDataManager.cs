@@ -37,8 +37,8 @@ public class GardenDataManager
 
         if (System.IO.File.Exists(path))
         {
-            string JsonString = System.IO.File.ReadAllText(path);
-            JsonData playerData = JsonMapper.ToObject(JsonString);
+            string jsonString = System.IO.File.ReadAllText(path);
+            JsonData playerData = JsonMapper.ToObject(jsonString);
 
             for (int i = 0; i < playerData.Count; i++)
             {

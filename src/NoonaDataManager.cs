@@ -29,8 +29,8 @@ public class NoonaDataManager : MonoBehaviour
     public void NoonaDataLoad()
     {
         string path = Application.persistentDataPath + "/NoonaSave.json";
-        string JsonString = File.ReadAllText(path);
-        JSONObject playerJson = (JSONObject)JSON.Parse(JsonString);
+        string jsonString = File.ReadAllText(path);
+        JSONObject playerJson = (JSONObject)JSON.Parse(jsonString);
 
         // Keys are a prefix plus the slot index, e.g. "isGrowth3". The loop length follows
         // isGrowth, so all three arrays must keep the same size.
