@@ -13,11 +13,11 @@ public class GoldenFlowerGenerator : MonoBehaviour
         // At most 4 golden flowers exist at once; further calls do nothing.
         if (flowerManager.goldenFlowerCount < 4)
         {
-            GameObject tmp = Instantiate(goldenFlower, gameObject.transform.position, Quaternion.identity);
+            GameObject flower = Instantiate(goldenFlower, gameObject.transform.position, Quaternion.identity);
 
             CryDataTest.Instance.soundEffectManager.StartSound(15);
 
-            flowerManager.flowerList.Add(tmp);
+            flowerManager.flowerList.Add(flower);
             flowerManager.goldenFlowerCount++;
         }
     }
