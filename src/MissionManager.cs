@@ -532,16 +532,16 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     private void DecideAttendanceMission(Mission mission)
     {
-        string firstGameOfTodat = PlayerPrefs.GetString("firstGameOfToday");
+        string firstGameOfToday = PlayerPrefs.GetString("firstGameOfToday");
         string today = DateTime.Now.ToShortDateString();
 
-        if (firstGameOfTodat == string.Empty)
+        if (firstGameOfToday == string.Empty)
         {
             PlayerPrefs.SetString("firstGameOfToday", today);
 
             Debug.Log("오늘 날짜 " + DateTime.Now.ToShortDateString() + "을 저장했습니다" );
          }
-        else if (firstGameOfTodat != today || PlayerPrefs.GetString("attantance") == "true")
+        else if (firstGameOfToday != today || PlayerPrefs.GetString("attantance") == "true")
         {
             PlayerPrefs.SetString("firstGameOfToday", today);
             PlayerPrefs.SetString("attantance", "true");
