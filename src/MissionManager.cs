@@ -403,24 +403,24 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     private void CheckTearLevelMission(Mission mission)
     {
-        int targetTearLevel = currentTearLevelMissionIndex;
+        int tearGoalIndex = currentTearLevelMissionIndex;
         bool isAchived = false;
 
-        if (targetTearLevel == 0)
+        if (tearGoalIndex == 0)
         {
             isAchived = CryDataTest.Instance.tearLevel >= 10;
         }
-        else if (targetTearLevel == 1)
+        else if (tearGoalIndex == 1)
         {
             isAchived = CryDataTest.Instance.tearLevel >= 30;
         }
-        else if (targetTearLevel == 2)
+        else if (tearGoalIndex == 2)
         {
             isAchived = CryDataTest.Instance.tearLevel >= 50;
         }
-        else if (targetTearLevel >= 3)
+        else if (tearGoalIndex >= 3)
         {
-            isAchived = CryDataTest.Instance.tearLevel >= (targetTearLevel - 3) * 50 + 100;
+            isAchived = CryDataTest.Instance.tearLevel >= (tearGoalIndex - 3) * 50 + 100;
         }
 
         mission.isSucceed = isAchived;
