@@ -457,25 +457,25 @@ public class MissionManager : MonoBehaviour
     /// Counts a day when today differs from the last day counted (datePointDay). Missions 1 and 2
     /// both run this in the same pass; the first one stores today, so a day counts once.
     /// </summary>
-    private void CheckDataPointSumCore(Mission mission, int targetDate)
+    private void CheckDataPointSumCore(Mission mission, int targetDays)
     {
         // Convert.ToInt32 throws if the stored text is not a number.
-        int dayFromLastDoing = Convert.ToInt32(PlayerPrefs.GetString("sumOfDatePoint"));
+        int countedDays = Convert.ToInt32(PlayerPrefs.GetString("sumOfDatePoint"));
         string lastCountedDay = PlayerPrefs.GetString("datePointDay");
         string today = DateTime.Now.ToShortDateString();
 
         if (lastCountedDay != string.Empty && today != lastCountedDay)
         {
-            dayFromLastDoing++;
+            countedDays++;
         }
         PlayerPrefs.SetString("datePointDay", today);
 
-        if (dayFromLastDoing >= targetDate)
+        if (countedDays >= targetDays)
         {
             mission.isSucceed = true;
         }
 
-        PlayerPrefs.SetString("sumOfDatePoint", dayFromLastDoing.ToString());
+        PlayerPrefs.SetString("sumOfDatePoint", countedDays.ToString());
 
     }
 
