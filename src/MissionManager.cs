@@ -52,20 +52,20 @@ public class MissionManager : MonoBehaviour
         // in CheckTheMission and GetMissionReward and the order of uiManager.gage and buttonBlock.
         missionList = new List<Mission>();
         
-        Mission m1 = MakeMission(false, 10); //출석
-        Mission m2 = MakeMission(false, 20);
-        Mission m3 = MakeMission(false, 10);
-        Mission m4 = MakeMission(false, 30); //눈물 레벨 계속
-        Mission m5 = MakeMission(false, 30); //정원 레벨 계속
-        Mission m6 = MakeMission(true, 20); //자연물 5개
-        Mission m7 = MakeMission(true, 20);
-        Mission m8 = MakeMission(true, 20); //요정 수집 계속
-        Mission m9 = MakeMission(true, 20); //코스튬 5개
-        Mission m10 = MakeMission(true, 10); //탭 1만개 
-        Mission m11 = MakeMission(true, 10);
-        Mission m12 = MakeMission(true, 30);
-        Mission m13 = MakeMission(false, 50); //누나 성장  키우기
-        Mission m14 = MakeMission(true, 10);//광고
+        MakeMission(false, 10); //출석
+        MakeMission(false, 20);
+        MakeMission(false, 10);
+        MakeMission(false, 30); //눈물 레벨 계속
+        MakeMission(false, 30); //정원 레벨 계속
+        MakeMission(true, 20); //자연물 5개
+        MakeMission(true, 20);
+        MakeMission(true, 20); //요정 수집 계속
+        MakeMission(true, 20); //코스튬 5개
+        MakeMission(true, 10); //탭 1만개 
+        MakeMission(true, 10);
+        MakeMission(true, 30);
+        MakeMission(false, 50); //누나 성장  키우기
+        MakeMission(true, 10);//광고
         
 
         // A value of 0 means nothing was loaded, so the garden-level goal starts at 2.
