@@ -102,13 +102,13 @@ public class NoonaCostumeManager : MonoBehaviour
         // point 3 gives 3 * 20 * 50 = 3000 before the degree step.
         long addedAmount = CryDataTest.Instance.tearPoint * item.price * 50;
 
-        long copiedaddedAmount = addedAmount;
+        long unscaledAmount = addedAmount;
 
         CryDataTest.Instance.DecideDegreeForHighNumber(ref addedAmount, ref item.bonusHeartDegree);
 
         // A smaller value after DecideDegreeForHighNumber means the amount was scaled down, so the
         // degree letter moves up one step from the tear point's degree.
-        if (addedAmount < copiedaddedAmount)
+        if (addedAmount < unscaledAmount)
         {
             addedAmountDegree = CryDataTest.Instance.IntToLetters(CryDataTest.Instance.TextToNumber(addedAmountDegree) + 1);
         }
