@@ -144,9 +144,9 @@ public class GardenCheatManager : MonoBehaviour
     private void MakeRandomOne()
     {
         // The value is 0–9: 0–8 (90%) plant a tree and 9 (10%) an elemental.
-        int ran = Random.Range(0, 10);
+        int roll = Random.Range(0, 10);
         
-        if(ran < 9) { // 나무를 심자.
+        if(roll < 9) { // 나무를 심자.
 
             // Every tree position must have at least one child. With none, Random.Range(0, 0)
             // returns 0 and GetChild(0) throws.
@@ -166,9 +166,9 @@ public class GardenCheatManager : MonoBehaviour
             }
         }
 
-        if (ran == 9) { // elemental을 심자.
-            int elemental = Random.Range(0, elementalRoot.transform.GetChildCount());
-            GameObject elementalGo = elementalRoot.transform.GetChild(elemental).gameObject;
+        if (roll == 9) { // elemental을 심자.
+            int elementalIndex = Random.Range(0, elementalRoot.transform.GetChildCount());
+            GameObject elementalGo = elementalRoot.transform.GetChild(elementalIndex).gameObject;
             if (!elementalGo.active) {
                 elementalGo.SetActive(true);
             }
