@@ -52,20 +52,20 @@ public class MissionManager : MonoBehaviour
         // in CheckTheMission and GetMissionReward and the order of uiManager.gage and buttonBlock.
         missionList = new List<Mission>();
         
-        Mission m1 = MakeMission(false, 10); //출석
-        Mission m2 = MakeMission(false, 20);
-        Mission m3 = MakeMission(false, 10);
-        Mission m4 = MakeMission(false, 30); //눈물 레벨 계속
-        Mission m5 = MakeMission(false, 30); //정원 레벨 계속
-        Mission m6 = MakeMission(true, 20); //자연물 5개
-        Mission m7 = MakeMission(true, 20);
-        Mission m8 = MakeMission(true, 20); //요정 수집 계속
-        Mission m9 = MakeMission(true, 20); //코스튬 5개
-        Mission m10 = MakeMission(true, 10); //탭 1만개 
-        Mission m11 = MakeMission(true, 10);
-        Mission m12 = MakeMission(true, 30);
-        Mission m13 = MakeMission(false, 50); //누나 성장  키우기
-        Mission m14 = MakeMission(true, 10);//광고
+        MakeMission(false, 10); //출석
+        MakeMission(false, 20);
+        MakeMission(false, 10);
+        MakeMission(false, 30); //눈물 레벨 계속
+        MakeMission(false, 30); //정원 레벨 계속
+        MakeMission(true, 20); //자연물 5개
+        MakeMission(true, 20);
+        MakeMission(true, 20); //요정 수집 계속
+        MakeMission(true, 20); //코스튬 5개
+        MakeMission(true, 10); //탭 1만개 
+        MakeMission(true, 10);
+        MakeMission(true, 30);
+        MakeMission(false, 50); //누나 성장  키우기
+        MakeMission(true, 10);//광고
         
 
         // A value of 0 means nothing was loaded, so the garden-level goal starts at 2.
@@ -403,24 +403,24 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     private void CheckTearLevelMission(Mission mission)
     {
-        int targetTearLevel = currentTearLevelMissionIndex;
+        int tearGoalIndex = currentTearLevelMissionIndex;
         bool isAchived = false;
 
-        if (targetTearLevel == 0)
+        if (tearGoalIndex == 0)
         {
             isAchived = CryDataTest.Instance.tearLevel >= 10;
         }
-        else if (targetTearLevel == 1)
+        else if (tearGoalIndex == 1)
         {
             isAchived = CryDataTest.Instance.tearLevel >= 30;
         }
-        else if (targetTearLevel == 2)
+        else if (tearGoalIndex == 2)
         {
             isAchived = CryDataTest.Instance.tearLevel >= 50;
         }
-        else if (targetTearLevel >= 3)
+        else if (tearGoalIndex >= 3)
         {
-            isAchived = CryDataTest.Instance.tearLevel >= (targetTearLevel - 3) * 50 + 100;
+            isAchived = CryDataTest.Instance.tearLevel >= (tearGoalIndex - 3) * 50 + 100;
         }
 
         mission.isSucceed = isAchived;
@@ -457,25 +457,25 @@ public class MissionManager : MonoBehaviour
     /// Counts a day when today differs from the last day counted (datePointDay). Missions 1 and 2
     /// both run this in the same pass; the first one stores today, so a day counts once.
     /// </summary>
-    private void CheckDataPointSumCore(Mission mission, int targetDate)
+    private void CheckDataPointSumCore(Mission mission, int targetDays)
     {
         // Convert.ToInt32 throws if the stored text is not a number.
-        int dayFromLastDoing = Convert.ToInt32(PlayerPrefs.GetString("sumOfDatePoint"));
+        int countedDays = Convert.ToInt32(PlayerPrefs.GetString("sumOfDatePoint"));
         string lastCountedDay = PlayerPrefs.GetString("datePointDay");
         string today = DateTime.Now.ToShortDateString();
 
         if (lastCountedDay != string.Empty && today != lastCountedDay)
         {
-            dayFromLastDoing++;
+            countedDays++;
         }
         PlayerPrefs.SetString("datePointDay", today);
 
-        if (dayFromLastDoing >= targetDate)
+        if (countedDays >= targetDays)
         {
             mission.isSucceed = true;
         }
 
-        PlayerPrefs.SetString("sumOfDatePoint", dayFromLastDoing.ToString());
+        PlayerPrefs.SetString("sumOfDatePoint", countedDays.ToString());
 
     }
 
@@ -532,16 +532,16 @@ public class MissionManager : MonoBehaviour
     /// </summary>
     private void DecideAttendanceMission(Mission mission)
     {
-        string firstGameOfTodat = PlayerPrefs.GetString("firstGameOfToday");
+        string firstGameOfToday = PlayerPrefs.GetString("firstGameOfToday");
         string today = DateTime.Now.ToShortDateString();
 
-        if (firstGameOfTodat == string.Empty)
+        if (firstGameOfToday == string.Empty)
         {
             PlayerPrefs.SetString("firstGameOfToday", today);
 
             Debug.Log("오늘 날짜 " + DateTime.Now.ToShortDateString() + "을 저장했습니다" );
          }
-        else if (firstGameOfTodat != today || PlayerPrefs.GetString("attantance") == "true")
+        else if (firstGameOfToday != today || PlayerPrefs.GetString("attantance") == "true")
         {
             PlayerPrefs.SetString("firstGameOfToday", today);
             PlayerPrefs.SetString("attantance", "true");

@@ -55,40 +55,40 @@ public class NoonaCostumeManager : MonoBehaviour
 
     public ElfCostumeItem MakeHat(int index)
     {
-        ElfCostumeItem temp = new ElfCostumeItem();
+        ElfCostumeItem result = new ElfCostumeItem();
         // Hats cost 20, 40, 60, 80 and 100 gems for indices 0 to 4; wings add 20 and staffs add 40
         // to the same step.
-        temp.price = (index + 1) * 20;
-        temp.type = "hat";
+        result.price = (index + 1) * 20;
+        result.type = "hat";
         // Each index must exist in the UI manager's text arrays, since all three lists are built
         // with five slots.
-        uiManager.hatQuantityTexts[index].text = temp.currentQuantity.ToString();
-        uiManager.hatCostTexts[index].text = "보석 " + temp.price.ToString();
-        uiManager.hatBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)temp.bonusHeart , temp.bonusHeartDegree);
-        return temp;
+        uiManager.hatQuantityTexts[index].text = result.currentQuantity.ToString();
+        uiManager.hatCostTexts[index].text = "보석 " + result.price.ToString();
+        uiManager.hatBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)result.bonusHeart , result.bonusHeartDegree);
+        return result;
 
     }
 
     public ElfCostumeItem MakeWing(int index)
     {
-        ElfCostumeItem temp = new ElfCostumeItem();
-        temp.price = (index + 1) * 20 + 20;
-        temp.type = "wing";
-        uiManager.wingQuantityTexts[index].text = temp.currentQuantity.ToString();
-        uiManager.wingCostTexts[index].text = "보석 " + temp.price.ToString();
-        return temp;
+        ElfCostumeItem result = new ElfCostumeItem();
+        result.price = (index + 1) * 20 + 20;
+        result.type = "wing";
+        uiManager.wingQuantityTexts[index].text = result.currentQuantity.ToString();
+        uiManager.wingCostTexts[index].text = "보석 " + result.price.ToString();
+        return result;
 
     }
 
     public ElfCostumeItem MakeStaff(int index)
     {
-        ElfCostumeItem temp = new ElfCostumeItem();
-        temp.price = (index + 1) * 20 + 40;
-        temp.type = "staff";
-        uiManager.staffQuantityTexts[index].text = temp.currentQuantity.ToString();
-        uiManager.staffCostTexts[index].text = "보석 " + temp.price.ToString();
-        uiManager.staffBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)temp.bonusHeart , temp.bonusHeartDegree);
-        return temp;
+        ElfCostumeItem result = new ElfCostumeItem();
+        result.price = (index + 1) * 20 + 40;
+        result.type = "staff";
+        uiManager.staffQuantityTexts[index].text = result.currentQuantity.ToString();
+        uiManager.staffCostTexts[index].text = "보석 " + result.price.ToString();
+        uiManager.staffBonusTexts[index].text = "+" + CryDataTest.Instance.FakeDisplay((int)result.bonusHeart , result.bonusHeartDegree);
+        return result;
 
     }
 
@@ -102,13 +102,13 @@ public class NoonaCostumeManager : MonoBehaviour
         // point 3 gives 3 * 20 * 50 = 3000 before the degree step.
         long addedAmount = CryDataTest.Instance.tearPoint * item.price * 50;
 
-        long copiedaddedAmount = addedAmount;
+        long unscaledAmount = addedAmount;
 
         CryDataTest.Instance.DecideDegreeForHighNumber(ref addedAmount, ref item.bonusHeartDegree);
 
         // A smaller value after DecideDegreeForHighNumber means the amount was scaled down, so the
         // degree letter moves up one step from the tear point's degree.
-        if (addedAmount < copiedaddedAmount)
+        if (addedAmount < unscaledAmount)
         {
             addedAmountDegree = CryDataTest.Instance.IntToLetters(CryDataTest.Instance.TextToNumber(addedAmountDegree) + 1);
         }
@@ -369,9 +369,9 @@ public class NoonaCostumeManager : MonoBehaviour
     {
         selectedType = "hat";
         selectedIndex = index;
-        var statuePrinceHat = hatList[index];
+        var item = hatList[index];
         // Nothing happens until the item has been bought at least once.
-        if(statuePrinceHat.costumeOnOFFBox == null)
+        if(item.costumeOnOFFBox == null)
         {
             return;
         }
@@ -384,8 +384,8 @@ public class NoonaCostumeManager : MonoBehaviour
     {
         selectedType = "wing";
         selectedIndex = index;
-        var statuePrinceWing = wingList[index];
-        if (statuePrinceWing.costumeOnOFFBox == null)
+        var item = wingList[index];
+        if (item.costumeOnOFFBox == null)
         {
             return;
         }
@@ -398,8 +398,8 @@ public class NoonaCostumeManager : MonoBehaviour
     {
         selectedType = "staff";
         selectedIndex = index;
-        var statuePrinceStaff = staffList[index];
-        if (statuePrinceStaff.costumeOnOFFBox == null)
+        var item = staffList[index];
+        if (item.costumeOnOFFBox == null)
         {
             return;
         }
@@ -410,33 +410,33 @@ public class NoonaCostumeManager : MonoBehaviour
     
     void FindTheFirstAbleHat()
     {
-        var statuePrinceHat = hatList[selectedIndex];
+        var item = hatList[selectedIndex];
 
         // When every copy is in use and none belongs to this elf, the loop ends and nothing
         // changes.
-        for (int i = 0; i < statuePrinceHat.costumeOnOFFBox.Length; i++)
+        for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
             // A copy this elf wears is taken off; otherwise the first free copy is put on.
-            if (statuePrinceHat.costumeOnOFFBox[i] && statuePrinceHat.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
-                statuePrinceHat.costumeOnOFFBox[i] = false;
+                item.costumeOnOFFBox[i] = false;
                 selectedHatIndex = 0;
-                statuePrinceHat.elfIndexUsingCostume[i] = 0;
+                item.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 모자를 해제했습니다");
                 // The child at selectedIndex under the elf's root is that item's model, so the
                 // child order must match the list order.
                 uiManager.hatRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
                 return;
             }
-            else if (!statuePrinceHat.costumeOnOFFBox[i])
+            else if (!item.costumeOnOFFBox[i])
             {
                 // Before an item is put on, any item of the same type worn by this elf is removed,
                 // so each elf wears at most one hat, one wing and one staff.
                 TakeOffOtherItem();
-                statuePrinceHat.costumeOnOFFBox[i] = true;
+                item.costumeOnOFFBox[i] = true;
                 selectedHatIndex = i;
-                statuePrinceHat.elfIndexUsingCostume[i] = selectedElfIndex;
+                item.elfIndexUsingCostume[i] = selectedElfIndex;
                 Debug.Log(i + "번째 모자를 착용하였습니다");
                 //CostumeRoot GameObject 찾아서 하나 Active하기
                 uiManager.hatRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
@@ -447,27 +447,27 @@ public class NoonaCostumeManager : MonoBehaviour
     
     void FindTheFirstAbleWing()
     {
-        var statueprinceWing = wingList[selectedIndex];
+        var item = wingList[selectedIndex];
 
-        for (int i = 0; i < statueprinceWing.costumeOnOFFBox.Length; i++)
+        for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            if (statueprinceWing.costumeOnOFFBox[i] && statueprinceWing.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
-                statueprinceWing.costumeOnOFFBox[i] = false;
+                item.costumeOnOFFBox[i] = false;
                 selectedWingIndex = 0;
-                statueprinceWing.elfIndexUsingCostume[i] = 0;
+                item.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 날개를 해제했습니다");
                 uiManager.wingRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
                 return;
             }
-            else if (!statueprinceWing.costumeOnOFFBox[i])
+            else if (!item.costumeOnOFFBox[i])
             {
                 TakeOffOtherItem();
 
-                statueprinceWing.costumeOnOFFBox[i] = true;
+                item.costumeOnOFFBox[i] = true;
                 selectedWingIndex = i;
-                statueprinceWing.elfIndexUsingCostume[i] = selectedElfIndex;
+                item.elfIndexUsingCostume[i] = selectedElfIndex;
                 Debug.Log(i + "번째 날개를 착용하였습니다");
                 //CostumeRoot GameObject 찾아서 하나 Active하기
                 uiManager.wingRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
@@ -478,26 +478,26 @@ public class NoonaCostumeManager : MonoBehaviour
     
     void FindTheFirstAbleStaff()
     {
-        var statuePrinceStaff = staffList[selectedIndex];
+        var item = staffList[selectedIndex];
 
-        for (int i = 0; i < statuePrinceStaff.costumeOnOFFBox.Length; i++)
+        for (int i = 0; i < item.costumeOnOFFBox.Length; i++)
         {
-            if (statuePrinceStaff.costumeOnOFFBox[i] && statuePrinceStaff.elfIndexUsingCostume[i] == selectedElfIndex)
+            if (item.costumeOnOFFBox[i] && item.elfIndexUsingCostume[i] == selectedElfIndex)
             {
                 //같은 아이를 두번 누르겠다.
-                statuePrinceStaff.costumeOnOFFBox[i] = false;
+                item.costumeOnOFFBox[i] = false;
                 selectedStaffIndex = 0;
-                statuePrinceStaff.elfIndexUsingCostume[i] = 0;
+                item.elfIndexUsingCostume[i] = 0;
                 Debug.Log(i + "번째 지팡이를 해제했습니다");
                 uiManager.staffRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(false);
                 return;
             }
-            else if (!statuePrinceStaff.costumeOnOFFBox[i])
+            else if (!item.costumeOnOFFBox[i])
             {
                 TakeOffOtherItem();
-                statuePrinceStaff.costumeOnOFFBox[i] = true;
+                item.costumeOnOFFBox[i] = true;
                 selectedStaffIndex = i;
-                statuePrinceStaff.elfIndexUsingCostume[i] = selectedElfIndex;
+                item.elfIndexUsingCostume[i] = selectedElfIndex;
                 Debug.Log(i + "번째 지팡이를 착용하였습니다");
                 //CostumeRoot GameObject 찾아서 하나 Active하기
                 uiManager.staffRoot[selectedElfIndex].transform.GetChild(selectedIndex).gameObject.SetActive(true);
@@ -508,41 +508,41 @@ public class NoonaCostumeManager : MonoBehaviour
 
     void TakeOffOtherItem()
     {
-        GameObject gm = null;
-        ElfCostumeItem[] target = null;
+        GameObject costumeRoot = null;
+        ElfCostumeItem[] costumeList = null;
         if (selectedType == "hat")
         {
-            target = hatList;
-            gm = uiManager.hatRoot[selectedElfIndex];
+            costumeList = hatList;
+            costumeRoot = uiManager.hatRoot[selectedElfIndex];
         }
         else if (selectedType == "wing")
         {
-            target = wingList;
-            gm = uiManager.wingRoot[selectedElfIndex];
+            costumeList = wingList;
+            costumeRoot = uiManager.wingRoot[selectedElfIndex];
         }
         else if (selectedType == "staff")
         {
-            target = staffList;
-            gm = uiManager.staffRoot[selectedElfIndex];
+            costumeList = staffList;
+            costumeRoot = uiManager.staffRoot[selectedElfIndex];
         }
 
-        for (int i = 0; i < target.Length; i++)
+        for (int i = 0; i < costumeList.Length; i++)
         {
-            var hat = target[i];
-            if(hat.costumeOnOFFBox != null)
+            var item = costumeList[i];
+            if(item.costumeOnOFFBox != null)
             {
-                for (int j = 0; j < hat.costumeOnOFFBox.Length; j++)
+                for (int j = 0; j < item.costumeOnOFFBox.Length; j++)
                 {
                     // The elf index stays set after a copy is taken off; the on/off flag is what
                     // marks a copy as worn.
-                    if (hat.elfIndexUsingCostume[j] == selectedElfIndex && hat.costumeOnOFFBox[j])
+                    if (item.elfIndexUsingCostume[j] == selectedElfIndex && item.costumeOnOFFBox[j])
                     {
-                        hat.costumeOnOFFBox[j] = false;
+                        item.costumeOnOFFBox[j] = false;
 
                         // Refreshes the count text of each item taken off, not just the one being
                         // put on.
                         UpdateToUI(i);
-                        gm.transform.GetChild(i).gameObject.SetActive(false);
+                        costumeRoot.transform.GetChild(i).gameObject.SetActive(false);
                     }
                 }
             }
