@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Stage map, battle-ready screen and card battle (jobs C4-C6).</summary>
+/// <summary>Stage map, battle-ready screen and card battle.</summary>
 public class CardBattleTests
 {
     static DataMgr.Gamedata Data => DataMgr.Instance.gamedata;
@@ -23,7 +23,7 @@ public class CardBattleTests
     static Vector3 CardPos(int slot) => UIMgr.Instance.card_referenceTr[slot].localPosition;
 
     [Fact]
-    public void C4_StageMapUnlocksOpenedStagesAndAStageLeadsToTheReadyScreen()
+    public void StageMapUnlocksOpenedStagesAndAStageLeadsToTheReadyScreen()
     {
         Host host = Host.Start("maintitle");
         Assert.False(GameObject.Find("lock_3").GetComponent<Image>().enabled);
@@ -40,7 +40,7 @@ public class CardBattleTests
     }
 
     [Fact]
-    public void C5_ReadyScreenSetsSkillsAndPetsByDragAndShowsThemAgain()
+    public void ReadyScreenSetsSkillsAndPetsByDragAndShowsThemAgain()
     {
         Host host = Host.Start("ready2battle");
         host.Do("wait 0.1");
@@ -71,7 +71,7 @@ public class CardBattleTests
     }
 
     [Fact]
-    public void C6_BattleDealsCardsPlaysCombosAndIsWonWithRewards()
+    public void BattleDealsCardsPlaysCombosAndIsWonWithRewards()
     {
         Host host = Host.Start("maintitle");
         Data.skills_I_have.Clear();

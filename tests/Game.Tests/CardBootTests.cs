@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Card game boot, tables, saves, shop, pause/quit/reset and scene moves (jobs C1-C3).</summary>
+/// <summary>Card game boot, tables, saves, shop, pause/quit/reset and scene moves.</summary>
 public class CardBootTests
 {
     static DataMgr.Gamedata Data => DataMgr.Instance.gamedata;

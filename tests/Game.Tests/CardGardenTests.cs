@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The card game's garden: built objects, houses, building and levels, production, camera, walkers (job C7).</summary>
+/// <summary>The card game's garden: built objects, houses, building and levels, production, camera, walkers.</summary>
 public class CardGardenTests
 {
     static DataMgr.Gamedata Data => DataMgr.Instance.gamedata;
