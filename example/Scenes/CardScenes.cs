@@ -196,7 +196,7 @@ public static partial class CardScenes
         ui.result_material = Txt("result_material", ui.battleResult.transform);
         ui.result_color = Txt("result_color", ui.battleResult.transform);
 
-        // Fields no job reads get plain placeholders.
+        // Fields not set above get plain placeholders.
         foreach (var f in typeof(UIMgr).GetFields())
         {
             if (f.IsStatic || f.GetValue(ui) != null) continue;
