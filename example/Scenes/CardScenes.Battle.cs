@@ -73,8 +73,8 @@ public static partial class CardScenes
     }
 
     /// <summary>
-    /// Battle-ready screen: skill cards atk_i/def_i/magic_i (1-based indices set by
-    /// BattleReadyMgr), preset slots skillSlot_0..4, battle pet slots petSlot_0..1 and the pet
+    /// Battle-ready screen: skill cards atk_i/def_i/magic_i (BattleReadyMgr gives them the skill
+    /// ids i, 12 + i and 24 + i), preset slots skillSlot_0..4, battle pet slots petSlot_0..1 and the pet
     /// inventory (clones of the "pet" prefab). Drop a skill or pet on a slot: `drag atk_2 skillSlot_3`.
     /// </summary>
     [Scene("ready2battle")]
