@@ -136,33 +136,33 @@ public class UIMgr : MonoBehaviour {
 		LeanTween.init(800);
 
 		// 전투모드 UI set........
-		int num10 = transform.GetChild(battle).gameObject.transform.childCount;
-		UISet_Battle = new GameObject[num10];
-		for (var i = 0; i < num10; i++)
+		int battleSetCount = transform.GetChild(battle).gameObject.transform.childCount;
+		UISet_Battle = new GameObject[battleSetCount];
+		for (var i = 0; i < battleSetCount; i++)
 		{
 			UISet_Battle[i] = transform.GetChild(battle).gameObject.transform.GetChild(i).gameObject;
 
 
 		}
 		// main menu..
-		int num11 = transform.GetChild(main).gameObject.transform.childCount;
-		UISet_MainMenu = new GameObject[num11];
-		for (var i = 0; i < num11; i++)
+		int mainSetCount = transform.GetChild(main).gameObject.transform.childCount;
+		UISet_MainMenu = new GameObject[mainSetCount];
+		for (var i = 0; i < mainSetCount; i++)
 		{
 			UISet_MainMenu[i] = transform.GetChild(main).gameObject.transform.GetChild(i).gameObject;
 		}
 		// garden..
-		int num12 = transform.GetChild(garden).gameObject.transform.childCount;
-		UISet_Garden = new GameObject[num12];
-		for (var i = 0; i < num12; i++)
+		int gardenSetCount = transform.GetChild(garden).gameObject.transform.childCount;
+		UISet_Garden = new GameObject[gardenSetCount];
+		for (var i = 0; i < gardenSetCount; i++)
 		{
 			UISet_Garden[i] = transform.GetChild(garden).gameObject.transform.GetChild(i).gameObject;
 		}
 
 		// popup..
-		int num13 = transform.GetChild(popup).gameObject.transform.childCount;
-		UISet_PopUP = new GameObject[num13];
-		for (var i = 0; i < num13; i++)
+		int popupSetCount = transform.GetChild(popup).gameObject.transform.childCount;
+		UISet_PopUP = new GameObject[popupSetCount];
+		for (var i = 0; i < popupSetCount; i++)
 		{
 			UISet_PopUP[i] = transform.GetChild(popup).gameObject.transform.GetChild(i).gameObject;
 		}
