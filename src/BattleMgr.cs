@@ -634,8 +634,8 @@ public class BattleMgr : MonoBehaviour
         {
             case Turn.me:
                 {
-                    int temp00 = 0;
-                    int temp01 = 0;
+                    int perCard = 0;
+                    int total = 0;
                     switch (currentCardInfo.cardType)
                     {
                         case CardType.attack:
@@ -643,38 +643,38 @@ public class BattleMgr : MonoBehaviour
                             // Damage is value00 × attack_ori × buffAttack, multiplied by the card
                             // count. For example, value00 2, attack 10 and buff 2 give 40. With 2
                             // combo partners that becomes 40 × 3 = 120 added to the monster.
-                            temp00 = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
-                            temp01 = temp00 * (comboList.Count+1);
-                            currentMonsterList[monIndex].currentHP += temp01;
+                            perCard = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
+                            total = perCard * (comboList.Count+1);
+                            currentMonsterList[monIndex].currentHP += total;
                             Debug.Log("공격 스킬 사용 ");
                             UIMgr.Instance.ForDebug("공격 스킬 사용 " + turn);
 
                             UIMgr.Instance.monsterBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + temp01;
+                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + total;
                             break;
 
                         case CardType.defence:
-                            temp00 = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.defence_ori * buffDefence;
-                            temp01 = temp00 * (comboList.Count + 1);
+                            perCard = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.defence_ori * buffDefence;
+                            total = perCard * (comboList.Count + 1);
                             // Defence is replaced, not added, so a second defence card in one turn
                             // overwrites the first shield.
-                            currentPoomiState.currentDefence = temp01;
+                            currentPoomiState.currentDefence = total;
                             Debug.Log("방어 스킬 사용 ");
                             UIMgr.Instance.ForDebug("방어 스킬 사용 " + turn);
 
                             UIMgr.Instance.poomBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.poomBattleValue.text = "Defence +" + temp01;
+                            UIMgr.Instance.poomBattleValue.text = "Defence +" + total;
                             break;
 
                         case CardType.hug:
-                            temp00 = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
-                            temp01 = temp00 * (comboList.Count + 1);
-                            currentMonsterList[monIndex].currentHP += temp01;
+                            perCard = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
+                            total = perCard * (comboList.Count + 1);
+                            currentMonsterList[monIndex].currentHP += total;
                             Debug.Log("허그 스킬 사용 ");
                             UIMgr.Instance.ForDebug("허그 스킬 사용 " + turn);
 
                             UIMgr.Instance.monsterBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + temp01;
+                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + total;
                             break;
 
                         case CardType.magic:
@@ -713,12 +713,12 @@ public class BattleMgr : MonoBehaviour
 
                     // The cost is per card, so the whole combo is charged. For example, cost 2
                     // with 2 partners uses 6. Cost may go negative here before the clamp below.
-                    var temp02 = currentCardInfo.cost * (comboList.Count + 1);
+                    var usedCost = currentCardInfo.cost * (comboList.Count + 1);
 
-                    Debug.Log("used cost : " + temp02);
+                    Debug.Log("used cost : " + usedCost);
 
 
-                    currentCost -= temp02;
+                    currentCost -= usedCost;
 
                     UIMgr.Instance.costCount.text = currentCost.ToString();
                     
@@ -735,54 +735,54 @@ public class BattleMgr : MonoBehaviour
                 }
             case Turn.monster:
                 {
-                    int temp00 = 0;
-                    int temp01 = 0;
+                    int power = 0;
+                    int amount = 0;
                     switch (currentMonsterList[monIndex].curerntReservatedSkill)
                     {
                         case MonsterInfo.SkillType.attack:
-                            temp00 = currentMonsterList[monIndex].attack_ori;
+                            power = currentMonsterList[monIndex].attack_ori;
                             // Player defence absorbs the hit and never heals. For example, attack
                             // 12 against defence 5 deals 7, and against defence 15 deals 0.
-                            temp01 = temp00 - currentPoomiState.currentDefence;
-                            if(temp01 <= 0)
+                            amount = power - currentPoomiState.currentDefence;
+                            if(amount <= 0)
                             {
-                                temp01 = 0;
+                                amount = 0;
                             }
-                            currentPoomiState.currentHP -= temp01;
+                            currentPoomiState.currentHP -= amount;
                             // Defence soaks a single monster hit, then returns to its base value.
                             currentPoomiState.currentDefence = currentPoomiState.defence_ori;
                             Debug.Log("몬스터 공격 스킬 사용 ");
                             UIMgr.Instance.ForDebug("몬스터 공격  스킬 사용 " + turn);
 
                             UIMgr.Instance.poomBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.poomBattleValue.text = "Attack +" + temp01;
+                            UIMgr.Instance.poomBattleValue.text = "Attack +" + amount;
                             break;
 
                         case MonsterInfo.SkillType.strongAttack:
-                            temp00 = currentMonsterList[monIndex].attack_ori + currentMonsterList[monIndex].increase_attack;
-                            temp01 = temp00 - currentPoomiState.currentDefence;
-                            if (temp01 <= 0)
+                            power = currentMonsterList[monIndex].attack_ori + currentMonsterList[monIndex].increase_attack;
+                            amount = power - currentPoomiState.currentDefence;
+                            if (amount <= 0)
                             {
-                                temp01 = 0;
+                                amount = 0;
                             }
-                            currentPoomiState.currentHP -= temp01;
+                            currentPoomiState.currentHP -= amount;
                             currentPoomiState.currentDefence = currentPoomiState.defence_ori;
                             Debug.Log("몬스터 강한 공격 스킬 사용 ");
                             UIMgr.Instance.ForDebug("몬스터 강한 공격  스킬 사용 " + turn);
 
                             UIMgr.Instance.poomBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.poomBattleValue.text = "Attack ++" + temp01;
+                            UIMgr.Instance.poomBattleValue.text = "Attack ++" + amount;
                             break;
 
                         case MonsterInfo.SkillType.defence:
-                            temp00 = currentMonsterList[monIndex].defence_ori + currentMonsterList[monIndex].increase_defence;
-                            temp01 = temp00;
-                            currentMonsterList[monIndex].currentDefence = temp01;
+                            power = currentMonsterList[monIndex].defence_ori + currentMonsterList[monIndex].increase_defence;
+                            amount = power;
+                            currentMonsterList[monIndex].currentDefence = amount;
                             Debug.Log("몬스터 방어 스킬 사용 ");
                             UIMgr.Instance.ForDebug("몬스터 방어  스킬 사용 " + turn);
 
                             UIMgr.Instance.monsterBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.monsterBattleValue.text = "Defence +" + temp01;
+                            UIMgr.Instance.monsterBattleValue.text = "Defence +" + amount;
                             break;
                     }
 
