@@ -971,19 +971,19 @@ public class BattleMgr : MonoBehaviour
     public void BattleEnd()
     {
         state = BattleState.result;
-        string result00;
+        string resultText;
         if (is_win)
         {
-            result00 = "전투에서 이겼다";
+            resultText = "전투에서 이겼다";
             DataMgr.Instance.gamedata.battle_win++;
         }
         else
         {
-            result00 = "전투에서 패했다";
+            resultText = "전투에서 패했다";
             DataMgr.Instance.gamedata.battle_lose++;
         }
         DataMgr.Instance.gamedata.battle_count++;
-        UIMgr.Instance.battle_result.text = result00;
+        UIMgr.Instance.battle_result.text = resultText;
         UIMgr.Instance.battleResult.SetActive(true);
         SetReward(is_win);
     }
@@ -995,12 +995,12 @@ public class BattleMgr : MonoBehaviour
     /// </summary>
     private void SetReward(bool result)
     {
-        string temp00 = null;
-        string temp01 = null;
-        string temp02 = null;
-        int result00 = 0;
-        int result01 = 0;
-        int result02 = 0;
+        string goldText = null;
+        string seedText = null;
+        string heartText = null;
+        int gold = 0;
+        int seedCount = 0;
+        int heartCount = 0;
         if (result)
         {
             var gold_min = (int)DataMgr.Instance.stageInfo[DataMgr.Instance.current_selected_stageIndex]["gold_min"];
@@ -1008,12 +1008,12 @@ public class BattleMgr : MonoBehaviour
             var materila_min = (int)(DataMgr.Instance.stageInfo[DataMgr.Instance.current_selected_stageIndex]["material_min"]);
             var materila_max = (int)(DataMgr.Instance.stageInfo[DataMgr.Instance.current_selected_stageIndex]["material_max"]);
 
-            result00 = UnityEngine.Random.Range(gold_min, gold_max + 1);
+            gold = UnityEngine.Random.Range(gold_min, gold_max + 1);
 
             // 획득 확정
-            var rand = UnityEngine.Random.Range(0, 3);
+            var seedRoll = UnityEngine.Random.Range(0, 3);
             SeedType seedType = SeedType.tree;
-            switch (rand)
+            switch (seedRoll)
             {
                 case 0:
                     seedType = SeedType.tree;
@@ -1028,12 +1028,12 @@ public class BattleMgr : MonoBehaviour
                     break;
             }
 
-            result01 = UnityEngine.Random.Range(materila_min, materila_max);
+            seedCount = UnityEngine.Random.Range(materila_min, materila_max);
 
             // 하트
-            var rand02 = UnityEngine.Random.Range(0, 5);
+            var colorRoll = UnityEngine.Random.Range(0, 5);
             ColorType color = ColorType.green;
-            switch (rand02)
+            switch (colorRoll)
             {
                 case 0:
                     color = ColorType.blue;
@@ -1060,73 +1060,73 @@ public class BattleMgr : MonoBehaviour
 
                     break;
             }
-            result02 = UnityEngine.Random.Range(materila_min, materila_max);
+            heartCount = UnityEngine.Random.Range(materila_min, materila_max);
 
-            temp00 = result00.ToString() + " 골드를 얻었다.";
+            goldText = gold.ToString() + " 골드를 얻었다.";
 
-            string temp04 = null;
+            string seedName = null;
             switch (seedType)
             {
                 case SeedType.tree:
-                    temp04 = "나무 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.tree_seed += result01;
+                    seedName = "나무 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.tree_seed += seedCount;
                     break;
 
                 case SeedType.grass:
-                    temp04 = "풀 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.grass_seed += result01;
+                    seedName = "풀 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.grass_seed += seedCount;
                     break;
 
                 case SeedType.flower:
-                    temp04 = "꽃 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.flower_seed += result01;
+                    seedName = "꽃 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.flower_seed += seedCount;
                     break;
             }
-            temp01 = temp04 + "  " + result01.ToString() + "  개를 얻었다.";
+            seedText = seedName + "  " + seedCount.ToString() + "  개를 얻었다.";
 
-            string temp06 = null;
+            string heartName = null;
             switch (color)
             {
                 case ColorType.blue:
-                    temp06 = " 블루 하트";
-                    DataMgr.Instance.gamedata.productInven.blue += result02;
+                    heartName = " 블루 하트";
+                    DataMgr.Instance.gamedata.productInven.blue += heartCount;
                     break;
 
                 case ColorType.red:
-                    temp06 = " 레드 하트";
-                    DataMgr.Instance.gamedata.productInven.red += result02;
+                    heartName = " 레드 하트";
+                    DataMgr.Instance.gamedata.productInven.red += heartCount;
                     break;
 
                 case ColorType.yellow:
-                    temp06 = " 옐로우 하트";
-                    DataMgr.Instance.gamedata.productInven.yellow += result02;
+                    heartName = " 옐로우 하트";
+                    DataMgr.Instance.gamedata.productInven.yellow += heartCount;
                     break;
 
                 case ColorType.green:
-                    temp06 = " 그린 하트";
-                    DataMgr.Instance.gamedata.productInven.green += result02;
+                    heartName = " 그린 하트";
+                    DataMgr.Instance.gamedata.productInven.green += heartCount;
                     break;
 
                 case ColorType.rainbow:
-                    temp06 = "무지개 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.rainbow += result02;
+                    heartName = "무지개 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.rainbow += heartCount;
                     break;
             }
-            temp02 = temp06 + "  " + result02.ToString() + "  개를 얻었다.";
+            heartText = heartName + "  " + heartCount.ToString() + "  개를 얻었다.";
         }
         else
         {
-            result00 = UnityEngine.Random.Range(0, 10);
-            temp00 = result00.ToString() + " ";
-            temp01 = string.Empty;
-            temp02 = string.Empty;
+            gold = UnityEngine.Random.Range(0, 10);
+            goldText = gold.ToString() + " ";
+            seedText = string.Empty;
+            heartText = string.Empty;
         }
 
-        UIMgr.Instance.result_gold.text = temp00;
-        UIMgr.Instance.result_material.text = temp01;
-        UIMgr.Instance.result_color.text = temp02;
+        UIMgr.Instance.result_gold.text = goldText;
+        UIMgr.Instance.result_material.text = seedText;
+        UIMgr.Instance.result_color.text = heartText;
 
-        UIMgr.Instance.ShowCoin(result00, 0, 0);
+        UIMgr.Instance.ShowCoin(gold, 0, 0);
     }
 
     /// <summary>
