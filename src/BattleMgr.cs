@@ -76,9 +76,9 @@ public class BattleMgr : MonoBehaviour
 
         // Five square cells with four 10-unit gaps across the card root. For example, a width of
         // 540 gives (540 - 40) / 5 = 100 per cell.
-        var temp = recTr.rect.width;
+        var rootWidth = recTr.rect.width;
 
-        var size = (temp - spacing * 4f) / 5f;
+        var size = (rootWidth - spacing * 4f) / 5f;
 
         cellSize = new Vector2(size, size);
         DataMgr.Instance.skillCellsize = size;
@@ -136,8 +136,8 @@ public class BattleMgr : MonoBehaviour
         UIMgr.Instance.hp_poom.localScale = new Vector3(1, 1, 1);
         UIMgr.Instance.hp_monster.localScale = new Vector3(0, 1, 1);
 
-        GameObject temp00 = Resources.Load<GameObject>("prefab/Poom/poom_0");
-        poomObj = GameObject.Instantiate(temp00);
+        GameObject poomPrefab = Resources.Load<GameObject>("prefab/Poom/poom_0");
+        poomObj = GameObject.Instantiate(poomPrefab);
         poomObj.transform.localPosition = poomTr[0].localPosition;
 
         cameraMgr.player = poomObj;
@@ -187,9 +187,9 @@ public class BattleMgr : MonoBehaviour
         // at once; AddSkillList below then numbers only the new hand.
         for (int i = UIMgr.Instance.cardtRoot.transform.childCount - 1; i >= 0; i--)
         {
-            GameObject temp02 = UIMgr.Instance.cardtRoot.transform.GetChild(i).gameObject;
-            temp02.transform.SetParent(null, false);
-            Destroy(temp02);
+            GameObject oldCard = UIMgr.Instance.cardtRoot.transform.GetChild(i).gameObject;
+            oldCard.transform.SetParent(null, false);
+            Destroy(oldCard);
         }
 
         DataMgr.Instance.currentDragItemType = DragItemType.skill_Battle;
@@ -401,17 +401,17 @@ public class BattleMgr : MonoBehaviour
 
             var skillIndex = DataMgr.Instance.gamedata.skills_I_have[rand];
 
-            GameObject temp00 = GameObject.Instantiate(card_prefab);
-            temp00.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
-            temp00.name = "card_" + i;
-            temp00.transform.SetParent(cardRootTr, false);
-            temp00.transform.localPosition = cardIniPositon;
+            GameObject card = GameObject.Instantiate(card_prefab);
+            card.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
+            card.name = "card_" + i;
+            card.transform.SetParent(cardRootTr, false);
+            card.transform.localPosition = cardIniPositon;
 
-            SkillCardMgr skillCardMgr = temp00.GetComponent<SkillCardMgr>();
+            SkillCardMgr skillCardMgr = card.GetComponent<SkillCardMgr>();
             skillCardMgr.cardInfo.index = skillIndex;
             skillCardMgr.cardInfo.cost = (int)DataMgr.Instance.skillInfo[skillIndex]["cost"];
             skillCardMgr.img.sprite = DataMgr.Instance.cardSpr[skillIndex];
-            skillCardMgr.cardInfo.obj = temp00;
+            skillCardMgr.cardInfo.obj = card;
 
             // An attrib value outside these four leaves cardType at its default. A magic effect
             // outside the inner five does the same to magicType.
@@ -460,12 +460,12 @@ public class BattleMgr : MonoBehaviour
                     break;
             }
 
-            DragAndDropItem scan = temp00.GetComponentInChildren<DragAndDropItem>();
-            scan.index = skillIndex;
-            // The slot is copied before the renumbering loop below runs, so scan.slotIndex holds
+            DragAndDropItem dragItem = card.GetComponentInChildren<DragAndDropItem>();
+            dragItem.index = skillIndex;
+            // The slot is copied before the renumbering loop below runs, so dragItem.slotIndex holds
             // the value cardInfo.slot had at instantiation.
-            scan.slotIndex = skillCardMgr.cardInfo.slot;
-            scan.type = DragItemType.skill_Battle;
+            dragItem.slotIndex = skillCardMgr.cardInfo.slot;
+            dragItem.type = DragItemType.skill_Battle;
 
             var skillName = (string)DataMgr.Instance.skillInfo[skillIndex]["name"];
             skillCardMgr.skillName.text = skillName;
@@ -1252,8 +1252,8 @@ public class BattleMgr : MonoBehaviour
 
         for (int i = 0; i < comboList.Count; i++)
         {
-            var temp00 = comboList[i].GetComponent<SkillCardMgr>().cardInfo.slot;
-            isEmptySlot[temp00] = 0;
+            var slot = comboList[i].GetComponent<SkillCardMgr>().cardInfo.slot;
+            isEmptySlot[slot] = 0;
             Destroy(comboList[i]);
             currentSkillCount--;
         }
