@@ -536,25 +536,25 @@ public class BattleMgr : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.1f);
-            var temp = 0;
-            while (temp < DataMgr.max_showCard)
+            var targetSlot = 0;
+            while (targetSlot < DataMgr.max_showCard)
             {
-                // The temp <= currentSlot test keeps a card from moving to the right.
-                if (isEmptySlot[temp] == 0 && temp <= currentSlot)
+                // The targetSlot <= currentSlot test keeps a card from moving to the right.
+                if (isEmptySlot[targetSlot] == 0 && targetSlot <= currentSlot)
                 {
-                    Vector3 newpositon = UIMgr.Instance.card_referenceTr[temp].localPosition;
+                    Vector3 newpositon = UIMgr.Instance.card_referenceTr[targetSlot].localPosition;
 
                     isEmptySlot[currentSlot] = 0;
-                    isEmptySlot[temp] = 1;
+                    isEmptySlot[targetSlot] = 1;
 
-                    // The while condition keeps temp below max_showCard, so this break is never
-                    // taken.
-                    if (temp >= DataMgr.max_showCard)
+                    // The while condition keeps targetSlot below max_showCard, so this break is
+                    // never taken.
+                    if (targetSlot >= DataMgr.max_showCard)
                     {
                         break;
                     }
 
-                    for (int i = temp + 1; i < DataMgr.max_showCard; i++)
+                    for (int i = targetSlot + 1; i < DataMgr.max_showCard; i++)
                     {
                         isEmptySlot[i] = 0;
                     }
@@ -562,7 +562,7 @@ public class BattleMgr : MonoBehaviour
                     break;
                 }
 
-                temp++;
+                targetSlot++;
             }
             currentSlot++;
 
