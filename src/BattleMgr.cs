@@ -221,9 +221,9 @@ public class BattleMgr : MonoBehaviour
         // excludes the max. An uncleared stage always gets one monster per round.
         if (DataMgr.Instance.gamedata.isClearStage[DataMgr.Instance.currentSelecteStageIndex] == 1)
         {
-            var temp = UnityEngine.Random.Range(0, 10);
+            var roll = UnityEngine.Random.Range(0, 10);
 
-            if (temp < 5)
+            if (roll < 5)
             {
                 is_ClearedStage = true;
             }
@@ -918,8 +918,8 @@ public class BattleMgr : MonoBehaviour
         if (currentMonsterList[monIndex].isFirestAttack)
         {
             currentMonsterList[monIndex].isFirestAttack = false;
-            var temp00 = UnityEngine.Random.Range(0, 10);
-            if (temp00 < 5)
+            var roll = UnityEngine.Random.Range(0, 10);
+            if (roll < 5)
             {
                 currentMonsterList[monIndex].curerntReservatedSkill = MonsterInfo.SkillType.attack;
                 Debug.Log("몬스터 공격 스킬 예약 ");
@@ -934,14 +934,14 @@ public class BattleMgr : MonoBehaviour
         }
         else
         {
-            var temp00 = UnityEngine.Random.Range(0, 10);
-            if (temp00 < 5)
+            var roll = UnityEngine.Random.Range(0, 10);
+            if (roll < 5)
             {
                 currentMonsterList[monIndex].curerntReservatedSkill = MonsterInfo.SkillType.attack;
                 Debug.Log("몬스터 공격 스킬 예약 ");
                 UIMgr.Instance.monReserveSkill.text = "attack";
             }
-            else if (temp00 >= 5 && temp00 <= 7)
+            else if (roll >= 5 && roll <= 7)
             {
                 currentMonsterList[monIndex].curerntReservatedSkill = MonsterInfo.SkillType.strongAttack;
                 Debug.Log("몬스터 강한 공격 스킬 예약 ");
