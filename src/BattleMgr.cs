@@ -1324,21 +1324,21 @@ public class BattleMgr : MonoBehaviour
     /// </summary>
     private void ShowHP()
     {
-        float temp00 = (float)currentPoomiState.currentHP / (float)currentPoomiState.maxHP;
+        float poomRatio = (float)currentPoomiState.currentHP / (float)currentPoomiState.maxHP;
 
-        if(temp00 <=0 )
+        if(poomRatio <=0 )
         {
-            temp00 = 0;
+            poomRatio = 0;
         }
-        UIMgr.Instance.hp_poom.localScale = new Vector3(temp00, 1, 1);
+        UIMgr.Instance.hp_poom.localScale = new Vector3(poomRatio, 1, 1);
 
-        float temp01 = (float)currentMonsterList[monIndex].currentHP / (float)currentMonsterList[monIndex].max_hp;
+        float monsterRatio = (float)currentMonsterList[monIndex].currentHP / (float)currentMonsterList[monIndex].max_hp;
 
-        if (temp01 >= 1)
+        if (monsterRatio >= 1)
         {
-            temp01 = 1;
+            monsterRatio = 1;
         }
 
-        UIMgr.Instance.hp_monster.localScale = new Vector3(temp01, 1, 1);
+        UIMgr.Instance.hp_monster.localScale = new Vector3(monsterRatio, 1, 1);
     }
 }
