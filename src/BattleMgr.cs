@@ -1324,7 +1324,7 @@ public class BattleMgr : MonoBehaviour
     /// </summary>
     private void ShowHP()
     {
-        float poomRatio = (float)currentPoomiState.currentHP / (float)currentPoomiState.maxHP;
+        float poomRatio = (float)currentPoomiState.currentHP / currentPoomiState.maxHP;
 
         if(poomRatio <=0 )
         {
@@ -1332,7 +1332,7 @@ public class BattleMgr : MonoBehaviour
         }
         UIMgr.Instance.hp_poom.localScale = new Vector3(poomRatio, 1, 1);
 
-        float monsterRatio = (float)currentMonsterList[monIndex].currentHP / (float)currentMonsterList[monIndex].max_hp;
+        float monsterRatio = (float)currentMonsterList[monIndex].currentHP / currentMonsterList[monIndex].max_hp;
 
         if (monsterRatio >= 1)
         {

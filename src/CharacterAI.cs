@@ -65,7 +65,7 @@ public class CharacterAI : MonoBehaviour
             // Random.Range with ints excludes the upper bound, so waits are 3 to 8 seconds and
             // dice is 0 to 2.
             int randomTime = Random.Range(3, 9);
-            yield return new WaitForSeconds((float)randomTime);
+            yield return new WaitForSeconds(randomTime);
 
             int dice = Random.Range(0, 3);
 

@@ -202,7 +202,7 @@ public class DataMgr : MonoBehaviour
 
             // Width relative to a 1920 reference; for example a 1280-wide screen gives 1280 / 1920
             // = 0.667.
-            font_size_ratioX = (float)screenX / 1920f ;
+            font_size_ratioX = screenX / 1920f ;
 
             Debug.Log("screen :" + screenX + " : " + num_screenY + " , ratio X = " + font_size_ratioX);
 

@@ -444,7 +444,7 @@ public class UIMgr : MonoBehaviour {
 		// exp above the need stretches the bar past 1.
 		int need_garden_exp = (int)DataMgr.Instance.gardenInfo[DataMgr.Instance.gamedata.garden_level]["needExp"];
 		gardenInfo_Exp.text = DataMgr.Instance.gamedata.garden_exp.ToString() + " / " + need_garden_exp.ToString();
-		float needExp = ((float)DataMgr.Instance.gamedata.garden_exp / (float)need_garden_exp);
+		float needExp = ((float)DataMgr.Instance.gamedata.garden_exp / need_garden_exp);
 		gardenInfo_ExpBar.localScale = new Vector3(needExp, 1, 1);
 
 
