@@ -427,22 +427,22 @@ public class GardenMgr : MonoBehaviour {
     /// </summary>
     public void StartProduction() {
         bool canProduct = true;
-        DragItemType tmp_type1 = DragItemType.attackSkill_Ready;
-        ColorType tmp_color = ColorType.green;
-        ColorType tmp_color1 = ColorType.green;
+        DragItemType seed = DragItemType.attackSkill_Ready;
+        ColorType firstColor = ColorType.green;
+        ColorType secondColor = ColorType.green;
 
         if (UIMgr.Instance.productPanelTr.GetChild(0).childCount > 0) {
-            tmp_type1 = UIMgr.Instance.productPanelTr.GetChild(0).GetChild(0).gameObject.GetComponent<DragAndDropItem>().type;
+            seed = UIMgr.Instance.productPanelTr.GetChild(0).GetChild(0).gameObject.GetComponent<DragAndDropItem>().type;
         } else {
             canProduct = false;
         }
         if (UIMgr.Instance.productPanelTr.GetChild(1).childCount > 0) {
-            tmp_color = UIMgr.Instance.productPanelTr.GetChild(1).GetChild(0).gameObject.GetComponent<DragAndDropItem>().colorType;
+            firstColor = UIMgr.Instance.productPanelTr.GetChild(1).GetChild(0).gameObject.GetComponent<DragAndDropItem>().colorType;
         } else {
             canProduct = false;
         }
         if (UIMgr.Instance.productPanelTr.GetChild(2).childCount > 0) {
-            tmp_color1 = UIMgr.Instance.productPanelTr.GetChild(2).GetChild(0).gameObject.GetComponent<DragAndDropItem>().colorType;
+            secondColor = UIMgr.Instance.productPanelTr.GetChild(2).GetChild(0).gameObject.GetComponent<DragAndDropItem>().colorType;
         } else {
             canProduct = false;
         }
@@ -458,43 +458,43 @@ public class GardenMgr : MonoBehaviour {
         int ranNum = UnityEngine.Random.Range(0, 100);//random
         if (ranNum <= 30) {
 
-            if (tmp_color == ColorType.rainbow) {
+            if (firstColor == ColorType.rainbow) {
                 // A rainbow colour becomes a rare plant half the time; otherwise it is passed on
                 // as rainbow, and no plant branch handles rainbow when it is not rare, so nothing
                 // appears.
-                int tmp_rand = Random.Range(0, 100);
-                if (tmp_rand < 50) {
-                    GenerateGardenPlant(tmp_type1, ColorType.rainbow, true);
+                int rareRoll = Random.Range(0, 100);
+                if (rareRoll < 50) {
+                    GenerateGardenPlant(seed, ColorType.rainbow, true);
                 } else {
-                    GenerateGardenPlant(tmp_type1, tmp_color, false);
+                    GenerateGardenPlant(seed, firstColor, false);
                 }
             } else {
-                GenerateGardenPlant(tmp_type1, tmp_color, false);
+                GenerateGardenPlant(seed, firstColor, false);
             }
 
         } else if (ranNum > 30 && ranNum <= 60) {
-            if (tmp_color1 == ColorType.rainbow) {
-                int tmp_rand = Random.Range(0, 100);
-                if (tmp_rand < 50) {
-                    GenerateGardenPlant(tmp_type1, ColorType.rainbow, true);
+            if (secondColor == ColorType.rainbow) {
+                int rareRoll = Random.Range(0, 100);
+                if (rareRoll < 50) {
+                    GenerateGardenPlant(seed, ColorType.rainbow, true);
                 } else {
-                    GenerateGardenPlant(tmp_type1, tmp_color1, false);
+                    GenerateGardenPlant(seed, secondColor, false);
                 }
             } else {
-                GenerateGardenPlant(tmp_type1, tmp_color1, false);
+                GenerateGardenPlant(seed, secondColor, false);
             }
         } else {
             // Split across 0..99 as 0..25 green (26), 26..50 yellow (25), 51..75 blue (25), 76..99
             // red (24).
-            int tmp_rand = Random.Range(0, 100);
-            if (tmp_rand <= 25) {
-                GenerateGardenPlant(tmp_type1, ColorType.green, false);
-            } else if (tmp_rand > 25 && tmp_rand <= 50) {
-                GenerateGardenPlant(tmp_type1, ColorType.yellow, false);
-            } else if (tmp_rand > 50 && tmp_rand <= 75) {
-                GenerateGardenPlant(tmp_type1, ColorType.blue, false);
+            int colorRoll = Random.Range(0, 100);
+            if (colorRoll <= 25) {
+                GenerateGardenPlant(seed, ColorType.green, false);
+            } else if (colorRoll > 25 && colorRoll <= 50) {
+                GenerateGardenPlant(seed, ColorType.yellow, false);
+            } else if (colorRoll > 50 && colorRoll <= 75) {
+                GenerateGardenPlant(seed, ColorType.blue, false);
             } else {
-                GenerateGardenPlant(tmp_type1, ColorType.red, false);
+                GenerateGardenPlant(seed, ColorType.red, false);
             }
         }
     }
