@@ -255,8 +255,8 @@ public class GardenMgr : MonoBehaviour {
 
         // Renderer.material gives this object its own material instance, so the fade changes only
         // this object.
-        Renderer skinnedMeshRenderer = obje_list[index].GetComponent<MeshRenderer>();
-        Material material = skinnedMeshRenderer.material;
+        Renderer meshRenderer = obje_list[index].GetComponent<MeshRenderer>();
+        Material material = meshRenderer.material;
         // Starts fully transparent white; FadeTo then raises alpha to 1 over 3 seconds. The fade
         // only shows if the shader uses alpha.
         material.color = new Vector4(1f, 1f, 1f, 0f);
@@ -367,8 +367,8 @@ public class GardenMgr : MonoBehaviour {
                 // selected item and the built object must match.
                 int key = (int)DataMgr.Instance.shopInfo[DataMgr.Instance.currentSelecteShopItem_Index]["get_value"];
                 
-                int diamond = (int)DataMgr.Instance.objeInfo[key]["exp"];
-                GetEXP(diamond);
+                int objeExp = (int)DataMgr.Instance.objeInfo[key]["exp"];
+                GetEXP(objeExp);
                 break;
             default:
                 break;
