@@ -222,7 +222,7 @@ public class UIMgr : MonoBehaviour {
 	public void UISetPoomInfo()
 	{
 		int lv;
-		int att;
+		int stat;
 		int requestLV;
 
         
@@ -231,13 +231,13 @@ public class UIMgr : MonoBehaviour {
 		// Each stat slot uses child 1 as the lock overlay, child 2 as the cost panel, child 3 as
 		// the title and child 4 as the value. The other three stat blocks below rely on the same
 		// order.
-		Text poom_hpTitle = poomInfo_stat_tr.GetChild(0).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "체력 LV " + lv.ToString();
+		Text titleText = poomInfo_stat_tr.GetChild(0).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "체력 LV " + lv.ToString();
 		// poomInfo is indexed by level - 1, so level 1 reads row 0. A stored level of 0 would
 		// index -1.
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["hp"];
-		Text poom_hpValue = poomInfo_stat_tr.GetChild(0).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["hp"];
+		Text valueText = poomInfo_stat_tr.GetChild(0).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requestLV_hp"];
 		// A locked stat shows the required garden level, hides the cost and disables the Button.
 		// The else branch must undo all three, because the same slot is reused on every refresh.
@@ -255,21 +255,21 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(0).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(0).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(0).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(0).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(0).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			int requestCoin = (int)DataMgr.Instance.poomInfo[lv - 1]["requestCoin_hp"];
-			poom_hpRequestCoin.text = requestCoin.ToString();
+			costText.text = requestCoin.ToString();
 		}
 
 
 		// --------------   치유력  --------------
 		lv = DataMgr.Instance.gamedata.poom_healLV;
-		poom_hpTitle = poomInfo_stat_tr.GetChild(1).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "치유력 LV " + lv.ToString();
+		titleText = poomInfo_stat_tr.GetChild(1).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "치유력 LV " + lv.ToString();
 		// The heal row reads the "attack" column and the "requesteLV_att" and "requestCoin_att"
 		// keys. These must match the data keys exactly or the lookup fails.
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["attack"];
-		poom_hpValue = poomInfo_stat_tr.GetChild(1).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["attack"];
+		valueText = poomInfo_stat_tr.GetChild(1).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requesteLV_att"];
 		if (DataMgr.Instance.gamedata.garden_level < requestLV)// garden level request
 		{
@@ -285,20 +285,20 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(1).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(1).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(1).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(1).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(1).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			int requestCoin = (int)DataMgr.Instance.poomInfo[lv - 1]["requestCoin_att"];
-			poom_hpRequestCoin.text = requestCoin.ToString();
+			costText.text = requestCoin.ToString();
 		}
 
 
 
 		// --------------   방어력  --------------
 		lv = DataMgr.Instance.gamedata.poom_defenceLV;
-		poom_hpTitle = poomInfo_stat_tr.GetChild(2).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "방어력 LV " + lv.ToString();
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["defence"];
-		poom_hpValue = poomInfo_stat_tr.GetChild(2).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		titleText = poomInfo_stat_tr.GetChild(2).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "방어력 LV " + lv.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["defence"];
+		valueText = poomInfo_stat_tr.GetChild(2).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requestLV_def"];
 		if (DataMgr.Instance.gamedata.garden_level < requestLV)// garden level request
 		{
@@ -314,9 +314,9 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(2).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(2).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(2).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(2).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(2).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			int requestCoin = (int)DataMgr.Instance.poomInfo[lv - 1]["requestCoin_def"];
-			poom_hpRequestCoin.text = requestCoin.ToString();
+			costText.text = requestCoin.ToString();
 		}
 
 
@@ -324,11 +324,11 @@ public class UIMgr : MonoBehaviour {
 
 		// --------------   스킬 개수  --------------	
 		lv = DataMgr.Instance.gamedata.poom_skillCountLV;
-		poom_hpTitle = poomInfo_stat_tr.GetChild(3).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "스킬 LV " +lv.ToString();
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["skill_count"];
-		poom_hpValue = poomInfo_stat_tr.GetChild(3).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		titleText = poomInfo_stat_tr.GetChild(3).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "스킬 LV " +lv.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["skill_count"];
+		valueText = poomInfo_stat_tr.GetChild(3).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requestLV_skill"];
 		if (DataMgr.Instance.gamedata.garden_level < requestLV)// garden level request
 		{
@@ -344,11 +344,11 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(3).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(3).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(3).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(3).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(3).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			// The skill-count upgrade costs zem, but it is written into the same label that the
 			// other stats use for coin.
 			int requestZem = (int)DataMgr.Instance.poomInfo[lv - 1]["requestZem_skill"];
-			poom_hpRequestCoin.text = requestZem.ToString();
+			costText.text = requestZem.ToString();
 		}
 
 
