@@ -444,8 +444,8 @@ public class UIMgr : MonoBehaviour {
 		// exp above the need stretches the bar past 1.
 		int need_garden_exp = (int)DataMgr.Instance.gardenInfo[DataMgr.Instance.gamedata.garden_level]["needExp"];
 		gardenInfo_Exp.text = DataMgr.Instance.gamedata.garden_exp.ToString() + " / " + need_garden_exp.ToString();
-		float needExp = ((float)DataMgr.Instance.gamedata.garden_exp / need_garden_exp);
-		gardenInfo_ExpBar.localScale = new Vector3(needExp, 1, 1);
+		float expRatio = ((float)DataMgr.Instance.gamedata.garden_exp / need_garden_exp);
+		gardenInfo_ExpBar.localScale = new Vector3(expRatio, 1, 1);
 
 
 		// trees....///////////////////////
@@ -499,7 +499,7 @@ public class UIMgr : MonoBehaviour {
 		// flower....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text flowerguestNum = gardenInfo_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text flowerNum = gardenInfo_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:
@@ -518,7 +518,7 @@ public class UIMgr : MonoBehaviour {
 					num = DataMgr.Instance.gardenMgr.flower_rare.Count;
 					break;
 			}
-			flowerguestNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
+			flowerNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
 		}
 		// obje....///////////////////////
 		for (int i = 0; i < DataMgr.Instance.objeInfo.Count; i++)
@@ -588,7 +588,7 @@ public class UIMgr : MonoBehaviour {
 		// flower....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text flowerguestNum = storage_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text flowerNum = storage_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:
@@ -607,7 +607,7 @@ public class UIMgr : MonoBehaviour {
 					num = DataMgr.Instance.gardenMgr.flower_rare.Count;
 					break;
 			}
-			flowerguestNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
+			flowerNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
 		}
 		// obje....///////////////////////
 		for (int i = 0; i < DataMgr.Instance.objeInfo.Count; i++)
@@ -819,10 +819,10 @@ public class UIMgr : MonoBehaviour {
 	/// </summary>
 	int LeftObjesInShop()
 	{
-		int atNumber = DataMgr.Instance.gardenObjeInfo.Count;  // 원레 가지고 있는 개수
-		atNumber -= DataMgr.Instance.gamedata.objeHList.Count; // 구입한 개수만큼 삭감
+		int leftCount = DataMgr.Instance.gardenObjeInfo.Count;  // 원레 가지고 있는 개수
+		leftCount -= DataMgr.Instance.gamedata.objeHList.Count; // 구입한 개수만큼 삭감
 
-		return atNumber;
+		return leftCount;
 	}
 	/// <summary>
 	/// Each objeHList entry is an object id, and cell i of shop_objeRootTr sells object i, so the
