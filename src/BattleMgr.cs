@@ -78,7 +78,7 @@ public class BattleMgr : MonoBehaviour
         // 540 gives (540 - 40) / 5 = 100 per cell.
         var rootWidth = recTr.rect.width;
 
-        var size = (rootWidth - spacing * 4f) / 5f;
+        var size = (rootWidth - spacing * (DataMgr.max_showCard - 1)) / DataMgr.max_showCard;
 
         cellSize = new Vector2(size, size);
         DataMgr.Instance.skillCellsize = size;

@@ -55,8 +55,8 @@ public class BattleReadyMgr : MonoBehaviour
         petSlotPrefab = Resources.Load<GameObject>("prefab/petSlot");
 
         //각스킬을 등록한다 .
-        skillCardImg_Aattack = new Image[12];
-        skillCardImag_Defence = new Image[12];
+        skillCardImg_Aattack = new Image[count_attack_skill];
+        skillCardImag_Defence = new Image[count_defence_skill];
         skillCardImag_Magic = new Image[6];
 
         // The defence root is indexed with the attack root's child count, so both roots need the

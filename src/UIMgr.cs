@@ -799,7 +799,7 @@ public class UIMgr : MonoBehaviour {
 		float cellWidth = (horizontalVIewSize - (hLayout.spacing * (horizontalView - 1)) - (hLayout.padding.left * 2)) / horizontalView;   // 보여지는 사이즈에서 해당 객체의 하나의 사이즈를 구한다.
 		// With five or fewer children the row goes back to its anchor-defined size. sizeDelta.x
 		// adds to that size, so stretched anchors are assumed.
-		if (child_number <= 5)
+		if (child_number <= horizontalView)
 		{
 			// 오브제 갯수만큼으로 ?scalsX 셋팅
 			float scalsX = (cellWidth * (child_number - horizontalView) + (hLayout.spacing * (child_number - 1)) + (hLayout.padding.left * 2));
