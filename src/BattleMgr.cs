@@ -248,22 +248,22 @@ public class BattleMgr : MonoBehaviour
             count = UnityEngine.Random.Range(1, 3);
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
+                MonsterInfo monster = new MonsterInfo();
                 // Every monster's stats come from the heartmonInfo row for currentOpenedStage, not
                 // from the selected stage index. currentHP starts at 0 and is filled by the
                 // player.
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -279,27 +279,27 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_0[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_0.Add(temp);
+                monster.obj = mon;
+                monsterList_round_0.Add(monster);
             }
 
             // round 01  -----------------------------------------
             count = UnityEngine.Random.Range(1, 3);
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                MonsterInfo monster = new MonsterInfo();
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -313,8 +313,8 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_1[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_1.Add(temp);
+                monster.obj = mon;
+                monsterList_round_1.Add(monster);
             }
         }
         else
@@ -323,19 +323,19 @@ public class BattleMgr : MonoBehaviour
             // round 00  -----------------------------------------
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                MonsterInfo monster = new MonsterInfo();
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -349,25 +349,25 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_0[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_0.Add(temp);
+                monster.obj = mon;
+                monsterList_round_0.Add(monster);
             }
             // round 01  -----------------------------------------
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                MonsterInfo monster = new MonsterInfo();
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -381,8 +381,8 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_1[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_1.Add(temp);
+                monster.obj = mon;
+                monsterList_round_1.Add(monster);
             }
         }
 
