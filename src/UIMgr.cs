@@ -626,7 +626,7 @@ public class UIMgr : MonoBehaviour {
 	public void UISetShopInfo()
 	{
 		string content;
-		int cah_value;
+		int priceValue;
 		
 		for (int i = 0; i < 5; i++)
 		{
@@ -638,7 +638,7 @@ public class UIMgr : MonoBehaviour {
 
 			Text cash_pack_1 = shop_zemTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i]["price_value"];
 			// A price kind not listed in a section's switch leaves that label unchanged. "cash"
 			// prints the integer price_value after "$ ", so only whole amounts can be shown.
 			switch (price)
@@ -647,7 +647,7 @@ public class UIMgr : MonoBehaviour {
 					cash_pack_1.text = GlobalWord.Instance.word_WatchAds;
 					break;
 				case "cash":
-					cash_pack_1.text = "$ " + cah_value.ToString();
+					cash_pack_1.text = "$ " + priceValue.ToString();
 					break;
 			}
 
@@ -662,14 +662,14 @@ public class UIMgr : MonoBehaviour {
 			gold_pack_1_name.text = content;
 			Text gold_pack_1 = shop_goldTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "ad":
 					gold_pack_1.text = GlobalWord.Instance.word_WatchAds;
 					break;
 				case "zem":
-					gold_pack_1.text = "보석 " + cah_value.ToString();
+					gold_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 			}
 
@@ -686,17 +686,17 @@ public class UIMgr : MonoBehaviour {
 			token_pack_1_name.text = content;
 			Text token_pack_1 = shop_tokenTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "ad":
 					token_pack_1.text = GlobalWord.Instance.word_WatchAds;
 					break;
 				case "zem":
-					token_pack_1.text = "보석 " + cah_value.ToString();
+					token_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 				case "gold":
-					token_pack_1.text = "골드 " + cah_value.ToString();
+					token_pack_1.text = "골드 " + priceValue.ToString();
 					break;
 			}
 		}
@@ -713,14 +713,14 @@ public class UIMgr : MonoBehaviour {
 			mate_pack_1_name.text = content;
 			Text mater_pack_1 = shop_materialRootTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();// 원석
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "zem":
-					mater_pack_1.text = "보석 " + cah_value.ToString();
+					mater_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 				case "gold":
-					mater_pack_1.text = "골드 " + cah_value.ToString();
+					mater_pack_1.text = "골드 " + priceValue.ToString();
 					break;
 			}
 
@@ -741,14 +741,14 @@ public class UIMgr : MonoBehaviour {
 			obje_pack_1_name.text = content;
 			Text mater_pack_1 = shop_objeRootTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "zem":
-					mater_pack_1.text = "보석 " + cah_value.ToString();
+					mater_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 				case "gold":
-					mater_pack_1.text = "골드 " + cah_value.ToString();
+					mater_pack_1.text = "골드 " + priceValue.ToString();
 					break;
 			}
 
