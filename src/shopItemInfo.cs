@@ -56,7 +56,7 @@ public class ShopItemInfo : MonoBehaviour {
     /// The argument is never read. Unknown "get" types grant nothing while the price has already
     /// been taken.
     /// </summary>
-    private void GetReward(int usedGold) {
+    private void GetReward(int price) {
         /* 
          * get : 재화 산품 등의 아이템의 종류를 의미한다.
          * get_value : 상품 종류에 따른 수치
