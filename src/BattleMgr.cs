@@ -76,9 +76,9 @@ public class BattleMgr : MonoBehaviour
 
         // Five square cells with four 10-unit gaps across the card root. For example, a width of
         // 540 gives (540 - 40) / 5 = 100 per cell.
-        var temp = recTr.rect.width;
+        var rootWidth = recTr.rect.width;
 
-        var size = (temp - spacing * 4f) / 5f;
+        var size = (rootWidth - spacing * (DataMgr.max_showCard - 1)) / DataMgr.max_showCard;
 
         cellSize = new Vector2(size, size);
         DataMgr.Instance.skillCellsize = size;
@@ -136,8 +136,8 @@ public class BattleMgr : MonoBehaviour
         UIMgr.Instance.hp_poom.localScale = new Vector3(1, 1, 1);
         UIMgr.Instance.hp_monster.localScale = new Vector3(0, 1, 1);
 
-        GameObject temp00 = Resources.Load<GameObject>("prefab/Poom/poom_0");
-        poomObj = GameObject.Instantiate(temp00);
+        GameObject poomPrefab = Resources.Load<GameObject>("prefab/Poom/poom_0");
+        poomObj = GameObject.Instantiate(poomPrefab);
         poomObj.transform.localPosition = poomTr[0].localPosition;
 
         cameraMgr.player = poomObj;
@@ -187,9 +187,9 @@ public class BattleMgr : MonoBehaviour
         // at once; AddSkillList below then numbers only the new hand.
         for (int i = UIMgr.Instance.cardtRoot.transform.childCount - 1; i >= 0; i--)
         {
-            GameObject temp02 = UIMgr.Instance.cardtRoot.transform.GetChild(i).gameObject;
-            temp02.transform.SetParent(null, false);
-            Destroy(temp02);
+            GameObject oldCard = UIMgr.Instance.cardtRoot.transform.GetChild(i).gameObject;
+            oldCard.transform.SetParent(null, false);
+            Destroy(oldCard);
         }
 
         DataMgr.Instance.currentDragItemType = DragItemType.skill_Battle;
@@ -221,9 +221,9 @@ public class BattleMgr : MonoBehaviour
         // excludes the max. An uncleared stage always gets one monster per round.
         if (DataMgr.Instance.gamedata.isClearStage[DataMgr.Instance.currentSelecteStageIndex] == 1)
         {
-            var temp = UnityEngine.Random.Range(0, 10);
+            var roll = UnityEngine.Random.Range(0, 10);
 
-            if (temp < 5)
+            if (roll < 5)
             {
                 is_ClearedStage = true;
             }
@@ -248,22 +248,22 @@ public class BattleMgr : MonoBehaviour
             count = UnityEngine.Random.Range(1, 3);
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
+                MonsterInfo monster = new MonsterInfo();
                 // Every monster's stats come from the heartmonInfo row for currentOpenedStage, not
                 // from the selected stage index. currentHP starts at 0 and is filled by the
                 // player.
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -279,27 +279,27 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_0[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_0.Add(temp);
+                monster.obj = mon;
+                monsterList_round_0.Add(monster);
             }
 
             // round 01  -----------------------------------------
             count = UnityEngine.Random.Range(1, 3);
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                MonsterInfo monster = new MonsterInfo();
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -313,8 +313,8 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_1[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_1.Add(temp);
+                monster.obj = mon;
+                monsterList_round_1.Add(monster);
             }
         }
         else
@@ -323,19 +323,19 @@ public class BattleMgr : MonoBehaviour
             // round 00  -----------------------------------------
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                MonsterInfo monster = new MonsterInfo();
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -349,25 +349,25 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_0[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_0.Add(temp);
+                monster.obj = mon;
+                monsterList_round_0.Add(monster);
             }
             // round 01  -----------------------------------------
             for (int i = 0; i < count; i++)
             {
-                MonsterInfo temp = new MonsterInfo();
-                temp.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
-                temp.currentHP = 0;
-                temp.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
-                temp.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
-                temp.attack_ori = temp.attack;
-                temp.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
-                temp.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
-                temp.defence_ori = temp.currentDefence;
-                temp.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
-                temp.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
+                MonsterInfo monster = new MonsterInfo();
+                monster.max_hp = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp"];
+                monster.currentHP = 0;
+                monster.decreaseHP = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["hp_minus"];
+                monster.attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att"];
+                monster.attack_ori = monster.attack;
+                monster.increase_attack = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["att_add"];
+                monster.currentDefence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def"];
+                monster.defence_ori = monster.currentDefence;
+                monster.increase_defence = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["def_add"];
+                monster.critical = (int)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["cri"];
                 prefab_title = (string)DataMgr.Instance.heartmonInfo[DataMgr.Instance.gamedata.currentOpenedStage]["prefab"];
-                temp.isFirestAttack = true;
+                monster.isFirestAttack = true;
 
                 prefab = Resources.Load<GameObject>("prefab/Monster/" + prefab_title);
 
@@ -381,8 +381,8 @@ public class BattleMgr : MonoBehaviour
                 {
                     mon.transform.position = monReadyTr_1[i - 1].position;
                 }
-                temp.obj = mon;
-                monsterList_round_1.Add(temp);
+                monster.obj = mon;
+                monsterList_round_1.Add(monster);
             }
         }
 
@@ -401,17 +401,17 @@ public class BattleMgr : MonoBehaviour
 
             var skillIndex = DataMgr.Instance.gamedata.skills_I_have[rand];
 
-            GameObject temp00 = GameObject.Instantiate(card_prefab);
-            temp00.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
-            temp00.name = "card_" + i;
-            temp00.transform.SetParent(cardRootTr, false);
-            temp00.transform.localPosition = cardIniPositon;
+            GameObject card = GameObject.Instantiate(card_prefab);
+            card.transform.localScale = new Vector3(0.9f, 0.9f, 1f);
+            card.name = "card_" + i;
+            card.transform.SetParent(cardRootTr, false);
+            card.transform.localPosition = cardIniPositon;
 
-            SkillCardMgr skillCardMgr = temp00.GetComponent<SkillCardMgr>();
+            SkillCardMgr skillCardMgr = card.GetComponent<SkillCardMgr>();
             skillCardMgr.cardInfo.index = skillIndex;
             skillCardMgr.cardInfo.cost = (int)DataMgr.Instance.skillInfo[skillIndex]["cost"];
             skillCardMgr.img.sprite = DataMgr.Instance.cardSpr[skillIndex];
-            skillCardMgr.cardInfo.obj = temp00;
+            skillCardMgr.cardInfo.obj = card;
 
             // An attrib value outside these four leaves cardType at its default. A magic effect
             // outside the inner five does the same to magicType.
@@ -460,12 +460,12 @@ public class BattleMgr : MonoBehaviour
                     break;
             }
 
-            DragAndDropItem scan = temp00.GetComponentInChildren<DragAndDropItem>();
-            scan.index = skillIndex;
-            // The slot is copied before the renumbering loop below runs, so scan.slotIndex holds
+            DragAndDropItem dragItem = card.GetComponentInChildren<DragAndDropItem>();
+            dragItem.index = skillIndex;
+            // The slot is copied before the renumbering loop below runs, so dragItem.slotIndex holds
             // the value cardInfo.slot had at instantiation.
-            scan.slotIndex = skillCardMgr.cardInfo.slot;
-            scan.type = DragItemType.skill_Battle;
+            dragItem.slotIndex = skillCardMgr.cardInfo.slot;
+            dragItem.type = DragItemType.skill_Battle;
 
             var skillName = (string)DataMgr.Instance.skillInfo[skillIndex]["name"];
             skillCardMgr.skillName.text = skillName;
@@ -536,25 +536,25 @@ public class BattleMgr : MonoBehaviour
         while (true)
         {
             yield return new WaitForSeconds(0.1f);
-            var temp = 0;
-            while (temp < DataMgr.max_showCard)
+            var targetSlot = 0;
+            while (targetSlot < DataMgr.max_showCard)
             {
-                // The temp <= currentSlot test keeps a card from moving to the right.
-                if (isEmptySlot[temp] == 0 && temp <= currentSlot)
+                // The targetSlot <= currentSlot test keeps a card from moving to the right.
+                if (isEmptySlot[targetSlot] == 0 && targetSlot <= currentSlot)
                 {
-                    Vector3 newpositon = UIMgr.Instance.card_referenceTr[temp].localPosition;
+                    Vector3 newpositon = UIMgr.Instance.card_referenceTr[targetSlot].localPosition;
 
                     isEmptySlot[currentSlot] = 0;
-                    isEmptySlot[temp] = 1;
+                    isEmptySlot[targetSlot] = 1;
 
-                    // The while condition keeps temp below max_showCard, so this break is never
-                    // taken.
-                    if (temp >= DataMgr.max_showCard)
+                    // The while condition keeps targetSlot below max_showCard, so this break is
+                    // never taken.
+                    if (targetSlot >= DataMgr.max_showCard)
                     {
                         break;
                     }
 
-                    for (int i = temp + 1; i < DataMgr.max_showCard; i++)
+                    for (int i = targetSlot + 1; i < DataMgr.max_showCard; i++)
                     {
                         isEmptySlot[i] = 0;
                     }
@@ -562,7 +562,7 @@ public class BattleMgr : MonoBehaviour
                     break;
                 }
 
-                temp++;
+                targetSlot++;
             }
             currentSlot++;
 
@@ -634,8 +634,8 @@ public class BattleMgr : MonoBehaviour
         {
             case Turn.me:
                 {
-                    int temp00 = 0;
-                    int temp01 = 0;
+                    int perCard = 0;
+                    int total = 0;
                     switch (currentCardInfo.cardType)
                     {
                         case CardType.attack:
@@ -643,38 +643,38 @@ public class BattleMgr : MonoBehaviour
                             // Damage is value00 × attack_ori × buffAttack, multiplied by the card
                             // count. For example, value00 2, attack 10 and buff 2 give 40. With 2
                             // combo partners that becomes 40 × 3 = 120 added to the monster.
-                            temp00 = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
-                            temp01 = temp00 * (comboList.Count+1);
-                            currentMonsterList[monIndex].currentHP += temp01;
+                            perCard = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
+                            total = perCard * (comboList.Count+1);
+                            currentMonsterList[monIndex].currentHP += total;
                             Debug.Log("공격 스킬 사용 ");
                             UIMgr.Instance.ForDebug("공격 스킬 사용 " + turn);
 
                             UIMgr.Instance.monsterBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + temp01;
+                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + total;
                             break;
 
                         case CardType.defence:
-                            temp00 = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.defence_ori * buffDefence;
-                            temp01 = temp00 * (comboList.Count + 1);
+                            perCard = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.defence_ori * buffDefence;
+                            total = perCard * (comboList.Count + 1);
                             // Defence is replaced, not added, so a second defence card in one turn
                             // overwrites the first shield.
-                            currentPoomiState.currentDefence = temp01;
+                            currentPoomiState.currentDefence = total;
                             Debug.Log("방어 스킬 사용 ");
                             UIMgr.Instance.ForDebug("방어 스킬 사용 " + turn);
 
                             UIMgr.Instance.poomBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.poomBattleValue.text = "Defence +" + temp01;
+                            UIMgr.Instance.poomBattleValue.text = "Defence +" + total;
                             break;
 
                         case CardType.hug:
-                            temp00 = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
-                            temp01 = temp00 * (comboList.Count + 1);
-                            currentMonsterList[monIndex].currentHP += temp01;
+                            perCard = (int)DataMgr.Instance.skillInfo[currentCardInfo.index]["value00"] * currentPoomiState.attack_ori * buffAttack;
+                            total = perCard * (comboList.Count + 1);
+                            currentMonsterList[monIndex].currentHP += total;
                             Debug.Log("허그 스킬 사용 ");
                             UIMgr.Instance.ForDebug("허그 스킬 사용 " + turn);
 
                             UIMgr.Instance.monsterBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + temp01;
+                            UIMgr.Instance.monsterBattleValue.text = "Heal +" + total;
                             break;
 
                         case CardType.magic:
@@ -713,12 +713,12 @@ public class BattleMgr : MonoBehaviour
 
                     // The cost is per card, so the whole combo is charged. For example, cost 2
                     // with 2 partners uses 6. Cost may go negative here before the clamp below.
-                    var temp02 = currentCardInfo.cost * (comboList.Count + 1);
+                    var usedCost = currentCardInfo.cost * (comboList.Count + 1);
 
-                    Debug.Log("used cost : " + temp02);
+                    Debug.Log("used cost : " + usedCost);
 
 
-                    currentCost -= temp02;
+                    currentCost -= usedCost;
 
                     UIMgr.Instance.costCount.text = currentCost.ToString();
                     
@@ -735,54 +735,54 @@ public class BattleMgr : MonoBehaviour
                 }
             case Turn.monster:
                 {
-                    int temp00 = 0;
-                    int temp01 = 0;
+                    int power = 0;
+                    int amount = 0;
                     switch (currentMonsterList[monIndex].curerntReservatedSkill)
                     {
                         case MonsterInfo.SkillType.attack:
-                            temp00 = currentMonsterList[monIndex].attack_ori;
+                            power = currentMonsterList[monIndex].attack_ori;
                             // Player defence absorbs the hit and never heals. For example, attack
                             // 12 against defence 5 deals 7, and against defence 15 deals 0.
-                            temp01 = temp00 - currentPoomiState.currentDefence;
-                            if(temp01 <= 0)
+                            amount = power - currentPoomiState.currentDefence;
+                            if(amount <= 0)
                             {
-                                temp01 = 0;
+                                amount = 0;
                             }
-                            currentPoomiState.currentHP -= temp01;
+                            currentPoomiState.currentHP -= amount;
                             // Defence soaks a single monster hit, then returns to its base value.
                             currentPoomiState.currentDefence = currentPoomiState.defence_ori;
                             Debug.Log("몬스터 공격 스킬 사용 ");
                             UIMgr.Instance.ForDebug("몬스터 공격  스킬 사용 " + turn);
 
                             UIMgr.Instance.poomBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.poomBattleValue.text = "Attack +" + temp01;
+                            UIMgr.Instance.poomBattleValue.text = "Attack +" + amount;
                             break;
 
                         case MonsterInfo.SkillType.strongAttack:
-                            temp00 = currentMonsterList[monIndex].attack_ori + currentMonsterList[monIndex].increase_attack;
-                            temp01 = temp00 - currentPoomiState.currentDefence;
-                            if (temp01 <= 0)
+                            power = currentMonsterList[monIndex].attack_ori + currentMonsterList[monIndex].increase_attack;
+                            amount = power - currentPoomiState.currentDefence;
+                            if (amount <= 0)
                             {
-                                temp01 = 0;
+                                amount = 0;
                             }
-                            currentPoomiState.currentHP -= temp01;
+                            currentPoomiState.currentHP -= amount;
                             currentPoomiState.currentDefence = currentPoomiState.defence_ori;
                             Debug.Log("몬스터 강한 공격 스킬 사용 ");
                             UIMgr.Instance.ForDebug("몬스터 강한 공격  스킬 사용 " + turn);
 
                             UIMgr.Instance.poomBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.poomBattleValue.text = "Attack ++" + temp01;
+                            UIMgr.Instance.poomBattleValue.text = "Attack ++" + amount;
                             break;
 
                         case MonsterInfo.SkillType.defence:
-                            temp00 = currentMonsterList[monIndex].defence_ori + currentMonsterList[monIndex].increase_defence;
-                            temp01 = temp00;
-                            currentMonsterList[monIndex].currentDefence = temp01;
+                            power = currentMonsterList[monIndex].defence_ori + currentMonsterList[monIndex].increase_defence;
+                            amount = power;
+                            currentMonsterList[monIndex].currentDefence = amount;
                             Debug.Log("몬스터 방어 스킬 사용 ");
                             UIMgr.Instance.ForDebug("몬스터 방어  스킬 사용 " + turn);
 
                             UIMgr.Instance.monsterBattleValue.gameObject.SetActive(true);
-                            UIMgr.Instance.monsterBattleValue.text = "Defence +" + temp01;
+                            UIMgr.Instance.monsterBattleValue.text = "Defence +" + amount;
                             break;
                     }
 
@@ -918,8 +918,8 @@ public class BattleMgr : MonoBehaviour
         if (currentMonsterList[monIndex].isFirestAttack)
         {
             currentMonsterList[monIndex].isFirestAttack = false;
-            var temp00 = UnityEngine.Random.Range(0, 10);
-            if (temp00 < 5)
+            var roll = UnityEngine.Random.Range(0, 10);
+            if (roll < 5)
             {
                 currentMonsterList[monIndex].curerntReservatedSkill = MonsterInfo.SkillType.attack;
                 Debug.Log("몬스터 공격 스킬 예약 ");
@@ -934,14 +934,14 @@ public class BattleMgr : MonoBehaviour
         }
         else
         {
-            var temp00 = UnityEngine.Random.Range(0, 10);
-            if (temp00 < 5)
+            var roll = UnityEngine.Random.Range(0, 10);
+            if (roll < 5)
             {
                 currentMonsterList[monIndex].curerntReservatedSkill = MonsterInfo.SkillType.attack;
                 Debug.Log("몬스터 공격 스킬 예약 ");
                 UIMgr.Instance.monReserveSkill.text = "attack";
             }
-            else if (temp00 >= 5 && temp00 <= 7)
+            else if (roll >= 5 && roll <= 7)
             {
                 currentMonsterList[monIndex].curerntReservatedSkill = MonsterInfo.SkillType.strongAttack;
                 Debug.Log("몬스터 강한 공격 스킬 예약 ");
@@ -971,19 +971,19 @@ public class BattleMgr : MonoBehaviour
     public void BattleEnd()
     {
         state = BattleState.result;
-        string result00;
+        string resultText;
         if (is_win)
         {
-            result00 = "전투에서 이겼다";
+            resultText = "전투에서 이겼다";
             DataMgr.Instance.gamedata.battle_win++;
         }
         else
         {
-            result00 = "전투에서 패했다";
+            resultText = "전투에서 패했다";
             DataMgr.Instance.gamedata.battle_lose++;
         }
         DataMgr.Instance.gamedata.battle_count++;
-        UIMgr.Instance.battle_result.text = result00;
+        UIMgr.Instance.battle_result.text = resultText;
         UIMgr.Instance.battleResult.SetActive(true);
         SetReward(is_win);
     }
@@ -995,12 +995,12 @@ public class BattleMgr : MonoBehaviour
     /// </summary>
     private void SetReward(bool result)
     {
-        string temp00 = null;
-        string temp01 = null;
-        string temp02 = null;
-        int result00 = 0;
-        int result01 = 0;
-        int result02 = 0;
+        string goldText = null;
+        string seedText = null;
+        string heartText = null;
+        int gold = 0;
+        int seedCount = 0;
+        int heartCount = 0;
         if (result)
         {
             var gold_min = (int)DataMgr.Instance.stageInfo[DataMgr.Instance.current_selected_stageIndex]["gold_min"];
@@ -1008,12 +1008,12 @@ public class BattleMgr : MonoBehaviour
             var materila_min = (int)(DataMgr.Instance.stageInfo[DataMgr.Instance.current_selected_stageIndex]["material_min"]);
             var materila_max = (int)(DataMgr.Instance.stageInfo[DataMgr.Instance.current_selected_stageIndex]["material_max"]);
 
-            result00 = UnityEngine.Random.Range(gold_min, gold_max + 1);
+            gold = UnityEngine.Random.Range(gold_min, gold_max + 1);
 
             // 획득 확정
-            var rand = UnityEngine.Random.Range(0, 3);
+            var seedRoll = UnityEngine.Random.Range(0, 3);
             SeedType seedType = SeedType.tree;
-            switch (rand)
+            switch (seedRoll)
             {
                 case 0:
                     seedType = SeedType.tree;
@@ -1028,12 +1028,12 @@ public class BattleMgr : MonoBehaviour
                     break;
             }
 
-            result01 = UnityEngine.Random.Range(materila_min, materila_max);
+            seedCount = UnityEngine.Random.Range(materila_min, materila_max);
 
             // 하트
-            var rand02 = UnityEngine.Random.Range(0, 5);
+            var colorRoll = UnityEngine.Random.Range(0, 5);
             ColorType color = ColorType.green;
-            switch (rand02)
+            switch (colorRoll)
             {
                 case 0:
                     color = ColorType.blue;
@@ -1060,73 +1060,73 @@ public class BattleMgr : MonoBehaviour
 
                     break;
             }
-            result02 = UnityEngine.Random.Range(materila_min, materila_max);
+            heartCount = UnityEngine.Random.Range(materila_min, materila_max);
 
-            temp00 = result00.ToString() + " 골드를 얻었다.";
+            goldText = gold.ToString() + " 골드를 얻었다.";
 
-            string temp04 = null;
+            string seedName = null;
             switch (seedType)
             {
                 case SeedType.tree:
-                    temp04 = "나무 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.tree_seed += result01;
+                    seedName = "나무 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.tree_seed += seedCount;
                     break;
 
                 case SeedType.grass:
-                    temp04 = "풀 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.grass_seed += result01;
+                    seedName = "풀 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.grass_seed += seedCount;
                     break;
 
                 case SeedType.flower:
-                    temp04 = "꽃 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.flower_seed += result01;
+                    seedName = "꽃 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.flower_seed += seedCount;
                     break;
             }
-            temp01 = temp04 + "  " + result01.ToString() + "  개를 얻었다.";
+            seedText = seedName + "  " + seedCount.ToString() + "  개를 얻었다.";
 
-            string temp06 = null;
+            string heartName = null;
             switch (color)
             {
                 case ColorType.blue:
-                    temp06 = " 블루 하트";
-                    DataMgr.Instance.gamedata.productInven.blue += result02;
+                    heartName = " 블루 하트";
+                    DataMgr.Instance.gamedata.productInven.blue += heartCount;
                     break;
 
                 case ColorType.red:
-                    temp06 = " 레드 하트";
-                    DataMgr.Instance.gamedata.productInven.red += result02;
+                    heartName = " 레드 하트";
+                    DataMgr.Instance.gamedata.productInven.red += heartCount;
                     break;
 
                 case ColorType.yellow:
-                    temp06 = " 옐로우 하트";
-                    DataMgr.Instance.gamedata.productInven.yellow += result02;
+                    heartName = " 옐로우 하트";
+                    DataMgr.Instance.gamedata.productInven.yellow += heartCount;
                     break;
 
                 case ColorType.green:
-                    temp06 = " 그린 하트";
-                    DataMgr.Instance.gamedata.productInven.green += result02;
+                    heartName = " 그린 하트";
+                    DataMgr.Instance.gamedata.productInven.green += heartCount;
                     break;
 
                 case ColorType.rainbow:
-                    temp06 = "무지개 씨앗 ";
-                    DataMgr.Instance.gamedata.productInven.rainbow += result02;
+                    heartName = "무지개 씨앗 ";
+                    DataMgr.Instance.gamedata.productInven.rainbow += heartCount;
                     break;
             }
-            temp02 = temp06 + "  " + result02.ToString() + "  개를 얻었다.";
+            heartText = heartName + "  " + heartCount.ToString() + "  개를 얻었다.";
         }
         else
         {
-            result00 = UnityEngine.Random.Range(0, 10);
-            temp00 = result00.ToString() + " ";
-            temp01 = string.Empty;
-            temp02 = string.Empty;
+            gold = UnityEngine.Random.Range(0, 10);
+            goldText = gold.ToString() + " ";
+            seedText = string.Empty;
+            heartText = string.Empty;
         }
 
-        UIMgr.Instance.result_gold.text = temp00;
-        UIMgr.Instance.result_material.text = temp01;
-        UIMgr.Instance.result_color.text = temp02;
+        UIMgr.Instance.result_gold.text = goldText;
+        UIMgr.Instance.result_material.text = seedText;
+        UIMgr.Instance.result_color.text = heartText;
 
-        UIMgr.Instance.ShowCoin(result00, 0, 0);
+        UIMgr.Instance.ShowCoin(gold, 0, 0);
     }
 
     /// <summary>
@@ -1252,8 +1252,8 @@ public class BattleMgr : MonoBehaviour
 
         for (int i = 0; i < comboList.Count; i++)
         {
-            var temp00 = comboList[i].GetComponent<SkillCardMgr>().cardInfo.slot;
-            isEmptySlot[temp00] = 0;
+            var slot = comboList[i].GetComponent<SkillCardMgr>().cardInfo.slot;
+            isEmptySlot[slot] = 0;
             Destroy(comboList[i]);
             currentSkillCount--;
         }
@@ -1324,21 +1324,21 @@ public class BattleMgr : MonoBehaviour
     /// </summary>
     private void ShowHP()
     {
-        float temp00 = (float)currentPoomiState.currentHP / (float)currentPoomiState.maxHP;
+        float poomRatio = (float)currentPoomiState.currentHP / currentPoomiState.maxHP;
 
-        if(temp00 <=0 )
+        if(poomRatio <=0 )
         {
-            temp00 = 0;
+            poomRatio = 0;
         }
-        UIMgr.Instance.hp_poom.localScale = new Vector3(temp00, 1, 1);
+        UIMgr.Instance.hp_poom.localScale = new Vector3(poomRatio, 1, 1);
 
-        float temp01 = (float)currentMonsterList[monIndex].currentHP / (float)currentMonsterList[monIndex].max_hp;
+        float monsterRatio = (float)currentMonsterList[monIndex].currentHP / currentMonsterList[monIndex].max_hp;
 
-        if (temp01 >= 1)
+        if (monsterRatio >= 1)
         {
-            temp01 = 1;
+            monsterRatio = 1;
         }
 
-        UIMgr.Instance.hp_monster.localScale = new Vector3(temp01, 1, 1);
+        UIMgr.Instance.hp_monster.localScale = new Vector3(monsterRatio, 1, 1);
     }
 }

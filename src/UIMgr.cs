@@ -136,33 +136,33 @@ public class UIMgr : MonoBehaviour {
 		LeanTween.init(800);
 
 		// 전투모드 UI set........
-		int num10 = transform.GetChild(battle).gameObject.transform.childCount;
-		UISet_Battle = new GameObject[num10];
-		for (var i = 0; i < num10; i++)
+		int battleSetCount = transform.GetChild(battle).gameObject.transform.childCount;
+		UISet_Battle = new GameObject[battleSetCount];
+		for (var i = 0; i < battleSetCount; i++)
 		{
 			UISet_Battle[i] = transform.GetChild(battle).gameObject.transform.GetChild(i).gameObject;
 
 
 		}
 		// main menu..
-		int num11 = transform.GetChild(main).gameObject.transform.childCount;
-		UISet_MainMenu = new GameObject[num11];
-		for (var i = 0; i < num11; i++)
+		int mainSetCount = transform.GetChild(main).gameObject.transform.childCount;
+		UISet_MainMenu = new GameObject[mainSetCount];
+		for (var i = 0; i < mainSetCount; i++)
 		{
 			UISet_MainMenu[i] = transform.GetChild(main).gameObject.transform.GetChild(i).gameObject;
 		}
 		// garden..
-		int num12 = transform.GetChild(garden).gameObject.transform.childCount;
-		UISet_Garden = new GameObject[num12];
-		for (var i = 0; i < num12; i++)
+		int gardenSetCount = transform.GetChild(garden).gameObject.transform.childCount;
+		UISet_Garden = new GameObject[gardenSetCount];
+		for (var i = 0; i < gardenSetCount; i++)
 		{
 			UISet_Garden[i] = transform.GetChild(garden).gameObject.transform.GetChild(i).gameObject;
 		}
 
 		// popup..
-		int num13 = transform.GetChild(popup).gameObject.transform.childCount;
-		UISet_PopUP = new GameObject[num13];
-		for (var i = 0; i < num13; i++)
+		int popupSetCount = transform.GetChild(popup).gameObject.transform.childCount;
+		UISet_PopUP = new GameObject[popupSetCount];
+		for (var i = 0; i < popupSetCount; i++)
 		{
 			UISet_PopUP[i] = transform.GetChild(popup).gameObject.transform.GetChild(i).gameObject;
 		}
@@ -222,7 +222,7 @@ public class UIMgr : MonoBehaviour {
 	public void UISetPoomInfo()
 	{
 		int lv;
-		int att;
+		int stat;
 		int requestLV;
 
         
@@ -231,13 +231,13 @@ public class UIMgr : MonoBehaviour {
 		// Each stat slot uses child 1 as the lock overlay, child 2 as the cost panel, child 3 as
 		// the title and child 4 as the value. The other three stat blocks below rely on the same
 		// order.
-		Text poom_hpTitle = poomInfo_stat_tr.GetChild(0).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "체력 LV " + lv.ToString();
+		Text titleText = poomInfo_stat_tr.GetChild(0).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "체력 LV " + lv.ToString();
 		// poomInfo is indexed by level - 1, so level 1 reads row 0. A stored level of 0 would
 		// index -1.
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["hp"];
-		Text poom_hpValue = poomInfo_stat_tr.GetChild(0).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["hp"];
+		Text valueText = poomInfo_stat_tr.GetChild(0).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requestLV_hp"];
 		// A locked stat shows the required garden level, hides the cost and disables the Button.
 		// The else branch must undo all three, because the same slot is reused on every refresh.
@@ -255,21 +255,21 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(0).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(0).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(0).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(0).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(0).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			int requestCoin = (int)DataMgr.Instance.poomInfo[lv - 1]["requestCoin_hp"];
-			poom_hpRequestCoin.text = requestCoin.ToString();
+			costText.text = requestCoin.ToString();
 		}
 
 
 		// --------------   치유력  --------------
 		lv = DataMgr.Instance.gamedata.poom_healLV;
-		poom_hpTitle = poomInfo_stat_tr.GetChild(1).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "치유력 LV " + lv.ToString();
+		titleText = poomInfo_stat_tr.GetChild(1).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "치유력 LV " + lv.ToString();
 		// The heal row reads the "attack" column and the "requesteLV_att" and "requestCoin_att"
 		// keys. These must match the data keys exactly or the lookup fails.
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["attack"];
-		poom_hpValue = poomInfo_stat_tr.GetChild(1).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["attack"];
+		valueText = poomInfo_stat_tr.GetChild(1).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requesteLV_att"];
 		if (DataMgr.Instance.gamedata.garden_level < requestLV)// garden level request
 		{
@@ -285,20 +285,20 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(1).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(1).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(1).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(1).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(1).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			int requestCoin = (int)DataMgr.Instance.poomInfo[lv - 1]["requestCoin_att"];
-			poom_hpRequestCoin.text = requestCoin.ToString();
+			costText.text = requestCoin.ToString();
 		}
 
 
 
 		// --------------   방어력  --------------
 		lv = DataMgr.Instance.gamedata.poom_defenceLV;
-		poom_hpTitle = poomInfo_stat_tr.GetChild(2).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "방어력 LV " + lv.ToString();
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["defence"];
-		poom_hpValue = poomInfo_stat_tr.GetChild(2).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		titleText = poomInfo_stat_tr.GetChild(2).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "방어력 LV " + lv.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["defence"];
+		valueText = poomInfo_stat_tr.GetChild(2).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requestLV_def"];
 		if (DataMgr.Instance.gamedata.garden_level < requestLV)// garden level request
 		{
@@ -314,9 +314,9 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(2).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(2).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(2).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(2).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(2).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			int requestCoin = (int)DataMgr.Instance.poomInfo[lv - 1]["requestCoin_def"];
-			poom_hpRequestCoin.text = requestCoin.ToString();
+			costText.text = requestCoin.ToString();
 		}
 
 
@@ -324,11 +324,11 @@ public class UIMgr : MonoBehaviour {
 
 		// --------------   스킬 개수  --------------	
 		lv = DataMgr.Instance.gamedata.poom_skillCountLV;
-		poom_hpTitle = poomInfo_stat_tr.GetChild(3).GetChild(3).gameObject.GetComponentInChildren<Text>();
-		poom_hpTitle.text = "스킬 LV " +lv.ToString();
-		att = (int)DataMgr.Instance.poomInfo[lv - 1]["skill_count"];
-		poom_hpValue = poomInfo_stat_tr.GetChild(3).GetChild(4).gameObject.GetComponentInChildren<Text>();
-		poom_hpValue.text = att.ToString();
+		titleText = poomInfo_stat_tr.GetChild(3).GetChild(3).gameObject.GetComponentInChildren<Text>();
+		titleText.text = "스킬 LV " +lv.ToString();
+		stat = (int)DataMgr.Instance.poomInfo[lv - 1]["skill_count"];
+		valueText = poomInfo_stat_tr.GetChild(3).GetChild(4).gameObject.GetComponentInChildren<Text>();
+		valueText.text = stat.ToString();
 		requestLV = (int)DataMgr.Instance.poomInfo[lv - 1]["requestLV_skill"];
 		if (DataMgr.Instance.gamedata.garden_level < requestLV)// garden level request
 		{
@@ -344,11 +344,11 @@ public class UIMgr : MonoBehaviour {
 			poomInfo_stat_tr.GetChild(3).GetChild(1).gameObject.SetActive(false);
 			poomInfo_stat_tr.GetChild(3).GetChild(2).gameObject.SetActive(true);
 			poomInfo_stat_tr.GetChild(3).gameObject.GetComponent<Button>().enabled = true;
-			Text poom_hpRequestCoin = poomInfo_stat_tr.GetChild(3).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
+			Text costText = poomInfo_stat_tr.GetChild(3).GetChild(2).GetChild(0).GetChild(0).gameObject.GetComponent<Text>();
 			// The skill-count upgrade costs zem, but it is written into the same label that the
 			// other stats use for coin.
 			int requestZem = (int)DataMgr.Instance.poomInfo[lv - 1]["requestZem_skill"];
-			poom_hpRequestCoin.text = requestZem.ToString();
+			costText.text = requestZem.ToString();
 		}
 
 
@@ -444,8 +444,8 @@ public class UIMgr : MonoBehaviour {
 		// exp above the need stretches the bar past 1.
 		int need_garden_exp = (int)DataMgr.Instance.gardenInfo[DataMgr.Instance.gamedata.garden_level]["needExp"];
 		gardenInfo_Exp.text = DataMgr.Instance.gamedata.garden_exp.ToString() + " / " + need_garden_exp.ToString();
-		float needExp = ((float)DataMgr.Instance.gamedata.garden_exp / (float)need_garden_exp);
-		gardenInfo_ExpBar.localScale = new Vector3(needExp, 1, 1);
+		float expRatio = ((float)DataMgr.Instance.gamedata.garden_exp / need_garden_exp);
+		gardenInfo_ExpBar.localScale = new Vector3(expRatio, 1, 1);
 
 
 		// trees....///////////////////////
@@ -499,7 +499,7 @@ public class UIMgr : MonoBehaviour {
 		// flower....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text flowerguestNum = gardenInfo_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text flowerNum = gardenInfo_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:
@@ -518,7 +518,7 @@ public class UIMgr : MonoBehaviour {
 					num = DataMgr.Instance.gardenMgr.flower_rare.Count;
 					break;
 			}
-			flowerguestNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
+			flowerNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
 		}
 		// obje....///////////////////////
 		for (int i = 0; i < DataMgr.Instance.objeInfo.Count; i++)
@@ -588,7 +588,7 @@ public class UIMgr : MonoBehaviour {
 		// flower....///////////////////////
 		for (int i = 0; i < 5; i++)
 		{
-			Text flowerguestNum = storage_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
+			Text flowerNum = storage_flower_tr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			switch (i)
 			{
 				case 0:
@@ -607,7 +607,7 @@ public class UIMgr : MonoBehaviour {
 					num = DataMgr.Instance.gardenMgr.flower_rare.Count;
 					break;
 			}
-			flowerguestNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
+			flowerNum.text = DataMgr.Instance.gamedata.flowerLot[i] + " / " + num;
 		}
 		// obje....///////////////////////
 		for (int i = 0; i < DataMgr.Instance.objeInfo.Count; i++)
@@ -626,7 +626,7 @@ public class UIMgr : MonoBehaviour {
 	public void UISetShopInfo()
 	{
 		string content;
-		int cah_value;
+		int priceValue;
 		
 		for (int i = 0; i < 5; i++)
 		{
@@ -638,7 +638,7 @@ public class UIMgr : MonoBehaviour {
 
 			Text cash_pack_1 = shop_zemTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i]["price_value"];
 			// A price kind not listed in a section's switch leaves that label unchanged. "cash"
 			// prints the integer price_value after "$ ", so only whole amounts can be shown.
 			switch (price)
@@ -647,7 +647,7 @@ public class UIMgr : MonoBehaviour {
 					cash_pack_1.text = GlobalWord.Instance.word_WatchAds;
 					break;
 				case "cash":
-					cash_pack_1.text = "$ " + cah_value.ToString();
+					cash_pack_1.text = "$ " + priceValue.ToString();
 					break;
 			}
 
@@ -662,14 +662,14 @@ public class UIMgr : MonoBehaviour {
 			gold_pack_1_name.text = content;
 			Text gold_pack_1 = shop_goldTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "ad":
 					gold_pack_1.text = GlobalWord.Instance.word_WatchAds;
 					break;
 				case "zem":
-					gold_pack_1.text = "보석 " + cah_value.ToString();
+					gold_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 			}
 
@@ -686,17 +686,17 @@ public class UIMgr : MonoBehaviour {
 			token_pack_1_name.text = content;
 			Text token_pack_1 = shop_tokenTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "ad":
 					token_pack_1.text = GlobalWord.Instance.word_WatchAds;
 					break;
 				case "zem":
-					token_pack_1.text = "보석 " + cah_value.ToString();
+					token_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 				case "gold":
-					token_pack_1.text = "골드 " + cah_value.ToString();
+					token_pack_1.text = "골드 " + priceValue.ToString();
 					break;
 			}
 		}
@@ -713,14 +713,14 @@ public class UIMgr : MonoBehaviour {
 			mate_pack_1_name.text = content;
 			Text mater_pack_1 = shop_materialRootTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();// 원석
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "zem":
-					mater_pack_1.text = "보석 " + cah_value.ToString();
+					mater_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 				case "gold":
-					mater_pack_1.text = "골드 " + cah_value.ToString();
+					mater_pack_1.text = "골드 " + priceValue.ToString();
 					break;
 			}
 
@@ -741,14 +741,14 @@ public class UIMgr : MonoBehaviour {
 			obje_pack_1_name.text = content;
 			Text mater_pack_1 = shop_objeRootTr.GetChild(i).GetChild(1).gameObject.GetComponentInChildren<Text>();
 			string price = (string)DataMgr.Instance.shopInfo[i + index]["price"];
-			cah_value = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
+			priceValue = (int)DataMgr.Instance.shopInfo[i + index]["price_value"];
 			switch (price)
 			{
 				case "zem":
-					mater_pack_1.text = "보석 " + cah_value.ToString();
+					mater_pack_1.text = "보석 " + priceValue.ToString();
 					break;
 				case "gold":
-					mater_pack_1.text = "골드 " + cah_value.ToString();
+					mater_pack_1.text = "골드 " + priceValue.ToString();
 					break;
 			}
 
@@ -799,7 +799,7 @@ public class UIMgr : MonoBehaviour {
 		float cellWidth = (horizontalVIewSize - (hLayout.spacing * (horizontalView - 1)) - (hLayout.padding.left * 2)) / horizontalView;   // 보여지는 사이즈에서 해당 객체의 하나의 사이즈를 구한다.
 		// With five or fewer children the row goes back to its anchor-defined size. sizeDelta.x
 		// adds to that size, so stretched anchors are assumed.
-		if (child_number <= 5)
+		if (child_number <= horizontalView)
 		{
 			// 오브제 갯수만큼으로 ?scalsX 셋팅
 			float scalsX = (cellWidth * (child_number - horizontalView) + (hLayout.spacing * (child_number - 1)) + (hLayout.padding.left * 2));
@@ -819,10 +819,10 @@ public class UIMgr : MonoBehaviour {
 	/// </summary>
 	int LeftObjesInShop()
 	{
-		int atNumber = DataMgr.Instance.gardenObjeInfo.Count;  // 원레 가지고 있는 개수
-		atNumber -= DataMgr.Instance.gamedata.objeHList.Count; // 구입한 개수만큼 삭감
+		int leftCount = DataMgr.Instance.gardenObjeInfo.Count;  // 원레 가지고 있는 개수
+		leftCount -= DataMgr.Instance.gamedata.objeHList.Count; // 구입한 개수만큼 삭감
 
-		return atNumber;
+		return leftCount;
 	}
 	/// <summary>
 	/// Each objeHList entry is an object id, and cell i of shop_objeRootTr sells object i, so the
